@@ -1,0 +1,87 @@
+// The start of the game on the engine stand-in: registers the scenes, loads scene 0 (or the one asked
+// for) and drives frames from the commands read on standard input, one a line:
+//   key <k> | hold <k> <frames> | click <button object> | wait <seconds> | screen | quit
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.UI;
+
+public static class Program
+{
+    public static int Main(string[] args)
+    {
+        bool mobile = args.Contains("mobile");
+        int at = Array.IndexOf(args, "scene");
+        Scenes.RegisterAll(mobile);
+        EngineHost.LoadScene(at >= 0 && at + 1 < args.Length ? args[at + 1] : Scenes.Boot(mobile));
+        EngineHost.Frame();
+
+        string line;
+        while (!EngineHost.QuitRequested && (line = Console.ReadLine()) != null)
+        {
+            var words = line.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
+            if (words.Length == 0 || words[0].StartsWith("#")) continue;
+            Console.WriteLine("> " + line.Trim());
+            try { Run(words); }
+            catch (Exception e) { Console.WriteLine("command failed: " + e.Message); }
+        }
+        if (!EngineHost.QuitRequested) Application.Quit();
+        return 0;
+    }
+
+    static void Run(string[] words)
+    {
+        switch (words[0])
+        {
+            case "key": Hold(Key(words[1]), 1); break;
+            case "hold": Hold(Key(words[1]), int.Parse(words[2])); break;
+            case "wait": EngineHost.Seconds(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture)); break;
+            case "click": Click(string.Join(" ", words.Skip(1))); break;
+            case "screen": Screen(); break;
+            case "quit": Application.Quit(); break;
+            default: Console.WriteLine("unknown command: " + words[0]); break;
+        }
+    }
+
+    static KeyCode Key(string name)
+    {
+        KeyCode k;
+        return Enum.TryParse(name, true, out k) ? k : Input.KeyFromName(name.ToLowerInvariant());
+    }
+
+    static void Hold(KeyCode key, int frames)
+    {
+        EngineHost.HeldKeys.Add(key);
+        EngineHost.Frames(frames);
+        EngineHost.HeldKeys.Remove(key);
+        EngineHost.Frame();
+    }
+
+    static void Click(string name)
+    {
+        var go = GameObject.Find(name);
+        var button = go ? go.GetComponent<Button>() : null;
+        if (button == null) { Console.WriteLine("no active button named " + name); return; }
+        button.onClick.Invoke();
+        EngineHost.Frame();
+    }
+
+    static void Screen()
+    {
+        foreach (var root in UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects()
+                     .Concat(UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).Select(t => t.gameObject)).Distinct())
+            Show(root.transform, root.name);
+    }
+
+    static void Show(Transform t, string path)
+    {
+        if (!t.gameObject.activeInHierarchy) return;
+        var text = t.GetComponent<Text>();
+        var image = t.GetComponent<Image>();
+        var parts = "";
+        if (text != null && text.enabled) parts += " text=\"" + text.text.Replace("\n", "\\n") + "\"";
+        if (image != null && image.enabled) parts += " image=" + (image.sprite != null ? image.sprite.name : "(none)");
+        if (parts.Length > 0) Console.WriteLine("  " + path + parts);
+        foreach (Transform child in t) Show(child, path + "/" + child.name);
+    }
+}
