@@ -14,7 +14,7 @@ public class LanguageSystem
   /// </summary>
   public static ItemDatabase GetNowLanguageItemDatabase()
   {
-    ItemDatabase itemDatabase = data.GetData<ItemDatabase>(NowLanguage + "/item-database");
+    ItemDatabase itemDatabase = ResourceLoader.GetData<ItemDatabase>(NowLanguage + "/item-database");
 
     if (!itemDatabase)
     {
@@ -25,7 +25,7 @@ public class LanguageSystem
   }
   public static TextAsset GetNowLanguageTextAsset(string Origin)
   {
-    TextAsset textAsset = data.GetText(NowLanguage + "/" + Origin);
+    TextAsset textAsset = ResourceLoader.GetText(NowLanguage + "/" + Origin);
 
     if (!textAsset)
     {
@@ -37,7 +37,7 @@ public class LanguageSystem
   public static TextAsset GetNowLanguageTextAsset(TextAsset Origin)
   {
     // Uses the asset's name to find the same file in the current language folder.
-    TextAsset textAsset = data.GetText(NowLanguage + "/" + Origin.name);
+    TextAsset textAsset = ResourceLoader.GetText(NowLanguage + "/" + Origin.name);
 
     if (!textAsset)
     {
@@ -48,7 +48,7 @@ public class LanguageSystem
   }
   public static TextDatabase GetNowLanguageTextDatabase()
   {
-    TextDatabase textDatabase = data.GetData<TextDatabase>(NowLanguage + "/text-database");
+    TextDatabase textDatabase = ResourceLoader.GetData<TextDatabase>(NowLanguage + "/text-database");
 
     if (!textDatabase)
     {

@@ -570,6 +570,7 @@ namespace UnityEngine
             QuitRequested = false;
             FrameCount = 0;
             Time.ResetClock();
+            Screen.Reset();
             Input.BeginFrame(); Input.BeginFrame();
             ResetHook?.Invoke();
         }

@@ -42,7 +42,11 @@ namespace UnityEngine
         public static void LogWarning(object message, Object context) { LogWarning(message); }
         public static void LogError(object message) { Console.WriteLine("Error: " + message); }
         public static void LogError(object message, Object context) { LogError(message); }
-        public static void LogException(Exception e) { Console.WriteLine("Exception: " + e); }
+        public static void LogException(Exception e)
+        {
+            var at = new System.Diagnostics.StackTrace(e, true).GetFrame(0);
+            Console.WriteLine("Exception: " + e.GetType().Name + ": " + e.Message + (at != null && at.GetFileName() != null ? " (at " + Path.GetFileName(at.GetFileName()) + ":" + at.GetFileLineNumber() + ")" : ""));
+        }
         public static void LogFormat(string format, params object[] args) { Log(string.Format(format, args)); }
         public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color, float duration = 0f) { }
