@@ -80,7 +80,7 @@ public static class Program
         var image = t.GetComponent<Image>();
         var parts = "";
         if (text != null && text.enabled) parts += " text=\"" + text.text.Replace("\n", "\\n") + "\"";
-        if (image != null && image.enabled) parts += " image=" + (image.sprite != null ? image.sprite.name : "(none)");
+        if (image != null && image.enabled && image.sprite != null) parts += " image=" + image.sprite.name;
         if (parts.Length > 0) Console.WriteLine("  " + path + parts);
         foreach (Transform child in t) Show(child, path + "/" + child.name);
     }

@@ -15,6 +15,8 @@ public abstract class EngineTest : IDisposable
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", DataPath);
         Environment.SetEnvironmentVariable("UNITY_WEB_BASE", null);
         EngineHost.Reset();
+        UnityEngine.Purchasing.StandInStore.Reset();
+        UnityEngine.Advertisements.Advertisement.StandInReset();
     }
 
     public void Dispose()

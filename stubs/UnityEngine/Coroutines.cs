@@ -69,7 +69,9 @@ namespace UnityEngine
     public class AsyncOperation : YieldInstruction
     {
         internal float startTime;
-        public bool isDone { get; internal set; }
+        internal System.Func<bool> poll;
+        bool done;
+        public bool isDone { get { if (!done && poll != null && poll()) done = true; return done; } internal set { done = value; } }
         public float progress { get; internal set; }
         public bool allowSceneActivation { get; set; } = true;
         public int priority { get; set; }

@@ -527,13 +527,21 @@ namespace UnityEngine
 
         // ---- the frame ----
         public static event Action<float> PhysicsStep;
+        static readonly List<Action> nextFrame = new List<Action>();
+
+        // Runs the action at the start of the next frame, as an outside service answering later would.
+        public static void NextFrame(Action action) { nextFrame.Add(action); }
 
         public static void Frame()
         {
             FrameCount++;
             Time.Advance(FrameStep);
             Input.BeginFrame();
-            var list = components.OfType<MonoBehaviour>().ToList();
+            var answers = nextFrame.ToArray();
+            nextFrame.Clear();
+            foreach (var a in answers)
+                try { a(); } catch (Exception e) { Debug.LogException(e); }
+            List<MonoBehaviour> list;
             for (int pass = 0; pass < 10; pass++)
             {
                 var toStart = components.OfType<MonoBehaviour>().Where(m => m.running && !m.started).ToList();
@@ -562,7 +570,7 @@ namespace UnityEngine
         public static void Reset()
         {
             foreach (var g in objects.ToArray()) if (g.transform.parent == null) DestroyNow(g);
-            objects.Clear(); components.Clear(); coroutines.Clear(); invocations.Clear(); toDestroy.Clear();
+            objects.Clear(); components.Clear(); coroutines.Clear(); invocations.Clear(); toDestroy.Clear(); nextFrame.Clear();
             scenes.Clear(); handleToIndex.Clear(); asyncLoads.Clear(); deferred.Clear();
             pendingLoad = -1; deferDepth = 0;
             activeHandle = CurrentSceneHandle = ++nextHandle;
