@@ -14,7 +14,7 @@ public class AVGSystem : MonoBehaviour
 
 
     public const char CommandSign = '［';
-    public DALLETROEffectTextScript1 aDALLETROEffectTextScript1;
+    public BGWEffectTextScript1 aDALLETROEffectTextScript1;
     /// <summary>
     /// 允許跳過
     /// </summary>
@@ -148,7 +148,7 @@ public class AVGSystem : MonoBehaviour
             string imgName = data.Substring("［立繪［左［".Length);
             print(imgName);
             RightFace.sprite = NullImage;
-            LeftFace.sprite = data.GetSprite(imgName);
+            LeftFace.sprite = ResourceLoader.GetSprite(imgName);
             LeftFace.SetNativeSize();
             AddIndexAndHandleOKOrEnd();
             return;
@@ -158,7 +158,7 @@ public class AVGSystem : MonoBehaviour
             string imgName = data.Substring("［立繪［左［".Length);
             print(imgName);
             LeftFace.sprite = NullImage;
-            RightFace.sprite = data.GetSprite(imgName);
+            RightFace.sprite = ResourceLoader.GetSprite(imgName);
             RightFace.SetNativeSize();
             AddIndexAndHandleOKOrEnd();
             return;
@@ -675,7 +675,7 @@ public class AVGSystem : MonoBehaviour
         if (IsCheckInner(data, "［即時關閉［", 0))
         {
             string target = data.Substring("［即時關閉［".Length);
-            var found = GameManager.DALLETROFindMany(target);
+            var found = GameManager.BGWFindMany(target);
             for (int i = 0; i < found.Count; i++)
                 found[i].SetActive(false);
             print($"[{target}]關閉了{found.Count}個");
@@ -685,7 +685,7 @@ public class AVGSystem : MonoBehaviour
         if (IsCheckInner(data, "［即時開啟［", 0))
         {
             string target = data.Substring("［即時開啟［".Length);
-            var found = GameManager.DALLETROFindMany(target);
+            var found = GameManager.BGWFindMany(target);
             for (int i = 0; i < found.Count; i++)
                 found[i].SetActive(true);
             print($"[{target}]開啟了{found.Count}個");
@@ -813,7 +813,7 @@ public class AVGSystem : MonoBehaviour
             // End makes the player controllable before running OnEndOnce, so this runs afterwards
             // and keeps the player locked for the minigame.
             OnEndOnce += () => { NowPlayerControlTarget.Controllable = false; };
-            GameManager.DALLETROFind(data.Substring("［啟動並設定玩家開始小遊戲1［".Length).Split(CommandSign)[0])
+            GameManager.BGWFind(data.Substring("［啟動並設定玩家開始小遊戲1［".Length).Split(CommandSign)[0])
                 .GetComponent<SmallGame1_ConnectedCircuit>()
                 .Play(NowPlayerControlTarget);
             AddIndexAndHandleOKOrEnd();
@@ -1319,7 +1319,7 @@ public class AVGSystem : MonoBehaviour
             string 檔名 = data.Substring("［根據語系讀取語言檔［".Length);
             string 完整路徑 = "lang-file/" + 檔名;
             print("讀取:" + 完整路徑);
-            string[] langLines = data.GetText(完整路徑).text.Replace("\r", "").Split('\n');
+            string[] langLines = ResourceLoader.GetText(完整路徑).text.Replace("\r", "").Split('\n');
             // Language file lines are "sign［key［text". The split is limited to three cells, so the
             // text itself may contain '［'. Lines with fewer cells are ignored.
             char[] seps = { '［' };

@@ -161,7 +161,7 @@ public class BGWEffectTextScript1 : BGWBase {
                         }else if(cs.IndexOf("font-")==0)
                         {
                             string csx=cs.Substring("font-".Length);
-                            aEffectWord.aFont=data.GetData<Font>(csx);
+                            aEffectWord.aFont=ResourceLoader.GetData<Font>(csx);
                         }else if(cs.IndexOf("speed-")==0)
                         {
                             // float.Parse uses the current culture, so a value like "1.5" may not

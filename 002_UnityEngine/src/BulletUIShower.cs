@@ -17,8 +17,8 @@ public class BulletUIShower : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // The ammo icon shows only in the None state.
-        if (GameManager.The.aState != GameManager.State.None)
+        // The ammo icon shows only in the GameWorld state.
+        if (GameManager.The.aState != GameManager.State.GameWorld)
         {
             BulletShower.enabled = false;
             return;
@@ -47,7 +47,7 @@ public class BulletUIShower : MonoBehaviour
         }else if (aLockFloat.V <= 0){
             Trigger.Time T = PlayerControl.The.ShotAttackTimer;
             BulletShower.enabled = true;
-            ReadyRotate = vc.Lock01(ReadyRotate + GameTimer.DeltaTime / T.Cycle);
+            ReadyRotate = MathUtil.Lock01(ReadyRotate + GameTimer.DeltaTime / T.Cycle);
             if (ReadyRotate >= 1)
             {
                 BulletShower.transform.eulerAngles = new Vector3(0, 0, 0);
@@ -66,7 +66,7 @@ public class BulletUIShower : MonoBehaviour
             // the sprite and angle as they were.
             Trigger.Time T = PlayerControl.The.ShotAttackTimer;
             BulletShower.enabled = true;
-            float value = vc.Lock01(T.GetPercentLessTime());
+            float value = MathUtil.Lock01(T.GetPercentLessTime());
             if (value >= 1)
             {
                 BulletShower.transform.eulerAngles = new Vector3(0, 0, 0);

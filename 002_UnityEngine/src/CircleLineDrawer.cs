@@ -44,7 +44,7 @@ public class CircleLineDrawer : BGWBase {
             OldDegree=aDegree;
             // A 1 degree step gives 361 points, 0 through 360. The loop below must produce the
             // same number; a step that does not divide 360 evenly, or float drift, can break this.
-            aLineRenderer.positionCount=Mathf.FloorToInt(1+360/vc.Abs(aDegree));
+            aLineRenderer.positionCount=Mathf.FloorToInt(1+360/MathUtil.Abs(aDegree));
             
         }
         

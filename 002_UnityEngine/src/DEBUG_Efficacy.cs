@@ -11,7 +11,7 @@ public class DEBUG_Efficacy : MonoBehaviour
     // Update is called once per frame
     private void Update()
     {
-        float fps = 1 / t.delta;
+        float fps = 1 / GameTime.delta;
         // Logs a warning every frame while the rate is at or below WarningLowFPS.
         if (WarningLowFPS >= fps)
         {

@@ -105,7 +105,7 @@ public class DrawByCode : MonoBehaviour
         {
 
             // Wraps to the next corner, so the last side joins back to corner 0.
-            int index2=vc.Ring(i+1,0,Side-1);;
+            int index2=MathUtil.Ring(i+1,0,Side-1);;
             
             GL.Color(Color1);
             
@@ -123,7 +123,7 @@ public class DrawByCode : MonoBehaviour
         // The second triangle of each quad has two inner corners and one outer corner.
         for(int i=0;i<Side;i++)
         {
-            int index2=vc.Ring(i+1,0,Side-1);
+            int index2=MathUtil.Ring(i+1,0,Side-1);
             
             GL.Color(Color1);
             

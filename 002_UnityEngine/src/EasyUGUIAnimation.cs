@@ -80,7 +80,7 @@ public class EasyUGUIAnimation : BGWBase {
             {
                 case Effect.AlphaDown:
 
-                    alpha += -t.delta * Speed;
+                    alpha += -GameTime.delta * Speed;
 
                     if (alpha <= 0)
                     {
@@ -91,7 +91,7 @@ public class EasyUGUIAnimation : BGWBase {
 
                 case Effect.AlphaUp:
 
-                    alpha += t.delta * Speed;
+                    alpha += GameTime.delta * Speed;
 
                     if (alpha >= 1)
                     {
@@ -103,7 +103,7 @@ public class EasyUGUIAnimation : BGWBase {
 
                     if (Direction == 1)
                     {
-                        alpha += t.delta * Speed;
+                        alpha += GameTime.delta * Speed;
 
                         if (alpha >= 1)
                         {
@@ -113,7 +113,7 @@ public class EasyUGUIAnimation : BGWBase {
 
                     }else if(Direction==-1)
                     {
-                        alpha += -t.delta * Speed;
+                        alpha += -GameTime.delta * Speed;
 
                         if (alpha <= 0)
                         {
@@ -124,7 +124,7 @@ public class EasyUGUIAnimation : BGWBase {
 
                     break;
                 case Effect.OpenClose:
-                    Duration += t.delta * Speed;
+                    Duration += GameTime.delta * Speed;
                      
 
                     if(Duration>=1)
@@ -144,11 +144,11 @@ public class EasyUGUIAnimation : BGWBase {
 
                 case Effect.Sine:
 
-                    Duration+=t.delta*Speed;
+                    Duration+=GameTime.delta*Speed;
 
                     // Gives one rise from 0 to 1 and back per π of phase. At Speed 1 that is about
                     // 3.14 seconds per pulse.
-                    alpha=vc.Abs(Mathf.Sin(Duration%(float)(Math.PI)));
+                    alpha=MathUtil.Abs(Mathf.Sin(Duration%(float)(Math.PI)));
 
                     if(Duration>=(float)Math.PI)
                     {
@@ -157,7 +157,7 @@ public class EasyUGUIAnimation : BGWBase {
 
                     break;
                 case Effect.GraphSet:
-                    Duration += t.delta * Speed;
+                    Duration += GameTime.delta * Speed;
 
                     if (Duration >= 1)
                     {

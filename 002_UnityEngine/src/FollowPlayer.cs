@@ -40,7 +40,7 @@ public class FollowPlayer {
 			GoPoint = TargetPlayer.transform.position;
 		}
 		//如果在X軸上已接近
-		if(NearDistance>=vc.Distance(TargetPlayer.transform.position.x,thisTransform.position.x)){
+		if(NearDistance>=MathUtil.Distance(TargetPlayer.transform.position.x,thisTransform.position.x)){
 			GoPoint=thisTransform.position;
 			//看向正確方向			
 			tre.Set(thisTransform);

@@ -28,7 +28,7 @@ public class IfDestroyThrow : MonoBehaviour
   private void OnDestroy()
   {
     // Spawning happens only during play, which skips scene unloads and other states.
-    if (!GameManager.The || GameManager.The.aState != GameManager.State.Play)
+    if (!GameManager.The || GameManager.The.aState != GameManager.State.GameWorld)
     {
       return;
     }

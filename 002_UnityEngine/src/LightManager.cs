@@ -60,7 +60,7 @@ public class LightManager : MonoBehaviour
     foreach (var item in lightInSameScene)
     {
       // Only horizontal distance counts.
-      item.enabled = vc.Distance(item.transform.position.x, Player.active.transform.position.x) <= turnOnLightDistance;
+      item.enabled = MathUtil.Distance(item.transform.position.x, Player.active.transform.position.x) <= turnOnLightDistance;
     }
   }
   /// <summary>

@@ -58,7 +58,7 @@ public class Lucy : MonoBehaviour
     {
       case Mode.follow:
         // Moves only past nearDistance, so she stops beside the player and does not overlap.
-        if (vc.Distance(this.player.transform.position.x, this.transform.position.x) > nearDistance)
+        if (MathUtil.Distance(this.player.transform.position.x, this.transform.position.x) > nearDistance)
         {
           moving = true;
           animator.Play("LUCY-WALK");
@@ -84,7 +84,7 @@ public class Lucy : MonoBehaviour
 
       case Mode.target:
         // Needs an exact x match. MoveTowards does reach the target, so the else branch does fire.
-        if (vc.Distance(Target.transform.position.x, this.transform.position.x) > 0)
+        if (MathUtil.Distance(Target.transform.position.x, this.transform.position.x) > 0)
         {
           moving = true;
           animator.Play("LUCY-WALK");

@@ -30,7 +30,7 @@ public class MapBlock : MonoBehaviour
   {
     type++;
     // Clicking cycles through the four types, so 3 goes back to 0.
-    type = vc.Ring(type, 0, 3);
+    type = MathUtil.Ring(type, 0, 3);
     this.setColorByIndex();
   }
 
@@ -42,7 +42,7 @@ public class MapBlock : MonoBehaviour
   public void setNormalTypeByIndex(int i)
   {
     this.type = i;
-    this.type = vc.Ring(this.type, 0, 3);
+    this.type = MathUtil.Ring(this.type, 0, 3);
   }
   /// <summary>
   /// Only the color changes, and type keeps its value. isPath reads that color.

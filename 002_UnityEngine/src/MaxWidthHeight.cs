@@ -63,11 +63,11 @@ public class MaxWidthHeight : MonoBehaviour
   /// </summary>
   private void fit()
   {
-    safe.SafeStart();
+    LoopGuard.SafeStart();
     while (rectTransform.sizeDelta.x * mScale.x > Screen.width)
     {
       toFit = true;
-      safe.LoopNoToLarge();
+      LoopGuard.LoopNoToLarge();
 
       // x is always set from y, so both axes stay equal.
       mScale.x = mScale.y -= 0.01f;

@@ -30,7 +30,7 @@ public class OneByOneTextShower : BGWBase {
 	// Update is called once per frame
 	void Update () {
 
-        Index+=t.delta*ShowWordPerTime;
+        Index+=GameTime.delta*ShowWordPerTime;
 
         // Index is clamped so that Substring never goes past the end; Over is true only after the
         // whole text is shown.

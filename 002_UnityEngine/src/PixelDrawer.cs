@@ -47,8 +47,8 @@ public class PixelDrawer {
     public void DrawImage (float x, float y, Color[] imgArr, Texture2D image) {
         int iX = (int) (x - image.width / 2);
         int iY = (int) (y - image.height / 2);
-        int Width = vc.LockBig (image.width, texture.width);
-        int Height = vc.LockBig (image.height, texture.height);
+        int Width = MathUtil.LockBig (image.width, texture.width);
+        int Height = MathUtil.LockBig (image.height, texture.height);
         for (int mY = iY; mY < Height + iY; mY++) {
             for (int mX = iX; mX < Width + iX; mX++) {
                 int imgX = mX - iX;
@@ -131,7 +131,7 @@ public class PixelDrawer {
         // When the incoming alpha is at least the existing alpha, the old colour is dropped
         // entirely. Otherwise it is scaled by the alpha difference and added to c weighted by its
         // own alpha.
-        mC = mC * vc.MinIsZero (mC.a - c.a) + c * c.a;
+        mC = mC * MathUtil.MinIsZero (mC.a - c.a) + c * c.a;
         SetDot (ix, iy, mC);
     }
     public void DrawPolyLine (params Vector2[] poly) {
@@ -254,9 +254,9 @@ public class PixelDrawer {
         if (yMin == float.PositiveInfinity || yMax == 0)
             return;
 
-        safe.SafeStart();
+        LoopGuard.SafeStart();
         for (int i = intYMin; i <= intYMax; i++) {
-            safe.LoopNoToLarge();
+            LoopGuard.LoopNoToLarge();
             int count = 0;
             xstack.Clear();
             //填充内部
@@ -328,7 +328,7 @@ public class PixelDrawer {
         if (x1 == x2 && y1 == y2) return;
         var start = new Vector2 (x1, y1);
         var vector = new Vector2 (x2, y2) - start;
-        float count = Mathf.Max (vc.Abs (vector.x), vc.Abs (vector.y));
+        float count = Mathf.Max (MathUtil.Abs (vector.x), MathUtil.Abs (vector.y));
         // Example: from (0,0) to (4,2) count is 4, each step is (1,0.5), and the visited points
         // are (1,0.5), (2,1), (3,1.5), (4,2).
         Vector2 xy = vector / count;
@@ -341,7 +341,7 @@ public class PixelDrawer {
         if (x1 == x2 && y1 == y2) return;
         Vector2 start = new Vector2 (x1, y1);
         Vector2 vector = new Vector2 (x2, y2) - start;
-        float count = Mathf.Max (vc.Abs (vector.x), vc.Abs (vector.y));
+        float count = Mathf.Max (MathUtil.Abs (vector.x), MathUtil.Abs (vector.y));
         Vector2 subvector = vector / count;
         for (int i = 0; i < count; i++) {
             start += subvector;

@@ -327,7 +327,7 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
             separatePlayerControl.LoseOil();
         playersWithSeperate.Remove(separatePlayerControl);
         Destroy(SeparateReal);
-        CameraMove.trySetPlayerControlTarget(aCameraMove, this);
+        WellCamera.trySetPlayerControlTarget(aCameraMove, this);
         separateMode = SeparateMode.none;
         nowSeparateDownTimer = 0;
         pressSeparate = false;
@@ -419,7 +419,7 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
         {
             if (aState == State.Normal || aState == State.Lying || aState == State.CarryObject || aState == State.Hide)
             {
-                if (Controllable && IgnoreSurveyTimer.Trigger() && HP.V > 0 && GameManager.The.aState == GameManager.State.Normal)
+                if (Controllable && IgnoreSurveyTimer.Trigger() && HP.V > 0 && GameManager.The.aState == GameManager.State.GameWorld)
                 {
                     return !GameManager.The.aUIHandle.IsChanging;
                 }
@@ -872,7 +872,7 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
                     AimAngleIndex++;
                 // The index is clamped to 0..5, so up/down input never reaches the squat index -1
                 // here. Squat aiming is entered only when aim mode is toggled while squatting.
-                AimAngleIndex = vc.Lock(AimAngleIndex, 0, 5);
+                AimAngleIndex = MathUtil.Lock(AimAngleIndex, 0, 5);
             }
 
             //子彈和彈夾
@@ -1419,7 +1419,7 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
                 float rollX = Mathf.MoveTowards(tre.xPos, rollPosition.x, RollSpeed * GameTimer.DeltaTime);
                 playerRigidbody2D.MovePosition(new Vector2(rollX, playerRigidbody2D.position.y));
                 playerRigidbody2D.velocity = new Vector2(playerRigidbody2D.velocity.x,
-                    vc.LockBig(playerRigidbody2D.velocity.y, 0)
+                    MathUtil.LockBig(playerRigidbody2D.velocity.y, 0)
                     );
                 transform.localScale = BeforRollScale;
             }
@@ -1867,7 +1867,7 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
         SeparateReal.transform.position = transform.position;
         SeparateReal.transform.localScale = transform.localScale;
         separatePlayerControl.aThreePartAniamtorController.SetFullState("stand");
-        CameraMove.trySetPlayerControlTarget(aCameraMove, separatePlayerControl);
+        WellCamera.trySetPlayerControlTarget(aCameraMove, separatePlayerControl);
         aThreePartAniamtorController.SetFullState("stand");
         Controllable = false;
         separateMode = SeparateMode.separate;
@@ -1897,7 +1897,7 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
 
     public void OnTriggerStay2D(Collider2D collision)
     {
-        if (GameManager.The.aState == GameManager.State.Normal)
+        if (GameManager.The.aState == GameManager.State.GameWorld)
         {
             // The TalkTrigger lookup is cached per collider, including null results.
             if (!cToTalk.ContainsKey(collision)) cToTalk[collision] = collision.GetComponent<TalkTrigger>();
@@ -2085,12 +2085,12 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
                 separatePlayerControl.separateMode = mainPlayerControl.separateMode = SeparateMode.separate;
                 if (Controllable)
                 {
-                    CameraMove.trySetPlayerControlTarget(aCameraMove, mainPlayerControl);
+                    WellCamera.trySetPlayerControlTarget(aCameraMove, mainPlayerControl);
                     nightVisionHandle.Close();
                 }
                 else
                 {
-                    CameraMove.trySetPlayerControlTarget(aCameraMove, separatePlayerControl);
+                    WellCamera.trySetPlayerControlTarget(aCameraMove, separatePlayerControl);
                     nightVisionHandle.Open();
                 }
                 nowSeparateDownTimer = 0;

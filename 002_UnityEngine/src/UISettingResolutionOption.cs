@@ -44,7 +44,7 @@ public class UISettingResolutionOption : UISettingOption {
         foreach (Resolution resolution in resolutionz) {
             // Each mode's width/height ratio is compared with 16:9 (about 1.778); 1920x1080 gives
             // that ratio exactly.
-            if (vc.Distance(resolution.width / (float)resolution.height, 16f/9f) < 0.1f) {
+            if (MathUtil.Distance(resolution.width / (float)resolution.height, 16f/9f) < 0.1f) {
                 Valuez.Add (resolution);
             }
         }

@@ -41,7 +41,7 @@ public class flow : MonoBehaviour
     }
     /// <summary>
     /// Runs the current command once per frame. A command that does not call NextWork stays current
-    /// and runs again next frame, adding t.delta to WorkedTime. For example "wait,2" repeats until
+    /// and runs again next frame, adding GameTime.delta to WorkedTime. For example "wait,2" repeats until
     /// WorkedTime reaches 2 seconds.
     /// </summary>
     public void DoWork()
@@ -53,7 +53,7 @@ public class flow : MonoBehaviour
         // per step.
         if (InitialEvent)
         {
-            print(string.Format("事件:[{0}] 開始執行,遊戲時間[{1}]", WorkString, t.total.ToString("0.00")));
+            print(string.Format("事件:[{0}] 開始執行,遊戲時間[{1}]", WorkString, GameTime.total.ToString("0.00")));
         }
         switch (w1)
         {
@@ -158,7 +158,7 @@ public class flow : MonoBehaviour
         // following frame.
         if (ToNextWork)
         {
-            print(string.Format("事件:[{0}] 已經結束,遊戲時間[{1}],事件耗時[{2}]", NowWorkEvent, t.total.ToString("0.0"), WorkedTime.ToString("0.00")));
+            print(string.Format("事件:[{0}] 已經結束,遊戲時間[{1}],事件耗時[{2}]", NowWorkEvent, GameTime.total.ToString("0.0"), WorkedTime.ToString("0.00")));
             DoingIndex += 1;
             WorkedTime = 0;
             InitialEvent = true;
@@ -185,7 +185,7 @@ public class flow : MonoBehaviour
         }
         else
         {
-            WorkedTime += t.delta;
+            WorkedTime += GameTime.delta;
             InitialEvent = false;
         }
     }

@@ -404,6 +404,27 @@ namespace UnityEngine
             return t.Assembly == engineAssembly || t.IsDefined(typeof(SerializableAttribute), false);
         }
 
+        // As Unity's serializer leaves them: no serialized string, array, list or serializable class is null.
+        internal static void FillSerializedDefaults(object target, int depth = 0)
+        {
+            if (depth > 7) return;
+            for (var t = target.GetType(); t != null && t.Assembly != engineAssembly; t = t.BaseType)
+                foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (!Serialized(f) || f.GetValue(target) != null) continue;
+                    var ft = f.FieldType;
+                    if (ft == typeof(string)) f.SetValue(target, "");
+                    else if (ft.IsArray) f.SetValue(target, Array.CreateInstance(ft.GetElementType(), 0));
+                    else if (ft.IsGenericType && ft.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(target, Activator.CreateInstance(ft));
+                    else if (!typeof(Object).IsAssignableFrom(ft) && ft.IsClass && ft.GetConstructor(Type.EmptyTypes) != null)
+                    {
+                        var value = Activator.CreateInstance(ft);
+                        f.SetValue(target, value);
+                        FillSerializedDefaults(value, depth + 1);
+                    }
+                }
+        }
+
         static readonly HashSet<string> engineState = new HashSet<string> { "go", "destroyed", "id", "awoken", "running", "started", "parentTransform", "children" };
 
         static void CopyFields(object src, object dst, Dictionary<Object, Object> map, int depth = 0)
@@ -526,7 +547,6 @@ namespace UnityEngine
         }
 
         // ---- the frame ----
-        public static event Action<float> PhysicsStep;
         static readonly List<Action> nextFrame = new List<Action>();
 
         // Runs the action at the start of the next frame, as an outside service answering later would.
@@ -551,7 +571,7 @@ namespace UnityEngine
             }
             list = components.OfType<MonoBehaviour>().Where(m => m.started).ToList();
             foreach (var mb in list) if (mb.running) CallMessage(mb, "FixedUpdate");
-            PhysicsStep?.Invoke(Time.deltaTime);
+            Physics2D.Simulate(Time.deltaTime);
             foreach (var mb in list) if (mb.running) CallMessage(mb, "Update");
             RunInvokes();
             RunCoroutines(false);
@@ -580,8 +600,7 @@ namespace UnityEngine
             Time.ResetClock();
             Screen.Reset();
             Input.BeginFrame(); Input.BeginFrame();
-            ResetHook?.Invoke();
+            Physics2D.ResetState();
         }
-        internal static event Action ResetHook;
     }
 }

@@ -53,6 +53,7 @@ namespace UnityEngine
             if (type == typeof(RectTransform) && !(components[0] is RectTransform)) return ToRectTransform();
             var c = (Component)Activator.CreateInstance(type, true);
             c.go = this;
+            EngineHost.FillSerializedDefaults(c);
             components.Add(c);
             EngineHost.Register(c);
             EngineHost.Refresh(c);

@@ -76,7 +76,8 @@ namespace UnityEngine
                 case "Fire2": return new[] { KeyCode.LeftAlt, KeyCode.Mouse1 };
                 case "Fire3": return new[] { KeyCode.LeftShift, KeyCode.Mouse2 };
             }
-            throw new ArgumentException("Input Button " + buttonName + " is not setup.");
+            // The project's input settings name further buttons after the key they stand for ("e", "space").
+            return new[] { KeyFromName(buttonName) };
         }
         public static bool GetButton(string buttonName) { foreach (var k in ButtonKeys(buttonName)) if (GetKey(k)) return true; return false; }
         public static bool GetButtonDown(string buttonName) { foreach (var k in ButtonKeys(buttonName)) if (GetKeyDown(k)) return true; return false; }

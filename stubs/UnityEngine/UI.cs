@@ -1,4 +1,5 @@
 // Stand-in for Unity's uGUI (UnityEngine.UI): plain, the graphics keep their values and draw nothing.
+using System.Collections.Generic;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.EventSystems
@@ -129,4 +130,192 @@ namespace UnityEngine
 {
     public class Font : Object { }
     public class Canvas : Behaviour { }
+}
+
+namespace UnityEngine.UI
+{
+    // The vertex lists a Graphic builds and mesh effects change; plain: nothing is drawn.
+    public class VertexHelper : System.IDisposable
+    {
+        static readonly Vector3 defaultNormal = Vector3.back;
+        static readonly Vector4 defaultTangent = new Vector4(1f, 0f, 0f, -1f);
+        List<Vector3> positions = new List<Vector3>(), normals = new List<Vector3>();
+        List<Color32> colors = new List<Color32>();
+        List<Vector4> uv0s = new List<Vector4>(), uv1s = new List<Vector4>(), tangents = new List<Vector4>();
+        List<int> indices = new List<int>();
+
+        public VertexHelper() { }
+        public VertexHelper(Mesh m)
+        {
+            positions.AddRange(m.vertices);
+            var c = m.colors32; var uv = m.uv; var n = m.normals; var t = m.tangents;
+            for (int i = 0; i < positions.Count; i++)
+            {
+                colors.Add(i < c.Length ? c[i] : new Color32(255, 255, 255, 255));
+                uv0s.Add(i < uv.Length ? (Vector4)uv[i] : Vector4.zero);
+                uv1s.Add(Vector4.zero);
+                normals.Add(i < n.Length ? n[i] : defaultNormal);
+                tangents.Add(i < t.Length ? t[i] : defaultTangent);
+            }
+            indices.AddRange(m.triangles);
+        }
+
+        public int currentVertCount { get { return positions.Count; } }
+        public int currentIndexCount { get { return indices.Count; } }
+
+        public void Clear()
+        {
+            positions.Clear(); normals.Clear(); colors.Clear(); uv0s.Clear(); uv1s.Clear(); tangents.Clear(); indices.Clear();
+        }
+        public void Dispose() { Clear(); }
+
+        public void PopulateUIVertex(ref UIVertex vertex, int i)
+        {
+            vertex.position = positions[i]; vertex.color = colors[i]; vertex.uv0 = uv0s[i]; vertex.uv1 = uv1s[i];
+            vertex.normal = normals[i]; vertex.tangent = tangents[i];
+        }
+        public void SetUIVertex(UIVertex vertex, int i)
+        {
+            positions[i] = vertex.position; colors[i] = vertex.color; uv0s[i] = vertex.uv0; uv1s[i] = vertex.uv1;
+            normals[i] = vertex.normal; tangents[i] = vertex.tangent;
+        }
+
+        public void AddVert(Vector3 position, Color32 color, Vector4 uv0, Vector4 uv1, Vector3 normal, Vector4 tangent)
+        {
+            positions.Add(position); colors.Add(color); uv0s.Add(uv0); uv1s.Add(uv1); normals.Add(normal); tangents.Add(tangent);
+        }
+        public void AddVert(Vector3 position, Color32 color, Vector4 uv0) { AddVert(position, color, uv0, Vector4.zero, defaultNormal, defaultTangent); }
+        public void AddVert(UIVertex v) { AddVert(v.position, v.color, v.uv0, v.uv1, v.normal, v.tangent); }
+        public void AddTriangle(int idx0, int idx1, int idx2) { indices.Add(idx0); indices.Add(idx1); indices.Add(idx2); }
+
+        // As in Unity, the stream replaces what the helper held: one vertex per stream entry, indexed in order.
+        public void AddUIVertexTriangleStream(List<UIVertex> verts)
+        {
+            if (verts == null) return;
+            Clear();
+            for (int i = 0; i < verts.Count; i++) { AddVert(verts[i]); indices.Add(i); }
+        }
+
+        // Gives back the triangle stream: one vertex per index.
+        public void GetUIVertexStream(List<UIVertex> stream)
+        {
+            if (stream == null) return;
+            stream.Clear();
+            foreach (var i in indices)
+            {
+                var v = new UIVertex();
+                PopulateUIVertex(ref v, i);
+                stream.Add(v);
+            }
+        }
+
+        public void FillMesh(Mesh mesh)
+        {
+            mesh.Clear();
+            if (positions.Count >= 65000) throw new System.ArgumentException("Mesh can not have more than 65000 vertices");
+            mesh.vertices = positions.ToArray();
+            mesh.colors32 = colors.ToArray();
+            mesh.uv = uv0s.ConvertAll(u => (Vector2)u).ToArray();
+            mesh.normals = normals.ToArray();
+            mesh.tangents = tangents.ToArray();
+            mesh.triangles = indices.ToArray();
+            mesh.RecalculateBounds();
+        }
+    }
+
+    public interface IMeshModifier
+    {
+        void ModifyMesh(Mesh mesh);
+        void ModifyMesh(VertexHelper verts);
+    }
+
+    public abstract class BaseMeshEffect : UIBehaviour, IMeshModifier
+    {
+        public Graphic graphic { get { return GetComponent<Graphic>(); } }
+        public virtual void ModifyMesh(Mesh mesh)
+        {
+            using (var vh = new VertexHelper(mesh)) { ModifyMesh(vh); vh.FillMesh(mesh); }
+        }
+        public abstract void ModifyMesh(VertexHelper vh);
+    }
+
+    public class Slider : Selectable
+    {
+        [System.Serializable] public class SliderEvent : Events.UnityEvent<float> { }
+        float m_MinValue, m_MaxValue = 1f, m_Value;
+        bool m_WholeNumbers;
+        public SliderEvent onValueChanged = new SliderEvent();
+
+        public float minValue { get { return m_MinValue; } set { if (m_MinValue == value) return; m_MinValue = value; Set(m_Value); } }
+        public float maxValue { get { return m_MaxValue; } set { if (m_MaxValue == value) return; m_MaxValue = value; Set(m_Value); } }
+        public bool wholeNumbers { get { return m_WholeNumbers; } set { if (m_WholeNumbers == value) return; m_WholeNumbers = value; Set(m_Value); } }
+        public virtual float value { get { return m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; } set { Set(value); } }
+        public float normalizedValue
+        {
+            get { return Mathf.Approximately(minValue, maxValue) ? 0f : Mathf.InverseLerp(minValue, maxValue, value); }
+            set { this.value = Mathf.Lerp(minValue, maxValue, value); }
+        }
+        public virtual void SetValueWithoutNotify(float input) { Set(input, false); }
+
+        // Clamped to minValue..maxValue (rounded with wholeNumbers); onValueChanged only when it changes.
+        protected virtual void Set(float input, bool sendCallback = true)
+        {
+            float v = Mathf.Clamp(input, m_MinValue, m_MaxValue);
+            if (m_WholeNumbers) v = Mathf.Round(v);
+            if (m_Value == v) return;
+            m_Value = v;
+            if (sendCallback) onValueChanged.Invoke(v);
+        }
+    }
+
+    public class Dropdown : Selectable
+    {
+        [System.Serializable]
+        public class OptionData
+        {
+            public string text;
+            public Sprite image;
+            public OptionData() { }
+            public OptionData(string text) { this.text = text; }
+            public OptionData(string text, Sprite image) { this.text = text; this.image = image; }
+        }
+        [System.Serializable] public class DropdownEvent : Events.UnityEvent<int> { }
+
+        List<OptionData> m_Options = new List<OptionData>();
+        int m_Value;
+        public Text captionText;
+        public Image captionImage;
+        public DropdownEvent onValueChanged = new DropdownEvent();
+
+        public List<OptionData> options { get { return m_Options; } set { m_Options = value; RefreshShownValue(); } }
+        public int value { get { return m_Value; } set { Set(value); } }
+        public void SetValueWithoutNotify(int input) { Set(input, false); }
+
+        // As Unity: nothing happens for the same value or with no options; otherwise clamped, shown and reported.
+        void Set(int v, bool sendCallback = true)
+        {
+            if (v == m_Value || m_Options.Count == 0) return;
+            m_Value = Mathf.Clamp(v, 0, m_Options.Count - 1);
+            RefreshShownValue();
+            if (sendCallback) onValueChanged.Invoke(m_Value);
+        }
+
+        protected override void Start() { RefreshShownValue(); }
+
+        public void RefreshShownValue()
+        {
+            var data = m_Options.Count > 0 ? m_Options[Mathf.Clamp(m_Value, 0, m_Options.Count - 1)] : null;
+            if (captionText) captionText.text = data != null && data.text != null ? data.text : "";
+            if (captionImage) { captionImage.sprite = data?.image; captionImage.enabled = captionImage.sprite != null; }
+        }
+
+        public void AddOptions(List<OptionData> options) { m_Options.AddRange(options); RefreshShownValue(); }
+        public void AddOptions(List<string> options) { foreach (var s in options) m_Options.Add(new OptionData(s)); RefreshShownValue(); }
+        public void ClearOptions() { m_Options.Clear(); m_Value = 0; RefreshShownValue(); }
+    }
+
+    public class LayoutRebuilder
+    {
+        public static void ForceRebuildLayoutImmediate(RectTransform layoutRoot) { }
+    }
 }
