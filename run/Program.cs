@@ -35,7 +35,7 @@ public static class Program
         {
             case "key": Hold(Key(words[1]), 1); break;
             case "hold": Hold(Key(words[1]), int.Parse(words[2])); break;
-            case "wait": EngineHost.Seconds(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture)); break;
+            case "wait": Frames(Mathf.CeilToInt(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture) / EngineHost.FrameStep - 1e-4f)); break;
             case "click": Click(string.Join(" ", words.Skip(1))); break;
             case "screen": Screen(); break;
             case "quit": Application.Quit(); break;
@@ -52,9 +52,20 @@ public static class Program
     static void Hold(KeyCode key, int frames)
     {
         EngineHost.HeldKeys.Add(key);
-        EngineHost.Frames(frames);
+        Frames(frames);
         EngineHost.HeldKeys.Remove(key);
         EngineHost.Frame();
+    }
+
+    // Frames run a few times faster than real time, so that answers from outside (a local web server)
+    // arrive while the game waits for them.
+    static void Frames(int count)
+    {
+        for (int i = 0; i < count && !EngineHost.QuitRequested; i++)
+        {
+            EngineHost.Frame();
+            System.Threading.Thread.Sleep(2);
+        }
     }
 
     static void Click(string name)
