@@ -1,6 +1,7 @@
 // The start of the game on the engine stand-in: registers the scenes, loads scene 0 (or the one asked
 // for) and drives frames from the commands read on standard input, one a line:
-//   key <k> | hold <k> <frames> | click <button object> | wait <seconds> | screen | quit
+//   key <k> | hold <k> <frames> | click <button object> | touch <object> <frames> | slide <slider object> <value>
+//   | wait <seconds> | screen | quit
 using System;
 using System.Linq;
 using UnityEngine;
@@ -37,6 +38,8 @@ public static class Program
             case "hold": Hold(Key(words[1]), int.Parse(words[2])); break;
             case "wait": EngineHost.Seconds(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture)); break;
             case "click": Click(string.Join(" ", words.Skip(1))); break;
+            case "touch": Touch(words[1], int.Parse(words[2])); break;
+            case "slide": Slide(words[1], float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture)); break;
             case "screen": Screen(); break;
             case "quit": Application.Quit(); break;
             default: Console.WriteLine("unknown command: " + words[0]); break;
@@ -66,6 +69,28 @@ public static class Program
         EngineHost.Frame();
     }
 
+    // A finger on the object for some frames: its pointer-down handlers, then its pointer-up handlers.
+    static void Touch(string name, int frames)
+    {
+        var go = GameObject.Find(name);
+        if (!go) { Console.WriteLine("no active object named " + name); return; }
+        var data = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current);
+        foreach (var h in go.GetComponents<MonoBehaviour>().OfType<UnityEngine.EventSystems.IPointerDownHandler>()) h.OnPointerDown(data);
+        EngineHost.Frames(frames);
+        foreach (var h in go.GetComponents<MonoBehaviour>().OfType<UnityEngine.EventSystems.IPointerUpHandler>()) h.OnPointerUp(data);
+        EngineHost.Frame();
+    }
+
+    // Drags a slider to the value.
+    static void Slide(string name, float value)
+    {
+        var go = GameObject.Find(name);
+        var slider = go ? go.GetComponent<Slider>() : null;
+        if (slider == null) { Console.WriteLine("no active slider named " + name); return; }
+        slider.value = value;
+        EngineHost.Frame();
+    }
+
     static void Screen()
     {
         foreach (var root in UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects()
@@ -80,7 +105,19 @@ public static class Program
         var image = t.GetComponent<Image>();
         var parts = "";
         if (text != null && text.enabled) parts += " text=\"" + text.text.Replace("\n", "\\n") + "\"";
-        if (image != null && image.enabled && image.sprite != null) parts += " image=" + image.sprite.name;
+        if (image != null && image.enabled && image.sprite != null && image.color.a > 0) parts += " image=" + image.sprite.name;
+        var sprite = t.GetComponent<SpriteRenderer>();
+        if (sprite != null && sprite.enabled && sprite.sprite != null)
+            parts += " sprite=" + sprite.sprite.name + " at (" + t.position.x.ToString("0.##") + ", " + t.position.y.ToString("0.##") + ")" + (t.lossyScale.x < 0 ? " facing left" : "");
+        var light = t.GetComponent<Light>();
+        if (light != null && light.enabled) parts += " light=" + light.intensity.ToString("0.##");
+        var camera = t.GetComponent<Camera>();
+        if (camera != null && camera.enabled) parts += " camera at (" + t.position.x.ToString("0.##") + ", " + t.position.y.ToString("0.##") + ")";
+        var animator = t.GetComponent<Animator>();
+        var state = animator != null ? animator.states.Find(x => animator.GetCurrentAnimatorStateInfo(0).IsName(x.name)) : null;
+        if (state != null) parts += " state=" + state.name + (animator.enabled ? "" : " (stopped)");
+        foreach (var source in t.GetComponents<AudioSource>())
+            if (source.isPlaying && source.clip != null) parts += " playing=" + source.clip.name;
         if (parts.Length > 0) Console.WriteLine("  " + path + parts);
         foreach (Transform child in t) Show(child, path + "/" + child.name);
     }

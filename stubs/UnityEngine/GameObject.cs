@@ -47,9 +47,10 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)
         {
+            // A required type that is not a component (the joystick asset names Rect) is passed over.
             foreach (RequireComponent req in type.GetCustomAttributes(typeof(RequireComponent), true))
                 foreach (var need in new[] { req.m_Type0, req.m_Type1, req.m_Type2 })
-                    if (need != null && GetComponent(need) == null) AddComponent(need);
+                    if (need != null && typeof(Component).IsAssignableFrom(need) && GetComponent(need) == null) AddComponent(need);
             if (type == typeof(RectTransform) && !(components[0] is RectTransform)) return ToRectTransform();
             var c = (Component)Activator.CreateInstance(type, true);
             c.go = this;
