@@ -68,6 +68,7 @@ public static class Program
 
     static void Screen()
     {
+        Console.WriteLine("  [display " + UnityEngine.Screen.width + "x" + UnityEngine.Screen.height + (UnityEngine.Screen.fullScreen ? " full screen" : " windowed") + ", volume " + AudioListener.volume + "]");
         foreach (var root in UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects()
                      .Concat(UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).Select(t => t.gameObject)).Distinct())
             Show(root.transform, root.name);
@@ -80,7 +81,7 @@ public static class Program
         var image = t.GetComponent<Image>();
         var parts = "";
         if (text != null && text.enabled) parts += " text=\"" + text.text.Replace("\n", "\\n") + "\"";
-        if (image != null && image.enabled && image.sprite != null) parts += " image=" + image.sprite.name;
+        if (image != null && image.enabled && image.sprite != null) parts += " image=" + (image.sprite.name.Length > 0 ? image.sprite.name : "(" + image.sprite.rect.width + "x" + image.sprite.rect.height + ")");
         if (parts.Length > 0) Console.WriteLine("  " + path + parts);
         foreach (Transform child in t) Show(child, path + "/" + child.name);
     }

@@ -7,7 +7,7 @@ public class BootTests : EngineTest
 {
     // SystemSettingz loads when the class is first used, once a run: its static constructor is run again,
     // as a new run of the game would.
-    static unsafe void ReloadSettings()
+    internal static unsafe void ReloadSettings()
     {
         ((delegate*<void>)typeof(SystemSettingz).TypeInitializer.MethodHandle.GetFunctionPointer())();
     }

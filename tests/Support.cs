@@ -14,6 +14,7 @@ public abstract class EngineTest : IDisposable
     {
         Environment.SetEnvironmentVariable("UNITY_PERSISTENT_DATA_PATH", DataPath);
         Environment.SetEnvironmentVariable("UNITY_WEB_BASE", null);
+        Environment.SetEnvironmentVariable("UNITY_RESOURCES_PATH", null);
         EngineHost.Reset();
         UnityEngine.Purchasing.StandInStore.Reset();
         UnityEngine.Advertisements.Advertisement.StandInReset();

@@ -79,8 +79,9 @@ public class Options : MonoBehaviour
     void SetupValueToUI()
     {
         FullScreenOption.IsOpen = SystemSettingz.FullScreen = Screen.fullScreen;
-        // SetByNear picks the closest available step to the stored value.
-        VolumeOption.SetByNear(SystemSettingz.Volume * 100);
+        // SetByNear picks the first step at or above the stored value, rounded so that a float
+        // product such as 0.6f * 100 = 60.000004 still picks 60.
+        VolumeOption.SetByNear(Mathf.Round(SystemSettingz.Volume * 100));
         ResolutionOption.trySet(SystemSettingz.resolution);
     }
 

@@ -570,14 +570,16 @@ namespace UnityEngine
                     if (mb.running && !mb.started) { mb.started = true; CallMessage(mb, "Start"); }
             }
             list = components.OfType<MonoBehaviour>().Where(m => m.started).ToList();
-            foreach (var mb in list) if (mb.running) CallMessage(mb, "FixedUpdate");
+            // Each pass calls the behaviours enabled when it begins: one enabled during a pass waits
+            // for the next pass, as Unity adds it to its lists then.
+            foreach (var mb in list.Where(m => m.running).ToList()) if (mb.running) CallMessage(mb, "FixedUpdate");
             Physics2D.Simulate(Time.deltaTime);
-            foreach (var mb in list) if (mb.running) CallMessage(mb, "Update");
+            foreach (var mb in list.Where(m => m.running).ToList()) if (mb.running) CallMessage(mb, "Update");
             RunInvokes();
             RunCoroutines(false);
             foreach (var c in components.ToArray())
                 if (!c.destroyed && c.go.activeInHierarchy && !(c is Behaviour b && !b.enabled)) c.EngineTick(Time.deltaTime, Time.unscaledDeltaTime);
-            foreach (var mb in list) if (mb.running) CallMessage(mb, "LateUpdate");
+            foreach (var mb in list.Where(m => m.running).ToList()) if (mb.running) CallMessage(mb, "LateUpdate");
             RunCoroutines(true);
             RunDestroys();
             RunSceneLoads();
