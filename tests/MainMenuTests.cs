@@ -261,7 +261,6 @@ public class MainMenuTests : EngineTest, IDisposable
         Launch();
         Press(KeyCode.S);
         Press(KeyCode.E);
-        var options = handle.Options.GetComponent<Options>();
         Press(KeyCode.D);
         Press(KeyCode.S);
         Press(KeyCode.D, 2);
@@ -283,7 +282,7 @@ public class MainMenuTests : EngineTest, IDisposable
         Assert.Equal(0.6f, AudioListener.volume, 3);
         Press(KeyCode.S);
         Press(KeyCode.E);
-        options = handle.Options.GetComponent<Options>();
+        var options = handle.Options.GetComponent<Options>();
         Assert.Equal("60", options.VolumeOption.ValueText.text);
         Assert.Equal("1280x720(60fps)", options.ResolutionOption.ValueText.text);
 
