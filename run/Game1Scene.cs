@@ -20,9 +20,6 @@ public static partial class Scenes
         Add<GameTimer>("GameTimer");
         Add<Sound>("Sound");
         Add<BGM_Manager>("BGM_Manager");
-        // The story panels, shown by the story system only.
-        var avg = Add<ManyAvgManager>("ManyAvgManager");
-        foreach (var panel in new[] { "avg-big", "avg-down", "avg-up" }) Page(panel, avg.transform).AddComponent<AVGSystem>();
         var lights = Add<LightManager>("LightManager");
         lights.globalLight = Add<Light>("global-light");
         lights.turnOnLightDistance = 5;
@@ -108,6 +105,8 @@ public static partial class Scenes
         var random = Add<RandomTip>("tip", tip.transform);
         random.aText = random.gameObject.AddComponent<Text>();
         random.Tipz = new[] { "Lucy follows you through every door.", "Some doors need a key.", "Press pause to set the brightness." };
+
+        EpisodeStory(room1, room2, canvas, system, DialogueBoxes(canvas, true));
 
         var debug = Add<DEBUG_Game1>("DEBUG_Game1", canvas);
         debug.a9ToA10 = door23;

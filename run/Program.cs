@@ -117,6 +117,7 @@ public static class Program
         var image = t.GetComponent<Image>();
         var parts = "";
         if (text != null && text.enabled) parts += " text=\"" + text.text.Replace("\n", "\\n") + "\"";
+        if (text != null && text.enabled && t.localPosition != Vector3.zero) parts += " at (" + t.localPosition.x.ToString("0.##") + ", " + t.localPosition.y.ToString("0.##") + ")";
         if (image != null && image.enabled && image.sprite != null && image.color.a > 0) parts += " image=" + (image.sprite.name.Length > 0 ? image.sprite.name : "(" + image.sprite.rect.width + "x" + image.sprite.rect.height + ")");
         var sprite = t.GetComponent<SpriteRenderer>();
         if (sprite != null && sprite.enabled && sprite.sprite != null)
@@ -131,6 +132,22 @@ public static class Program
         foreach (var source in t.GetComponents<AudioSource>())
             if (source.isPlaying && source.clip != null) parts += " playing=" + source.clip.name;
         if (parts.Length > 0) Console.WriteLine("  " + path + parts);
-        foreach (Transform child in t) Show(child, path + "/" + child.name);
+        var kids = t.Cast<Transform>().ToList();
+        for (int i = 0; i < kids.Count; i++)
+        {
+            // A run of text objects of one name (a story box types one object a character) is one line,
+            // with {colour size style} wherever the style changes.
+            int j = i;
+            string joined = "", style = "#FFFFFF 14 Normal";
+            for (Text c; j < kids.Count && kids[j].name == kids[i].name && kids[j].gameObject.activeInHierarchy && kids[j].GetComponent<Image>() == null
+                     && (c = kids[j].GetComponent<Text>()) != null && c.enabled; j++)
+            {
+                string s = "#" + ColorUtility.ToHtmlStringRGB(c.color) + " " + c.fontSize + " " + c.fontStyle;
+                joined += (s != style ? "{" + s + "}" : "") + c.text.Replace("\n", "\\n");
+                style = s;
+            }
+            if (j - i > 1) { Console.WriteLine("  " + path + "/" + kids[i].name + " x" + (j - i) + " text=\"" + joined + "\""); i = j - 1; }
+            else Show(kids[i], path + "/" + kids[i].name);
+        }
     }
 }

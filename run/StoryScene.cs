@@ -1,0 +1,145 @@
+// What the scenes hold for the story: the dialogue boxes under ManyAvgManager (text, portraits, choice
+// boxes), typewriter text boxes, and the episode's story objects (talk triggers, the radio, the letter,
+// the ending page with its flow and buttons).
+using UnityEngine;
+using UnityEngine.UI;
+
+public static partial class Scenes
+{
+    // The three dialogue panels: big (shared), down (player 0), up (player 1). bigActive: the panel is
+    // active when the scene starts, so that its Start hides the box before the first story.
+    public static ManyAvgManager DialogueBoxes(Transform canvas, bool bigActive)
+    {
+        var manager = Add<ManyAvgManager>("ManyAvgManager", canvas);
+        Set(manager, "big", DialoguePanel("avg-big", manager.transform, bigActive));
+        Set(manager, "down", DialoguePanel("avg-down", manager.transform, false));
+        Set(manager, "up", DialoguePanel("avg-up", manager.transform, false));
+        return manager;
+    }
+
+    static AVGSystem DialoguePanel(string name, Transform parent, bool active)
+    {
+        var panel = Page(name, parent, active);
+        var avg = panel.AddComponent<AVGSystem>();
+        avg.AVGShower = panel;
+        avg.NullImage = Blank("no-face");
+        avg.LeftFace = Add<Image>("left-face", panel.transform);
+        avg.RightFace = Add<Image>("right-face", panel.transform);
+        avg.leftFace = avg.LeftFace.gameObject;
+        avg.rightFace = avg.RightFace.gameObject;
+        avg.talkBox = Picture("talk-box", panel.transform, "talk-box").gameObject;
+        avg.PreeShower = Picture("press-e", avg.talkBox.transform, "press-e").gameObject;
+        avg.spaceTimer.need = 0.2f;
+        avg.aDALLETROEffectTextScript1 = Typewriter(panel, "talk-text");
+        avg.talkBoxPool = avg.aDALLETROEffectTextScript1.aEffectTextShower.TextPool.gameObject;
+
+        avg.chooseParent = Obj("choose", panel.transform);
+        avg.chooseButtonPanelAnimator = States(avg.chooseParent, "chooseButtonShine");
+        avg.chooseUI = States(Obj("choose-hint", avg.chooseParent.transform), "LR-shine", "SPACE");
+        avg.choosed = Blank("choice-on");
+        avg.notChoosed = Blank("choice-off");
+        avg.showChoosez = new ChooseBox[2];
+        for (int i = 0; i < 2; i++)
+        {
+            var box = Add<ChooseBox>("choice-" + (i + 1), avg.chooseParent.transform);
+            box.image = box.gameObject.AddComponent<Image>();
+            box.text = Label("Text", box.transform, "");
+            avg.showChoosez[i] = box;
+        }
+        return avg;
+    }
+
+    // A typewriter on the object: the effect script and the shower, whose characters are pooled copies
+    // of one text object under a child of that name.
+    public static BGWEffectTextScript1 Typewriter(GameObject on, string poolName)
+    {
+        var script = on.AddComponent<BGWEffectTextScript1>();
+        var shower = on.AddComponent<EffectTextShower>();
+        script.aEffectTextShower = shower;
+        shower.setting = Resources.Load<TextShowSpeedSettingData>("text-show-speed");
+        var pool = Obj(poolName, on.transform).AddComponent<EasyCreateDelete>();
+        shower.flowLayoutGroup = pool.gameObject.AddComponent<RectTransform>();
+        shower.TextPool = pool;
+        var letter = Obj("char", pool.transform);
+        letter.AddComponent<RectTransform>();
+        letter.AddComponent<Text>();
+        letter.SetActive(false);
+        pool.original = letter;
+        return script;
+    }
+
+    // ---- the episode's story ----
+    static void EpisodeStory(SmallScene room1, SmallScene room2, Transform canvas, GameSystem system, ManyAvgManager dialogue)
+    {
+        // room-1: the talk trigger by the window (its story over, the cobweb goes) and mother's photo
+        // (talked to once).
+        var trigger = Prop("intro-trigger", room1.transform, -6, "window", typeof(BoxCollider2D));
+        Area(trigger);
+        var talk = trigger.AddComponent<TalkTrigger>();
+        talk.Talk = Story("story/intro");
+        talk.talkPosition = Place("intro-spot", room1.transform, -4, -2);
+        trigger.AddComponent<ForeverGameObject>();
+        var over = trigger.AddComponent<TalkTrigger_TalkOverDelete>();
+        over.aTalkTrigger = talk;
+        over.aGameObject = Prop("cobweb", room1.transform, -7, "cobweb");
+
+        var photo = Prop("photo", room1.transform, 4, "photo", typeof(BoxCollider2D), typeof(SurveyObject));
+        Area(photo);
+        var once = photo.AddComponent<SurveyObject_Talk>();
+        once.Talk = Story("story/photo");
+        once.nameGameObject = photo;
+
+        // room-2: the ghoul starts its story on contact; the radio holds the long story; the trigger
+        // at the iron door ends the episode.
+        var ghoul = Prop("ghoul", room2.transform, -1, "ghoul", typeof(BoxCollider2D));
+        ghoul.GetComponent<BoxCollider2D>().size = new Vector2(1, 2);
+        ghoul.AddComponent<HitTo>().Talk = Story("story/ghoul");
+
+        room2.transform.Find("clock").GetComponent<Animator>().AddState("ring", 1f, false, "tick");
+        var radio = Prop("radio", room2.transform, 2, "radio", typeof(BoxCollider2D), typeof(SurveyObject));
+        Area(radio);
+        var radioTalk = radio.AddComponent<SurveyObject_Talk>();
+        radioTalk.Talk = Story("story/radio");
+        radioTalk.nameGameObject = radio;
+        radioTalk.Once = false;
+
+        var exit = Prop("exit-trigger", room2.transform, 4.5f, "iron-door-sign", typeof(BoxCollider2D));
+        Area(exit);
+        var exitTalk = exit.AddComponent<TalkTrigger>();
+        exitTalk.Talk = Story("story/exit");
+        exitTalk.goToTalkPosition = false;
+
+        // The letter the radio story opens: its text is typed with the inline tags.
+        var letter = Page("letter", canvas);
+        letter.AddComponent<WordImporter>().Story = Story("story/letter");
+        letter.GetComponent<WordImporter>().aBGWEffectTextScript1 = Typewriter(letter, "letter-text");
+
+        // The ending page: its flow, the title typed one letter at a time, the credits scrolled with W/S,
+        // the buttons back to the menu and again.
+        var ending = Page("ending", system.transform);
+        ending.AddComponent<ForeverGameObject>();
+        var endingTalk = ending.AddComponent<OneTalk>();
+        endingTalk.aForeverGameObject = ending.GetComponent<ForeverGameObject>();
+        endingTalk.aAVGSystem = dialogue.GetAVG(0);
+        var sequence = Obj("ending-flow", ending.transform, typeof(flow));
+        sequence.AddComponent<FlowImporter>().data = "play-sound,sounds/C1_door\nwait,1\ncall-up,snapToBlack";
+        var title = ending.AddComponent<OneByOneTextShower>();
+        title.ShowerTextUI = Label("the-end", ending.transform, "");
+        title.TextToShow = "THE END";
+        var credits = Obj("credits", ending.transform).AddComponent<LongText>();
+        credits.Content = Label("content", credits.transform, "A game by the team.\nThanks for playing.").gameObject;
+        var command = ending.AddComponent<NormalCommand>();
+        Btn("btn-menu", ending.transform, "Menu", () => command.GoScene("menu"));
+        Btn("btn-again", ending.transform, "Again", () => command.FlowScript("go,game1-into"));
+    }
+
+    static TextAsset Story(string path) { return Resources.Load<TextAsset>(path); }
+
+    // A trigger box the player walks into.
+    static void Area(GameObject go)
+    {
+        var box = go.GetComponent<BoxCollider2D>();
+        box.isTrigger = true;
+        box.size = new Vector2(1, 2);
+    }
+}
