@@ -211,6 +211,7 @@ public class Game1Tests : EngineTest
     public void ThePlayerAndLucyStayInsideTheirRoom()
     {
         Enter();
+        UnityEngine.Object.DestroyImmediate(GameObject.Find("intro-trigger"));
         Hold(KeyCode.A, 150);
         Assert.Equal(-8f, player.transform.position.x, 3);
         Lucy.active.transform.position = new Vector3(-30, -2, 0);
