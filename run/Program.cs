@@ -1,6 +1,7 @@
 // The start of the game on the engine stand-in: registers the scenes, loads scene 0 (or the one asked
 // for) and drives frames from the commands read on standard input, one a line:
 //   key <k> | hold <k> <frames> | click <button object> | wait <seconds> | screen | quit
+// and the mouse and inspection commands of HostTools.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -39,7 +40,7 @@ public static class Program
             case "click": Click(string.Join(" ", words.Skip(1))); break;
             case "screen": Screen(); break;
             case "quit": Application.Quit(); break;
-            default: Console.WriteLine("unknown command: " + words[0]); break;
+            default: if (!HostTools.Run(words)) Console.WriteLine("unknown command: " + words[0]); break;
         }
     }
 
@@ -71,6 +72,7 @@ public static class Program
         foreach (var root in UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects()
                      .Concat(UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).Select(t => t.gameObject)).Distinct())
             Show(root.transform, root.name);
+        HostTools.ShowGui();
     }
 
     static void Show(Transform t, string path)

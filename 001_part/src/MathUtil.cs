@@ -48,7 +48,7 @@ public static class MathUtil{
         }
         return v;
     }
-    public static T Lock<T>(T v,T min,T max) where T : System.IComparable<T>
+    public static T Lock<T>(this T v,T min,T max) where T : System.IComparable<T>
     { 
         v = LockSmall(v, min);
         v = LockBig(v, max);

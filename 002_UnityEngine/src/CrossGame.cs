@@ -43,8 +43,8 @@ public class CrossGame : MonoBehaviour
     {
         if(_cpuThread != null)
         {
-            // The sampling loop never returns, so the thread is only ended here.
-            _cpuThread.Abort();
+            // Thread.Abort is not supported on .NET; the sampling loop ends when it next wakes.
+            _cpuThread = null;
         }
     }
 
@@ -127,7 +127,7 @@ public class CrossGame : MonoBehaviour
     private void UpdateCPUUsage()
     {
         TimeSpan oldTime                = new TimeSpan(0);
-        while(true)
+        while(_cpuThread != null)
         {
             TimeSpan totalTime = new TimeSpan(0);
             // Sums processor time over every process on the machine, not only this game.

@@ -9,7 +9,9 @@ namespace UnityEngine
 {
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
+        AudioClip m_Clip;
+        // As in Unity, another clip stops the source; it starts from 0 at the next Play.
+        public AudioClip clip { get { return m_Clip; } set { if (value == m_Clip) return; m_Clip = value; Stop(); } }
         public float volume = 1f;
         public float pitch = 1f;
         public bool loop, mute, playOnAwake = true;

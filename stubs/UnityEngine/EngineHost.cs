@@ -570,6 +570,7 @@ namespace UnityEngine
                     if (mb.running && !mb.started) { mb.started = true; CallMessage(mb, "Start"); }
             }
             list = components.OfType<MonoBehaviour>().Where(m => m.started).ToList();
+            SendMouseDown();
             foreach (var mb in list) if (mb.running) CallMessage(mb, "FixedUpdate");
             Physics2D.Simulate(Time.deltaTime);
             foreach (var mb in list) if (mb.running) CallMessage(mb, "Update");
@@ -578,10 +579,35 @@ namespace UnityEngine
             foreach (var c in components.ToArray())
                 if (!c.destroyed && c.go.activeInHierarchy && !(c is Behaviour b && !b.enabled)) c.EngineTick(Time.deltaTime, Time.unscaledDeltaTime);
             foreach (var mb in list) if (mb.running) CallMessage(mb, "LateUpdate");
+            Render(list);
             RunCoroutines(true);
             RunDestroys();
             RunSceneLoads();
         }
+
+        // OnMouseDown goes to the object whose 2-D collider is under the mouse when the left button goes down.
+        static void SendMouseDown()
+        {
+            var cam = Camera.main;
+            if (!Input.GetMouseButtonDown(0) || cam == null) return;
+            var p = MousePosition;
+            var hit = Physics2D.OverlapPoint(cam.ScreenToWorldPoint(new Vector3(p.x, p.y, -cam.transform.position.z)));
+            if (hit != null) hit.gameObject.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
+        }
+
+        // After LateUpdate: the canvases rebuild their dirty graphics, cameras render (OnRenderObject), then OnGUI.
+        static void Render(List<MonoBehaviour> list)
+        {
+            foreach (var c in components.ToArray())
+                if (c is UI.Graphic g && !g.destroyed && g.isActiveAndEnabled) g.Rebuild();
+            foreach (var mb in list) if (mb.running) CallMessage(mb, "OnRenderObject");
+            GUI.drawn.Clear();
+            foreach (var mb in list) if (mb.running) CallMessage(mb, "OnGUI");
+        }
+
+        // Host side: the textures OnGUI drew in the last frame, and the vertices a UI graphic was last built with.
+        public static IReadOnlyList<KeyValuePair<Rect, Texture>> GuiTextures { get { return GUI.drawn; } }
+        public static Vector3[] CanvasVertices(UI.Graphic graphic) { return graphic.canvasMesh.vertices; }
 
         public static void Frames(int count) { for (int i = 0; i < count && !QuitRequested; i++) Frame(); }
         public static void Seconds(float seconds) { Frames(Mathf.CeilToInt(seconds / FrameStep - 1e-4f)); }
@@ -601,6 +627,7 @@ namespace UnityEngine
             Screen.Reset();
             Input.BeginFrame(); Input.BeginFrame();
             Physics2D.ResetState();
+            GUI.drawn.Clear();
         }
     }
 }

@@ -22,6 +22,7 @@ namespace UnityEngine
             var t = new Transform();
             t.go = this;
             this.components.Add(t);
+            EngineHost.Register(t);
             foreach (var c in components) AddComponent(c);
         }
 
@@ -68,6 +69,8 @@ namespace UnityEngine
             if (old.parentTransform != null) old.parentTransform.children[old.parentTransform.children.IndexOf(old)] = rt;
             foreach (var child in old.children) { child.parentTransform = rt; rt.children.Add(child); }
             components[0] = rt;
+            old.destroyed = true;
+            EngineHost.Register(rt);
             return rt;
         }
 

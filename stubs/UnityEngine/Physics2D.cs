@@ -46,7 +46,7 @@ namespace UnityEngine
                 return new Bounds(transform.TransformPoint(offset), size);
             }
         }
-        public bool OverlapPoint(Vector2 point) { return Physics2D.Contains(bounds, point); }
+        public virtual bool OverlapPoint(Vector2 point) { return Physics2D.Contains(bounds, point); }
         internal bool Live { get { return go != null && !destroyed && enabled && go.activeInHierarchy; } }
     }
 
@@ -74,6 +74,17 @@ namespace UnityEngine
         public int pathCount { get { return paths.Count; } set { while (paths.Count < value) paths.Add(new Vector2[0]); } }
         public void SetPath(int index, Vector2[] points) { pathCount = index + 1; paths[index] = points; }
         public Vector2[] GetPath(int index) { return paths[index]; }
+        // Inside the shape itself, not only its box: a point inside an odd number of paths (even-odd rule).
+        public override bool OverlapPoint(Vector2 point)
+        {
+            Vector2 p = (Vector2)transform.InverseTransformPoint(point) - offset;
+            bool inside = false;
+            foreach (var path in paths)
+                for (int i = 0, j = path.Length - 1; i < path.Length; j = i++)
+                    if ((path[i].y > p.y) != (path[j].y > p.y) && p.x < path[j].x + (path[i].x - path[j].x) * (p.y - path[j].y) / (path[i].y - path[j].y))
+                        inside = !inside;
+            return inside;
+        }
         internal override Vector2 LocalSize
         {
             get

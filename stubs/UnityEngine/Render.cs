@@ -217,7 +217,13 @@ namespace UnityEngine
 
     public static class GUI
     {
-        public static void DrawTexture(Rect position, Texture image) { }
+        // What OnGUI drew in the last frame, kept for the host to show; nothing is drawn.
+        internal static readonly List<KeyValuePair<Rect, Texture>> drawn = new List<KeyValuePair<Rect, Texture>>();
+        public static void DrawTexture(Rect position, Texture image)
+        {
+            if (image == null) { Debug.LogError("Cannot draw a null texture"); return; }
+            drawn.Add(new KeyValuePair<Rect, Texture>(position, image));
+        }
     }
 
     public static class ScreenCapture

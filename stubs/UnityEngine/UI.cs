@@ -59,7 +59,33 @@ namespace UnityEngine.UI
         public bool raycastTarget = true;
         public RectTransform rectTransform { get { return transform as RectTransform ?? gameObject.AddComponent<RectTransform>(); } }
         public virtual void SetNativeSize() { }
-        public void SetAllDirty() { }
+        public void SetAllDirty() { SetVerticesDirty(); }
+        public virtual void SetVerticesDirty() { verticesDirty = true; }
+
+        // The canvas's rebuild of a dirty (or resized) graphic: its rect as one quad (an Image's simple mesh;
+        // a Text's glyphs are not laid out), then each enabled mesh effect on the object changes it.
+        bool verticesDirty = true;
+        Rect builtRect;
+        internal readonly Mesh canvasMesh = new Mesh();
+        internal void Rebuild()
+        {
+            var r = rectTransform.rect;
+            if (!verticesDirty && r == builtRect) return;
+            verticesDirty = false;
+            builtRect = r;
+            using (var vh = new VertexHelper())
+            {
+                vh.AddVert(new Vector3(r.xMin, r.yMin), color, new Vector4(0, 0));
+                vh.AddVert(new Vector3(r.xMin, r.yMax), color, new Vector4(0, 1));
+                vh.AddVert(new Vector3(r.xMax, r.yMax), color, new Vector4(1, 1));
+                vh.AddVert(new Vector3(r.xMax, r.yMin), color, new Vector4(1, 0));
+                vh.AddTriangle(0, 1, 2);
+                vh.AddTriangle(2, 3, 0);
+                foreach (var m in GetComponents<IMeshModifier>())
+                    if (!(m is Behaviour b) || b.enabled) m.ModifyMesh(vh);
+                vh.FillMesh(canvasMesh);
+            }
+        }
     }
 
     public class MaskableGraphic : Graphic { }
@@ -232,6 +258,8 @@ namespace UnityEngine.UI
     public abstract class BaseMeshEffect : UIBehaviour, IMeshModifier
     {
         public Graphic graphic { get { return GetComponent<Graphic>(); } }
+        protected override void OnEnable() { if (graphic != null) graphic.SetVerticesDirty(); }
+        protected override void OnDisable() { if (graphic != null) graphic.SetVerticesDirty(); }
         public virtual void ModifyMesh(Mesh mesh)
         {
             using (var vh = new VertexHelper(mesh)) { ModifyMesh(vh); vh.FillMesh(mesh); }
