@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's player loop: the object registry, the lifecycle messages, coroutines,
-// Invoke, SendMessage, scene loading and the frame driver that the host (run/, tests) calls. Plain, only
-// what the game calls; no rendering.
+// Invoke, SendMessage, scene loading, OnMouseDown, the render step (UI rebuild, OnRenderObject, OnGUI) and
+// the frame driver that the host (run/, tests) calls. Plain, only what the game calls; nothing is drawn.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -588,8 +588,9 @@ namespace UnityEngine
         // OnMouseDown goes to the object whose 2-D collider is under the mouse when the left button goes down.
         static void SendMouseDown()
         {
+            if (!Input.GetMouseButtonDown(0)) return;
             var cam = Camera.main;
-            if (!Input.GetMouseButtonDown(0) || cam == null) return;
+            if (cam == null) return;
             var p = MousePosition;
             var hit = Physics2D.OverlapPoint(cam.ScreenToWorldPoint(new Vector3(p.x, p.y, -cam.transform.position.z)));
             if (hit != null) hit.gameObject.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);

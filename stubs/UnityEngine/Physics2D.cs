@@ -1,7 +1,8 @@
 // Stand-in for the Unity engine's 2-D physics: plain. Bodies move by their velocity with gravity; a body
 // that moves into a non-trigger collider stops against it (axis-aligned boxes only, rotation ignored);
 // overlaps raise OnTriggerEnter2D/Stay2D/Exit2D and touches OnCollisionEnter2D/Stay2D/Exit2D; Linecast and
-// Raycast work on the same boxes; IgnoreCollision and IgnoreLayerCollision are kept.
+// Raycast work on the same boxes; IgnoreCollision and IgnoreLayerCollision are kept. OverlapPoint on a
+// polygon collider tests the polygon itself.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine's renderers, Camera, Light, CanvasGroup, Mesh, GL, GUI, ScreenCapture, SystemInfo, AnimationCurve and UIVertex: plain, values are kept, nothing is drawn.
+// Stand-in for the Unity engine's renderers, Camera, Light, CanvasGroup, Mesh, GL, GUI, ScreenCapture, SystemInfo, AnimationCurve and UIVertex: plain, values are kept, nothing is drawn (GUI keeps what OnGUI drew last, for the host).
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -1,4 +1,5 @@
-// Stand-in for Unity's uGUI (UnityEngine.UI): plain, the graphics keep their values and draw nothing.
+// Stand-in for Unity's uGUI (UnityEngine.UI): plain, the graphics keep their values and draw nothing; a
+// graphic's vertices are built (its rect's quad, through its mesh effects) as the canvas would build them.
 using System.Collections.Generic;
 using UnityEngine.EventSystems;
 
