@@ -5,19 +5,19 @@ using UnityEngine.UI;
 
 public static partial class Scenes
 {
-    static void Tools()
+    static void RegisterTools()
     {
-        EngineHost.RegisterScene("sound", Sound);
-        EngineHost.RegisterScene("screen-fit", ScreenFit);
-        EngineHost.RegisterScene("ui-effects", UiEffects);
-        EngineHost.RegisterScene("cursor", CursorScene);
-        EngineHost.RegisterScene("debug", DebugScene);
-        EngineHost.RegisterScene("drawing", Drawing);
-        EngineHost.RegisterScene("path", PathScene);
+        EngineHost.RegisterScene("sound", ToolSound);
+        EngineHost.RegisterScene("screen-fit", ToolScreenFit);
+        EngineHost.RegisterScene("ui-effects", ToolUiEffects);
+        EngineHost.RegisterScene("cursor", ToolCursor);
+        EngineHost.RegisterScene("debug", ToolDebug);
+        EngineHost.RegisterScene("drawing", ToolDrawing);
+        EngineHost.RegisterScene("path", ToolPath);
     }
 
     // A 2-D camera: orthographic, 5 units up from the centre, looking at z 0.
-    static Camera Camera2D(string name = "Main Camera")
+    static Camera ToolCamera(string name = "Main Camera")
     {
         var cam = Obj(name, null, typeof(Camera), typeof(AudioListener)).GetComponent<Camera>();
         cam.tag = "MainCamera";
@@ -26,9 +26,9 @@ public static partial class Scenes
         return cam;
     }
 
-    static Transform Canvas() { return Obj("Canvas", null, typeof(RectTransform), typeof(Canvas)).transform; }
+    static Transform ToolCanvas() { return Obj("Canvas", null, typeof(RectTransform), typeof(Canvas)).transform; }
 
-    static RectTransform Rect(string name, Transform parent, float w, float h)
+    static RectTransform ToolRect(string name, Transform parent, float w, float h)
     {
         var rt = (RectTransform)Obj(name, parent, typeof(RectTransform)).transform;
         rt.sizeDelta = new Vector2(w, h);
@@ -36,22 +36,22 @@ public static partial class Scenes
     }
 
     // Missing music: a silent clip of the given length.
-    static AudioClip Clip(string name, float seconds = 60) { return AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false); }
+    static AudioClip ToolClip(string name, float seconds = 60) { return AudioClip.Create(name, (int)(seconds * 44100), 1, 44100, false); }
 
-    static Sprite Frame(string name, int size) { return Blank(name, size, size); }
+    static Sprite ToolSprite(string name, int size) { return Blank(name, size, size); }
 
     // A2 the music requests, A3 the door's fixed sounds.
-    static void Sound()
+    static void ToolSound()
     {
-        Camera2D();
+        ToolCamera();
         var calm = Add<SetBackgroundMusic>("music-calm");
-        calm.BackgroundMusic = Clip("calm");
+        calm.BackgroundMusic = ToolClip("calm");
         var chase = Add<SetBackgroundMusic>("music-chase");
-        chase.BackgroundMusic = Clip("chase");
+        chase.BackgroundMusic = ToolClip("chase");
         chase.Priority = 1;
         chase.volume = 0.8f;
         chase.gameObject.SetActive(false);
-        var canvas = Canvas();
+        var canvas = ToolCanvas();
         Btn("btn-chase-start", canvas, "Chase", () => chase.gameObject.SetActive(true));
         Btn("btn-chase-stop", canvas, "Escape", () => chase.gameObject.SetActive(false));
 
@@ -68,21 +68,21 @@ public static partial class Scenes
     }
 
     // U1
-    static void ScreenFit()
+    static void ToolScreenFit()
     {
-        Camera2D();
+        ToolCamera();
         Add<ResolutionHandle>("ResolutionHandle");
-        var canvas = Canvas();
-        var background = Rect("background", canvas, 100, 100).gameObject.AddComponent<FullSize>();
+        var canvas = ToolCanvas();
+        var background = ToolRect("background", canvas, 100, 100).gameObject.AddComponent<FullSize>();
         background.rectTransform = (RectTransform)background.transform;
         background.gameObject.AddComponent<Image>().sprite = Blank("background");
 
-        var title = Rect("title", canvas, 400, 60).gameObject.AddComponent<ScaleGoodUI>();
+        var title = ToolRect("title", canvas, 400, 60).gameObject.AddComponent<ScaleGoodUI>();
         title.gameObject.AddComponent<Text>().text = "Options";
-        var window = Rect("window", canvas, 1000, 600).gameObject.AddComponent<MaxWidthHeight>();
+        var window = ToolRect("window", canvas, 1000, 600).gameObject.AddComponent<MaxWidthHeight>();
         window.rectTransform = (RectTransform)window.transform;
         window.scale = Vector2.one;
-        var icon = Rect("icon", canvas, 33.3f, 33.3f);
+        var icon = ToolRect("icon", canvas, 33.3f, 33.3f);
         icon.localPosition = new Vector3(101.23f, 50.57f, 0);
         icon.gameObject.AddComponent<Image>().sprite = Blank("icon");
         var snap = icon.gameObject.AddComponent<goodUI_Scale>();
@@ -95,10 +95,10 @@ public static partial class Scenes
     }
 
     // U2
-    static void UiEffects()
+    static void ToolUiEffects()
     {
-        Camera2D();
-        var canvas = Canvas();
+        ToolCamera();
+        var canvas = ToolCanvas();
         var blink = Picture("blink", canvas, "arrow");
         var shine = blink.gameObject.AddComponent<EasyUGUIAnimation>();
         shine.aGraphic = blink;
@@ -115,10 +115,10 @@ public static partial class Scenes
         sine.aSpriteRenderer = glow.GetComponent<SpriteRenderer>();
         sine.aEffect = EasyUGUIAnimation.Effect.Sine;
 
-        var skewed = Rect("skewed", canvas, 100, 40);
+        var skewed = ToolRect("skewed", canvas, 100, 40);
         skewed.gameObject.AddComponent<Image>().sprite = Blank("banner");
         skewed.gameObject.AddComponent<UISkew>().skew = 0.5f;
-        var recorded = Rect("recorded", canvas, 20, 10);
+        var recorded = ToolRect("recorded", canvas, 20, 10);
         recorded.gameObject.AddComponent<Image>().sprite = Blank("plate");
         recorded.gameObject.AddComponent<UnityEngine.UI.Extensions.BGWUIEffect>();
 
@@ -133,7 +133,7 @@ public static partial class Scenes
         var label = Label("monster-label", canvas, "!");
         label.gameObject.AddComponent<UIOnGameObject>().aGameObject = monster;
 
-        var bar = Rect("hp-bar", canvas, 200, 20).gameObject.AddComponent<ScaleBar>();
+        var bar = ToolRect("hp-bar", canvas, 200, 20).gameObject.AddComponent<ScaleBar>();
         bar.InsideValueBar = Picture("low", bar.transform, "bar-red");
         bar.Value = new LockFloat { min = 0, max = 10, V = 1 };
 
@@ -144,22 +144,22 @@ public static partial class Scenes
     }
 
     // U3
-    static void CursorScene()
+    static void ToolCursor()
     {
-        Camera2D();
+        ToolCamera();
         var cursor = Add<CursorLogic>("cursor");
-        cursor.Cursor = Frame("cursor", 32).texture;
+        cursor.Cursor = ToolSprite("cursor", 32).texture;
         cursor.HotPointMultiply = new Vector2(0.5f, 0.5f);
-        cursor.machin.AniSpritez = new[] { Frame("cursor-0", 32), Frame("cursor-1", 24), Frame("cursor-2", 16) };
+        cursor.machin.AniSpritez = new[] { ToolSprite("cursor-0", 32), ToolSprite("cursor-1", 24), ToolSprite("cursor-2", 16) };
         cursor.gameObject.AddComponent<CursorDraw>().CursorLogic = cursor;
         Add<VirtualMouse>("pointer");
         Add<Test.MouseTester>("MouseTester");
     }
 
     // U4
-    static void DebugScene()
+    static void ToolDebug()
     {
-        Camera2D();
+        ToolCamera();
         var overlay = Add<CrossGame>("CrossGame");
         overlay.FPSTimer = new Trigger.Time { AutoRefresh = true };
         overlay.ui = Page("info", overlay.transform);
@@ -181,18 +181,18 @@ public static partial class Scenes
         joystick.aControllerSetter = joystick.gameObject.AddComponent<ControllerSetter>();
 
         var views = Add<ViewManager>("ViewManager");
-        views.up = Camera2D("camera-up");
-        views.down = Camera2D("camera-down");
+        views.up = ToolCamera("camera-up");
+        views.down = ToolCamera("camera-down");
         views.wellCameraUp = views.up.gameObject.AddComponent<WellCamera>();
         views.wellCameraDown = views.down.gameObject.AddComponent<WellCamera>();
         var boss = Add<DEBUG_TestAlaskaBoss1>("DEBUG_TestAlaskaBoss1");
-        boss.cameraGo = Camera2D("camera-boss").gameObject;
+        boss.cameraGo = ToolCamera("camera-boss").gameObject;
         boss.cameraGo.AddComponent<WellCamera>();
         boss.cameraGo.SetActive(false);
         boss.go1 = Obj("player-1-ui");
         boss.go2 = Obj("player-2-ui");
 
-        var canvas = Canvas();
+        var canvas = ToolCanvas();
         var clips = Add<Test_ClipManager>("Test_ClipManager", canvas);
         clips.OneShotWeapen = new ClipManager { EquipClip = new LockFloat { max = 6, V = 6 }, ReserveClip = new LockFloat { max = 12, V = 2 } };
         clips.ShowInfomationText = Label("info", clips.transform, "");
@@ -210,9 +210,9 @@ public static partial class Scenes
     }
 
     // U5
-    static void Drawing()
+    static void ToolDrawing()
     {
-        Camera2D();
+        ToolCamera();
         var polygon = Add<DrawByCode>("polygon");
         polygon.Side = 4;
         polygon.Length = 2;
@@ -229,9 +229,9 @@ public static partial class Scenes
     }
 
     // U6: a 5 x 3 grid of blocks one unit apart, centred on the camera.
-    static void PathScene()
+    static void ToolPath()
     {
-        Camera2D();
+        ToolCamera();
         for (int x = 0; x < 5; x++)
             for (int y = 0; y < 3; y++)
             {
