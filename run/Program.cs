@@ -2,6 +2,7 @@
 // for) and drives frames from the commands read on standard input, one a line:
 //   key <k> | hold <k> <frames> | click <button object> | touch <object> <frames> | slide <slider object> <value>
 //   | wait <seconds> | screen | quit
+// and the mouse and inspection commands of HostTools.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -42,7 +43,7 @@ public static class Program
             case "slide": Slide(words[1], float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture)); break;
             case "screen": Screen(); break;
             case "quit": Application.Quit(); break;
-            default: Console.WriteLine("unknown command: " + words[0]); break;
+            default: if (!HostTools.Run(words)) Console.WriteLine("unknown command: " + words[0]); break;
         }
     }
 
@@ -108,6 +109,7 @@ public static class Program
         foreach (var root in UnityEngine.SceneManagement.SceneManager.GetActiveScene().GetRootGameObjects()
                      .Concat(UnityEngine.Object.FindObjectsOfType<Transform>().Where(t => t.parent == null).Select(t => t.gameObject)).Distinct())
             Show(root.transform, root.name);
+        HostTools.ShowGui();
     }
 
     static void Show(Transform t, string path)
