@@ -1,6 +1,7 @@
 // The start of the game on the engine stand-in: registers the scenes, loads scene 0 (or the one asked
 // for) and drives frames from the commands read on standard input, one a line:
-//   key <k> | hold <k> <frames> | click <button object> | wait <seconds> | screen | quit
+//   key <k> | hold <k> <frames> | press <k> | release <k> | click <button object> | wait <seconds> | screen | quit
+// (press keeps a key held through the commands that follow, until release)
 using System;
 using System.Linq;
 using UnityEngine;
@@ -35,6 +36,8 @@ public static class Program
         {
             case "key": Hold(Key(words[1]), 1); break;
             case "hold": Hold(Key(words[1]), int.Parse(words[2])); break;
+            case "press": EngineHost.HeldKeys.Add(Key(words[1])); break;
+            case "release": EngineHost.HeldKeys.Remove(Key(words[1])); break;
             case "wait": EngineHost.Seconds(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture)); break;
             case "click": Click(string.Join(" ", words.Skip(1))); break;
             case "screen": Screen(); break;
@@ -73,6 +76,9 @@ public static class Program
             Show(root.transform, root.name);
     }
 
+    static string N(float v) { return v.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture); }
+    static string At(Vector3 p) { return "(" + N(p.x) + ", " + N(p.y) + ")"; }
+
     static void Show(Transform t, string path)
     {
         if (!t.gameObject.activeInHierarchy) return;
@@ -80,7 +86,18 @@ public static class Program
         var image = t.GetComponent<Image>();
         var parts = "";
         if (text != null && text.enabled) parts += " text=\"" + text.text.Replace("\n", "\\n") + "\"";
-        if (image != null && image.enabled && image.sprite != null) parts += " image=" + image.sprite.name;
+        if (image != null && image.enabled && image.sprite != null) parts += " image=" + image.sprite.name + (image.fillAmount < 1 ? " fill=" + N(image.fillAmount) : "");
+        // The world: each sprite where it stands (and the animation it plays), each camera that draws.
+        var sprite = t.GetComponent<SpriteRenderer>();
+        if (sprite != null && sprite.enabled && sprite.sprite != null)
+        {
+            parts += " sprite=" + sprite.sprite.name + " at " + At(t.position) + (t.lossyScale.x < 0 ? " facing left" : "");
+            var animator = t.GetComponent<Animator>();
+            var state = animator == null ? null : animator.states.FirstOrDefault(s => animator.GetCurrentAnimatorStateInfo(0).IsName(s.name));
+            if (state != null) parts += " anim=" + state.name;
+        }
+        var camera = t.GetComponent<Camera>();
+        if (camera != null && camera.enabled) parts += " camera at " + At(t.position) + " rect=(" + N(camera.rect.x) + ", " + N(camera.rect.y) + ", " + N(camera.rect.width) + ", " + N(camera.rect.height) + ")";
         if (parts.Length > 0) Console.WriteLine("  " + path + parts);
         foreach (Transform child in t) Show(child, path + "/" + child.name);
     }

@@ -417,7 +417,7 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
     {
         get
         {
-            if (aState == State.Normal || aState == State.Lying || aState == State.CarryObject || aState == State.Hide)
+            if (aState == State.Normal || aState == State.Lying || aState == State.CarryObject || aState == State.Hide || aState == State.Crawl)
             {
                 if (Controllable && IgnoreSurveyTimer.Trigger() && HP.V > 0 && GameManager.The.aState == GameManager.State.GameWorld)
                 {
@@ -632,8 +632,9 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
             aDoor = soToDoor2[aSurveyObject];
         }
 
-        // A lying or carrying player can use doors only. A normal player can use any object that
-        // passes the checks above.
+        // A lying or carrying player can use doors only. A normal or crawling player (in a
+        // ventilation pipe, whose exit gate is surveyed) can use any object that passes the checks
+        // above.
         if (aState == State.Lying && aDoor)
         {
             return true;
@@ -642,7 +643,7 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
         {
             return true;
         }
-        if (aState == State.Normal)
+        if (aState == State.Normal || aState == State.Crawl)
         {
             return true;
         }

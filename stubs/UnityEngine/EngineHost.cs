@@ -570,18 +570,21 @@ namespace UnityEngine
                     if (mb.running && !mb.started) { mb.started = true; CallMessage(mb, "Start"); }
             }
             list = components.OfType<MonoBehaviour>().Where(m => m.started).ToList();
-            foreach (var mb in list) if (mb.running) CallMessage(mb, "FixedUpdate");
+            // As Unity's behaviour lists: one enabled during a pass joins the next pass, not this one.
+            foreach (var mb in Running(list)) if (mb.running) CallMessage(mb, "FixedUpdate");
             Physics2D.Simulate(Time.deltaTime);
-            foreach (var mb in list) if (mb.running) CallMessage(mb, "Update");
+            foreach (var mb in Running(list)) if (mb.running) CallMessage(mb, "Update");
             RunInvokes();
             RunCoroutines(false);
             foreach (var c in components.ToArray())
                 if (!c.destroyed && c.go.activeInHierarchy && !(c is Behaviour b && !b.enabled)) c.EngineTick(Time.deltaTime, Time.unscaledDeltaTime);
-            foreach (var mb in list) if (mb.running) CallMessage(mb, "LateUpdate");
+            foreach (var mb in Running(list)) if (mb.running) CallMessage(mb, "LateUpdate");
             RunCoroutines(true);
             RunDestroys();
             RunSceneLoads();
         }
+
+        static List<MonoBehaviour> Running(List<MonoBehaviour> list) { return list.Where(m => m.running).ToList(); }
 
         public static void Frames(int count) { for (int i = 0; i < count && !QuitRequested; i++) Frame(); }
         public static void Seconds(float seconds) { Frames(Mathf.CeilToInt(seconds / FrameStep - 1e-4f)); }
