@@ -1,8 +1,9 @@
 // The start of the game on the engine stand-in: registers the scenes, loads scene 0 (or the one asked
 // for) and drives frames from the commands read on standard input, one a line:
-//   key <k> | hold <k> <frames> | click <button object> | touch <object> <frames> | slide <slider object> <value>
-//   | wait <seconds> | screen | quit
-// and the mouse and inspection commands of HostTools.
+//   key <k> | hold <k> <frames> | press <k> | release <k> | click <button object> | touch <object> <frames>
+//   | slide <slider object> <value> | wait <seconds> | screen | quit
+// (press keeps a key held through the commands that follow, until release), and the mouse and
+// inspection commands of HostTools.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -37,6 +38,8 @@ public static class Program
         {
             case "key": Hold(Key(words[1]), 1); break;
             case "hold": Hold(Key(words[1]), int.Parse(words[2])); break;
+            case "press": EngineHost.HeldKeys.Add(Key(words[1])); break;
+            case "release": EngineHost.HeldKeys.Remove(Key(words[1])); break;
             case "wait": Frames(Mathf.CeilToInt(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture) / EngineHost.FrameStep - 1e-4f)); break;
             case "click": Click(string.Join(" ", words.Skip(1))); break;
             case "touch": Touch(words[1], int.Parse(words[2])); break;
@@ -112,6 +115,9 @@ public static class Program
         HostTools.ShowGui();
     }
 
+    static string N(float v) { return v.ToString("0.00", System.Globalization.CultureInfo.InvariantCulture); }
+    static string At(Vector3 p) { return "(" + N(p.x) + ", " + N(p.y) + ")"; }
+
     static void Show(Transform t, string path)
     {
         if (!t.gameObject.activeInHierarchy) return;
@@ -119,14 +125,14 @@ public static class Program
         var image = t.GetComponent<Image>();
         var parts = "";
         if (text != null && text.enabled) parts += " text=\"" + text.text.Replace("\n", "\\n") + "\"";
-        if (image != null && image.enabled && image.sprite != null && image.color.a > 0) parts += " image=" + (image.sprite.name.Length > 0 ? image.sprite.name : "(" + image.sprite.rect.width + "x" + image.sprite.rect.height + ")");
+        if (image != null && image.enabled && image.sprite != null && image.color.a > 0) parts += " image=" + (image.sprite.name.Length > 0 ? image.sprite.name : "(" + image.sprite.rect.width + "x" + image.sprite.rect.height + ")") + (image.fillAmount < 1 ? " fill=" + N(image.fillAmount) : "");
         var sprite = t.GetComponent<SpriteRenderer>();
         if (sprite != null && sprite.enabled && sprite.sprite != null)
-            parts += " sprite=" + sprite.sprite.name + " at (" + t.position.x.ToString("0.##") + ", " + t.position.y.ToString("0.##") + ")" + (t.lossyScale.x < 0 ? " facing left" : "");
+            parts += " sprite=" + sprite.sprite.name + " at " + At(t.position) + (t.lossyScale.x < 0 ? " facing left" : "");
         var light = t.GetComponent<Light>();
-        if (light != null && light.enabled) parts += " light=" + light.intensity.ToString("0.##");
+        if (light != null && light.enabled) parts += " light=" + N(light.intensity);
         var camera = t.GetComponent<Camera>();
-        if (camera != null && camera.enabled) parts += " camera at (" + t.position.x.ToString("0.##") + ", " + t.position.y.ToString("0.##") + ")";
+        if (camera != null && camera.enabled) parts += " camera at " + At(t.position) + " rect=(" + N(camera.rect.x) + ", " + N(camera.rect.y) + ", " + N(camera.rect.width) + ", " + N(camera.rect.height) + ")";
         var animator = t.GetComponent<Animator>();
         var state = animator != null ? animator.states.Find(x => animator.GetCurrentAnimatorStateInfo(0).IsName(x.name)) : null;
         if (state != null) parts += " state=" + state.name + (animator.enabled ? "" : " (stopped)");

@@ -571,21 +571,22 @@ namespace UnityEngine
             }
             list = components.OfType<MonoBehaviour>().Where(m => m.started).ToList();
             SendMouseDown();
-            // Each pass calls the behaviours enabled when it begins: one enabled during a pass waits
-            // for the next pass, as Unity adds it to its lists then.
-            foreach (var mb in list.Where(m => m.running).ToList()) if (mb.running) CallMessage(mb, "FixedUpdate");
+            // As Unity's behaviour lists: one enabled during a pass joins the next pass, not this one.
+            foreach (var mb in Running(list)) if (mb.running) CallMessage(mb, "FixedUpdate");
             Physics2D.Simulate(Time.deltaTime);
-            foreach (var mb in list.Where(m => m.running).ToList()) if (mb.running) CallMessage(mb, "Update");
+            foreach (var mb in Running(list)) if (mb.running) CallMessage(mb, "Update");
             RunInvokes();
             RunCoroutines(false);
             foreach (var c in components.ToArray())
                 if (!c.destroyed && c.go.activeInHierarchy && !(c is Behaviour b && !b.enabled)) c.EngineTick(Time.deltaTime, Time.unscaledDeltaTime);
-            foreach (var mb in list.Where(m => m.running).ToList()) if (mb.running) CallMessage(mb, "LateUpdate");
+            foreach (var mb in Running(list)) if (mb.running) CallMessage(mb, "LateUpdate");
             Render(list);
             RunCoroutines(true);
             RunDestroys();
             RunSceneLoads();
         }
+
+        static List<MonoBehaviour> Running(List<MonoBehaviour> list) { return list.Where(m => m.running).ToList(); }
 
         // OnMouseDown goes to the object whose 2-D collider is under the mouse when the left button goes down.
         static void SendMouseDown()
