@@ -1,6 +1,6 @@
 // Stand-in for the Unity engine's player loop: the object registry, the lifecycle messages, coroutines,
-// Invoke, SendMessage, scene loading and the frame driver that the host (run/, tests) calls. Plain, only
-// what the game calls; no rendering.
+// Invoke, SendMessage, scene loading, OnMouseDown, the render step (UI rebuild, OnRenderObject, OnGUI) and
+// the frame driver that the host (run/, tests) calls. Plain, only what the game calls; nothing is drawn.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -570,20 +570,48 @@ namespace UnityEngine
                     if (mb.running && !mb.started) { mb.started = true; CallMessage(mb, "Start"); }
             }
             list = components.OfType<MonoBehaviour>().Where(m => m.started).ToList();
-            // Each pass calls the behaviours enabled when it begins: one enabled during a pass waits
-            // for the next pass, as Unity adds it to its lists then.
-            foreach (var mb in list.Where(m => m.running).ToList()) if (mb.running) CallMessage(mb, "FixedUpdate");
+            SendMouseDown();
+            // As Unity's behaviour lists: one enabled during a pass joins the next pass, not this one.
+            foreach (var mb in Running(list)) if (mb.running) CallMessage(mb, "FixedUpdate");
             Physics2D.Simulate(Time.deltaTime);
-            foreach (var mb in list.Where(m => m.running).ToList()) if (mb.running) CallMessage(mb, "Update");
+            foreach (var mb in Running(list)) if (mb.running) CallMessage(mb, "Update");
             RunInvokes();
             RunCoroutines(false);
             foreach (var c in components.ToArray())
                 if (!c.destroyed && c.go.activeInHierarchy && !(c is Behaviour b && !b.enabled)) c.EngineTick(Time.deltaTime, Time.unscaledDeltaTime);
-            foreach (var mb in list.Where(m => m.running).ToList()) if (mb.running) CallMessage(mb, "LateUpdate");
+            foreach (var mb in Running(list)) if (mb.running) CallMessage(mb, "LateUpdate");
+            Render(list);
             RunCoroutines(true);
             RunDestroys();
             RunSceneLoads();
         }
+
+        static List<MonoBehaviour> Running(List<MonoBehaviour> list) { return list.Where(m => m.running).ToList(); }
+
+        // OnMouseDown goes to the object whose 2-D collider is under the mouse when the left button goes down.
+        static void SendMouseDown()
+        {
+            if (!Input.GetMouseButtonDown(0)) return;
+            var cam = Camera.main;
+            if (cam == null) return;
+            var p = MousePosition;
+            var hit = Physics2D.OverlapPoint(cam.ScreenToWorldPoint(new Vector3(p.x, p.y, -cam.transform.position.z)));
+            if (hit != null) hit.gameObject.SendMessage("OnMouseDown", SendMessageOptions.DontRequireReceiver);
+        }
+
+        // After LateUpdate: the canvases rebuild their dirty graphics, cameras render (OnRenderObject), then OnGUI.
+        static void Render(List<MonoBehaviour> list)
+        {
+            foreach (var c in components.ToArray())
+                if (c is UI.Graphic g && !g.destroyed && g.isActiveAndEnabled) g.Rebuild();
+            foreach (var mb in list) if (mb.running) CallMessage(mb, "OnRenderObject");
+            GUI.drawn.Clear();
+            foreach (var mb in list) if (mb.running) CallMessage(mb, "OnGUI");
+        }
+
+        // Host side: the textures OnGUI drew in the last frame, and the vertices a UI graphic was last built with.
+        public static IReadOnlyList<KeyValuePair<Rect, Texture>> GuiTextures { get { return GUI.drawn; } }
+        public static Vector3[] CanvasVertices(UI.Graphic graphic) { return graphic.canvasMesh.vertices; }
 
         public static void Frames(int count) { for (int i = 0; i < count && !QuitRequested; i++) Frame(); }
         public static void Seconds(float seconds) { Frames(Mathf.CeilToInt(seconds / FrameStep - 1e-4f)); }
@@ -603,6 +631,7 @@ namespace UnityEngine
             Screen.Reset();
             Input.BeginFrame(); Input.BeginFrame();
             Physics2D.ResetState();
+            GUI.drawn.Clear();
         }
     }
 }
