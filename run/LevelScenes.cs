@@ -2,7 +2,6 @@
 // parts every level has (game manager and its canvases, clock, sounds, story panels, HUD with the ESC and
 // item menus, the two players in their room, the views and cameras); each level's method then adds its
 // furniture with the helpers below. Objects and field values only: the logic is the game's.
-using System.Reflection;
 using bgw;
 using UnityEngine;
 using UnityEngine.UI;
@@ -37,6 +36,7 @@ public static partial class Scenes
         VentilationPipe(l, "pipe", 23, new Vector2(23, -4), 30, new Vector2(30, 0));
         Door(l, "door-to-outside", 33, "alaska-door", "arrive-from-cabin", GameManager.PlayerFaceTo.Right);
         Point(l, "arrive-from-door", 33);
+        CabinStory(l);
     }
 
     static void AlaskaDoor()
@@ -47,6 +47,7 @@ public static partial class Scenes
         WallAt(l, "wall-right", 14);
         Door(l, "door-to-cabin", 8, "alaska-cabin-01", "arrive-from-door", GameManager.PlayerFaceTo.Left);
         Point(l, "arrive-from-cabin", 8);
+        ChooseDoorStory(l);
     }
 
     // ---- what every level holds ----
@@ -97,9 +98,7 @@ public static partial class Scenes
         gm.aCameraMove = down.GetComponent<CameraMove>();
 
         // The story panels: shared (big), player 1's (down), player 2's (up); hidden until a story runs.
-        var avg = Add<ManyAvgManager>("ManyAvgManager");
-        foreach (var panel in new[] { "big", "down", "up" })
-            Field(avg, panel, Page("avg-" + panel, avg.transform).AddComponent<AVGSystem>());
+        DialogueBoxes(Obj("StoryCanvas", null, typeof(Canvas)).transform, false);
 
         l.ui = gm.aUIHandle = HeadUpDisplay(l);
 
@@ -474,9 +473,4 @@ public static partial class Scenes
         return new Trigger.Time { Cycle = cycle, FirstTrigger = true };
     }
 
-    // A serialized field the inspector sets but the class keeps private.
-    static void Field(object target, string name, object value)
-    {
-        target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
-    }
 }

@@ -12,11 +12,7 @@ public static partial class Scenes
     {
         Obj("Main Camera", null, typeof(AudioListener));
         var canvas = Obj("Canvas", null, typeof(Canvas)).transform;
-        var handle = Add<MainMenuHandle>("MainMenuHandle", canvas);
-        handle.animator = handle.gameObject.AddComponent<Animator>();
-        handle.animator.AddState("clear", 1f, true);
-        handle.animator.AddState("turn-black", 1f, false, "black");
-        handle.animator.AddState("black", 1f, true);
+        var handle = MenuHandle("MainMenuHandle", canvas);
 
         var title = Page("First", handle.transform, true);
         var start = Page("StartPanel", handle.transform);
@@ -36,10 +32,7 @@ public static partial class Scenes
         first.Continue = slots;
         first.Options = options;
 
-        var continuing = slots.AddComponent<MainMenu_Continue>();
-        continuing.aMainMenuHandle = handle;
-        continuing.aType = MainMenu_Continue.Type.Continue;
-        continuing.backDoing = MainMenu_Continue.BackDoing.goBackStart;
+        var continuing = SlotList(slots, handle, MainMenu_Continue.Type.Continue, MainMenu_Continue.BackDoing.goBackStart);
         first.aMainMenu_Continue = continuing;
 
         var panel = start.AddComponent<MainMenu_Start>();
@@ -48,23 +41,6 @@ public static partial class Scenes
         panel.ChooseShower.sprite = panel.Choosez[0];
         panel.mainMenu_Continue = continuing;
         panel.Title = title;
-
-        continuing.SaveBlockz = new SaveBlock[SlotCount];
-        for (int i = 0; i < SlotCount; i++)
-        {
-            var block = Add<SaveBlock>("slot-" + i, slots.transform);
-            block.Index = i;
-            block.mainMenu_Continue = continuing;
-            block.SaveBlockNumberText = Label("number", block.transform, "");
-            block.ChapterText = Label("chapter", block.transform, "");
-            block.ScreenImage = Add<Image>("screen", block.transform);
-            block.SelectBox = Picture("select", block.transform, "select-box").gameObject;
-            continuing.SaveBlockz[i] = block;
-        }
-        continuing.chooseSelectDataText = Tip("tip-choose", slots.transform, MultiLanguageText.Word.EChooseTip);
-        continuing.backText = Tip("tip-back", slots.transform, MultiLanguageText.Word.ESCBack);
-        continuing.CheckOverridePanel = Page("override", slots.transform);
-        continuing.CoverSaveText = Tip("cover-save", continuing.CheckOverridePanel.transform, MultiLanguageText.Word.CoverSave);
 
         var fullScreen = Row<UISettingBoolOption>("fullscreen", options.transform, "Full screen");
         var volume = Row<UISettingFloatOption>("volume", options.transform, "Volume");
@@ -81,6 +57,43 @@ public static partial class Scenes
         settings.UISettingOptionz = new List<UISettingOption> { fullScreen, volume, resolution, reset };
         reset.OnKeyDown.AddListener(settings.ResetToDefault);
         settings.OnEscapeKeyDown.AddListener(handle.BackToFirst);
+    }
+
+    // The menu's handle with its fade to black.
+    public static MainMenuHandle MenuHandle(string name, Transform parent)
+    {
+        var handle = Add<MainMenuHandle>(name, parent);
+        handle.animator = handle.gameObject.AddComponent<Animator>();
+        handle.animator.AddState("clear", 1f, true);
+        handle.animator.AddState("turn-black", 1f, false, "black");
+        handle.animator.AddState("black", 1f, true);
+        return handle;
+    }
+
+    // The save slots with their tips and the override prompt, on the page, under the handle's fade.
+    public static MainMenu_Continue SlotList(GameObject slots, MainMenuHandle handle, MainMenu_Continue.Type type, MainMenu_Continue.BackDoing back)
+    {
+        var continuing = slots.AddComponent<MainMenu_Continue>();
+        continuing.aMainMenuHandle = handle;
+        continuing.aType = type;
+        continuing.backDoing = back;
+        continuing.SaveBlockz = new SaveBlock[SlotCount];
+        for (int i = 0; i < SlotCount; i++)
+        {
+            var block = Add<SaveBlock>("slot-" + i, slots.transform);
+            block.Index = i;
+            block.mainMenu_Continue = continuing;
+            block.SaveBlockNumberText = Label("number", block.transform, "");
+            block.ChapterText = Label("chapter", block.transform, "");
+            block.ScreenImage = Add<Image>("screen", block.transform);
+            block.SelectBox = Picture("select", block.transform, "select-box").gameObject;
+            continuing.SaveBlockz[i] = block;
+        }
+        continuing.chooseSelectDataText = Tip("tip-choose", slots.transform, MultiLanguageText.Word.EChooseTip);
+        continuing.backText = Tip("tip-back", slots.transform, MultiLanguageText.Word.ESCBack);
+        continuing.CheckOverridePanel = Page("override", slots.transform);
+        continuing.CoverSaveText = Tip("cover-save", continuing.CheckOverridePanel.transform, MultiLanguageText.Word.CoverSave);
+        return continuing;
     }
 
     static Text Tip(string name, Transform parent, MultiLanguageText.Word word)

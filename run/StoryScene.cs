@@ -133,6 +133,46 @@ public static partial class Scenes
         Btn("btn-again", ending.transform, "Again", () => command.FlowScript("go,game1-into"));
     }
 
+    // ---- the levels' story ----
+    // The choose-door: either player at the 1P door, or both players together at the 2P door, start the
+    // story that opens the new-game slot chooser.
+    static void ChooseDoorStory(Level l)
+    {
+        var one = Thing(l, "door-1p", -4, 0, "door-1p").AddComponent<TalkTriggerMultiPlayer>();
+        one.playerCheckers = new[] { Checker(one.transform, "door-1p-area") };
+        one.needAreaSetPlayerCount = 1;
+        one.Talk = Story("story/choose-1p");
+        var two = Thing(l, "door-2p", 11.5f, 0, "door-2p").AddComponent<TalkTriggerTogetherPlayer>();
+        two.playerChecker = Checker(two.transform, "door-2p-area");
+        two.Talk = Story("story/choose-2p");
+
+        var canvas = Obj("NewGameCanvas", null, typeof(Canvas)).transform;
+        var handle = MenuHandle("new-game", canvas);
+        handle.gameObject.SetActive(false);
+        var slots = Page("slots", handle.transform, true);
+        handle.First = slots;
+        handle.StartPanel = Page("start-panel", handle.transform);
+        handle.ContinueArea = Page("continue-area", handle.transform);
+        handle.Options = Page("options", handle.transform);
+        SlotList(slots, handle, MainMenu_Continue.Type.StartNewGame, MainMenu_Continue.BackDoing.goBackScene);
+    }
+
+    // The cabin: the note on the table gives and takes items, sets the chapter and saves.
+    static void CabinStory(Level l)
+    {
+        var note = Thing(l, "note", 6, 0, "note").AddComponent<TalkTriggerMultiPlayer>();
+        note.playerCheckers = new[] { Checker(note.transform, "note-area") };
+        note.needAreaSetPlayerCount = 1;
+        note.Talk = Story("story/cabin-note");
+    }
+
+    static PlayerChecker Checker(Transform parent, string name)
+    {
+        var area = Obj(name, parent);
+        TriggerBox(area, 1.5f, 2, 0, 1);
+        return area.AddComponent<PlayerChecker>();
+    }
+
     static TextAsset Story(string path) { return Resources.Load<TextAsset>(path); }
 
     // A trigger box the player walks into.

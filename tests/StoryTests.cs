@@ -5,15 +5,24 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public class StoryTests : EngineTest
+public class StoryTests : EngineTest, IDisposable
 {
     Player player;
     AVGSystem avg;
 
     public StoryTests()
     {
+        GameFlow.state = GameFlow.State.title;
         DataCenter.GlobalDataBoolTable.Clear();
         DataCenter.GlobalDataFloatTable.Clear();
+    }
+
+    // Saving leaves the store in hand-save mode with logging on; the next test starts as a new run does.
+    void IDisposable.Dispose()
+    {
+        f.InTimeSave = true;
+        f.DebugMode = false;
+        Dispose();
     }
 
     // Enters the episode in the language and closes the replay sign that opens it.
@@ -379,5 +388,96 @@ public class StoryTests : EngineTest
         LanguageSystem.NowLanguage = "ChineseTraditional";
         Run(story);
         Assert.Equal("……這裡是護林站，請留在屋內。", Line);
+    }
+
+    // ---- the PC levels ----
+
+    static void Put(PlayerControl p, float x)
+    {
+        p.transform.position = new Vector3(x, 0, 0);
+        EngineHost.Frames(2);
+    }
+
+    static GameObject Chooser { get { return GameObject.Find("NewGameCanvas").transform.Find("new-game").gameObject; } }
+
+    [Fact]
+    public void EitherPlayerAtThe1PDoorOrBothTogetherAtThe2PDoorOpenTheNewGameChooser()
+    {
+        Scenes.RegisterAll(false);
+        LanguageSystem.NowLanguage = "English";
+        GameFlow.startNewGameAtChooseDoor();
+        EngineHost.Seconds(2f);
+        Put(PlayerControl.PLAYERS[1], -4);
+        Assert.Equal(GameFlow.State.chooseToNewGame, GameFlow.state);
+        Assert.True(Chooser.activeSelf);
+        var slots = Chooser.GetComponentInChildren<MainMenu_Continue>();
+        Assert.Equal(MainMenu_Continue.Type.StartNewGame, slots.aType);
+        Assert.Equal(GameManager.Mode.onePlayer, slots.mode);
+        Assert.False(GameObject.Find("door-1p"));
+        Assert.All(PlayerControl.PLAYERS, p => Assert.False(p.Controllable));
+
+        GameFlow.startNewGameAtChooseDoor();
+        EngineHost.Seconds(2f);
+        Put(PlayerControl.PLAYERS[0], 11.5f);
+        Assert.False(Chooser.activeSelf);
+        Put(PlayerControl.PLAYERS[1], 11.5f);
+        Assert.True(Chooser.activeSelf);
+        Assert.Equal(GameManager.Mode.twoPlayer, Chooser.GetComponentInChildren<MainMenu_Continue>().mode);
+        Assert.False(GameObject.Find("door-2p"));
+    }
+
+    [Fact]
+    public void TheCabinNoteGivesAndTakesItemsSetsTheChapterAndSaves()
+    {
+        Scenes.RegisterAll(false);
+        LanguageSystem.NowLanguage = "English";
+        GameFlow.startNewGameAtStandard(3);
+        EngineHost.Seconds(2.5f);
+        var player = PlayerControl.PLAYERS[0];
+        Put(player, 6);
+        Assert.Equal(new[] { "battery" }, player.HasItems);
+        Assert.Single(player.characterUI.Keys.GetComponentsInChildren<Image>());
+        Assert.Equal(2, new SaveSystem { SaveBlockIndex = 3 }.LoadChapter());
+        Assert.True(GameManager.The.SaveUI.activeSelf);
+        Assert.True(player.Controllable);
+    }
+
+    [Fact]
+    public void ANewGameFromTheMenuGoesThroughTheChooseDoorIntoTheChosenSlotWhichContinueThenLoads()
+    {
+        Scenes.RegisterAll(false);
+        LanguageSystem.NowLanguage = "English";
+        EngineHost.LoadScene("MainMenu");
+        EngineHost.Frames(2);
+        Hold(KeyCode.Return, 1);
+        Hold(KeyCode.Return, 1);
+        EngineHost.Seconds(1.1f);
+        Assert.Equal("alaska-door", SceneManager.GetActiveScene().name);
+        EngineHost.Seconds(2f);
+        Put(PlayerControl.PLAYERS[0], -4);
+        Hold(KeyCode.RightArrow, 1);
+        Hold(KeyCode.Return, 1);
+        EngineHost.Seconds(1.1f);
+        Assert.Equal("alaska-cabin-01", SceneManager.GetActiveScene().name);
+        Assert.Equal(1, GameManager.NowSaveBlockIndex);
+        Assert.Single(PlayerControl.PLAYERS);
+        EngineHost.Seconds(1.1f);
+        var slot = new SaveSystem { SaveBlockIndex = 1 };
+        Assert.True(slot.IsExit());
+        Assert.Equal(1, slot.LoadChapter());
+
+        EngineHost.LoadScene("MainMenu");
+        EngineHost.Frames(2);
+        Hold(KeyCode.Return, 1);
+        Hold(KeyCode.DownArrow, 1);
+        Hold(KeyCode.Return, 1);
+        var block = UnityEngine.Object.FindObjectOfType<MainMenu_Continue>().SaveBlockz[1];
+        Assert.Equal("Chapter 1", block.ChapterText.text);
+        Assert.True(block.ScreenImage.enabled);
+        Hold(KeyCode.RightArrow, 1);
+        Hold(KeyCode.Return, 1);
+        EngineHost.Seconds(1.1f);
+        Assert.Equal("alaska-cabin-01", SceneManager.GetActiveScene().name);
+        Assert.Equal(GameManager.Mode.onePlayer, GameManager.The.mode);
     }
 }
