@@ -18,6 +18,13 @@ public abstract class EngineTest : IDisposable
         EngineHost.Reset();
         UnityEngine.Purchasing.StandInStore.Reset();
         UnityEngine.Advertisements.Advertisement.StandInReset();
+        // The game's own statics live for a whole run: each test starts them as a new run would.
+        f.InTimeSave = true;
+        f.DebugMode = false;
+        LanguageSystem.NowLanguage = "ChineseTraditional";
+        DataCenter.GlobalDataBoolTable.Clear();
+        DataCenter.GlobalDataFloatTable.Clear();
+        Environment.SetEnvironmentVariable("UNITY_SYSTEM_LANGUAGE", null);
     }
 
     public void Dispose()
