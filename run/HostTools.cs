@@ -95,7 +95,7 @@ public static class HostTools
             return "[" + string.Join(" ", items) + (list.Count > 12 ? " ...(" + list.Count + ")" : "") + "]";
         }
         var t = v.GetType();
-        if (expand && t.IsClass && t.IsSerializable && t.Assembly != typeof(Vector3).Assembly)
+        if (expand && t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly != typeof(Vector3).Assembly)
             return "{" + string.Join(", ", Fields(v).Cast<string>()) + "}";
         return Convert.ToString(v, inv);
     }
