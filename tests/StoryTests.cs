@@ -5,7 +5,7 @@ using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 
-public class StoryTests : EngineTest, IDisposable
+public class StoryTests : EngineTest
 {
     Player player;
     AVGSystem avg;
@@ -13,16 +13,6 @@ public class StoryTests : EngineTest, IDisposable
     public StoryTests()
     {
         GameFlow.state = GameFlow.State.title;
-        DataCenter.GlobalDataBoolTable.Clear();
-        DataCenter.GlobalDataFloatTable.Clear();
-    }
-
-    // Saving leaves the store in hand-save mode with logging on; the next test starts as a new run does.
-    void IDisposable.Dispose()
-    {
-        f.InTimeSave = true;
-        f.DebugMode = false;
-        Dispose();
     }
 
     // Enters the episode in the language and closes the replay sign that opens it.
