@@ -60,11 +60,11 @@ public static partial class Scenes
         var pool = Obj(poolName, on.transform).AddComponent<EasyCreateDelete>();
         shower.flowLayoutGroup = pool.gameObject.AddComponent<RectTransform>();
         shower.TextPool = pool;
-        var letter = Obj("char", pool.transform);
-        letter.AddComponent<RectTransform>();
-        letter.AddComponent<Text>();
-        letter.SetActive(false);
-        pool.original = letter;
+        var glyph = Obj("char", pool.transform);
+        glyph.AddComponent<RectTransform>();
+        glyph.AddComponent<Text>();
+        glyph.SetActive(false);
+        pool.original = glyph;
         return script;
     }
 
@@ -114,8 +114,8 @@ public static partial class Scenes
         letter.AddComponent<WordImporter>().Story = Story("story/letter");
         letter.GetComponent<WordImporter>().aBGWEffectTextScript1 = Typewriter(letter, "letter-text");
 
-        // The ending page: its flow, the title typed one letter at a time, the credits scrolled with W/S,
-        // the buttons back to the menu and again.
+        // The ending page: it opens player 0's panel once (OneTalk), its flow, the title typed one letter
+        // at a time, the credits scrolled with W/S, the buttons back to the menu and again.
         var ending = Page("ending", system.transform);
         ending.AddComponent<ForeverGameObject>();
         var endingTalk = ending.AddComponent<OneTalk>();
