@@ -83,6 +83,7 @@ public static partial class Scenes
         Axis(system.rightMoveButton, 1);
         var setter = controls.AddComponent<ControllerSetter>();
         system.controllerSetter = setter;
+        controls.AddComponent<DEBUG_Joystick>().aControllerSetter = setter;
         system.aButton = setter.surveyButton = Add<Button>("btn-a", controls.transform);
         setter.surveyButton.image = setter.surveyButton.gameObject.AddComponent<Image>();
         setter.surveyButton.image.sprite = Blank("a-button");
