@@ -42,6 +42,7 @@ public static partial class Scenes
         Btn("btn-save-ep", save.transform, "Save ep", menu.saveTableToForever);
 
         var language = Page("language", canvas).transform;
+        language.gameObject.AddComponent<LanguagePanel>();
         menu.languagePanel = language.gameObject;
         var switcher = Add<LanguageSwitcher>("LanguageSwitcher", language);
         switcher.languagez = new[] { Picture("lang-zh", switcher.transform, "lang-zh"), Picture("lang-en", switcher.transform, "lang-en") };
