@@ -37,6 +37,9 @@ public static partial class Scenes
         VentilationPipe(l, "pipe", 23, new Vector2(23, -4), 30, new Vector2(30, 0));
         Door(l, "door-to-outside", 33, "alaska-door", "arrive-from-cabin", GameManager.PlayerFaceTo.Right);
         Point(l, "arrive-from-door", 33);
+        LevelKit(l, "music-cabin");
+        l.players[0].setCanUseSeparate = true; // the double, when the scene is played by itself (a new game turns it off)
+        CabinMonsters(l);
     }
 
     static void AlaskaDoor()
@@ -47,6 +50,8 @@ public static partial class Scenes
         WallAt(l, "wall-right", 14);
         Door(l, "door-to-cabin", 8, "alaska-cabin-01", "arrive-from-door", GameManager.PlayerFaceTo.Left);
         Point(l, "arrive-from-cabin", 8);
+        LevelKit(l, "music-door");
+        DoorHall(l);
     }
 
     // ---- what every level holds ----

@@ -127,9 +127,9 @@ public class GameSystem : MonoBehaviour {
 
         // Button colouring stays off until the player first moves. Update then turns it back on.
         buttonLeft.enableSetColor = buttonRight.enableSetColor = false;
-        // Sent to this object and its children after setup. Receivers without bgwStart are
+        // Sent to this object and its children after setup. Receivers without BGWStart are
         // ignored.
-        BroadcastMessage("bgwStart", SendMessageOptions.DontRequireReceiver);
+        BroadcastMessage("BGWStart", SendMessageOptions.DontRequireReceiver);
     }
 
     public void setMoveButtonVisible(bool open) {

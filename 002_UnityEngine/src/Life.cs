@@ -117,7 +117,7 @@ public class Life : MonoBehaviour
             SendMessage("OnDie", SendMessageOptions.DontRequireReceiver);
             if (!DontSendForeverGamObjectDisable)
             {
-                SendMessage("OnDALLETRODisable",SendMessageOptions.DontRequireReceiver);
+                SendMessage("OnBGWDisable",SendMessageOptions.DontRequireReceiver);
             }
             if (!DontDelete)
             {

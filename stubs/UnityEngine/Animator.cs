@@ -1,6 +1,8 @@
 // Stand-in for the Unity engine's Animator: plain. The host gives each state its length, whether it loops,
-// the state that follows when it ends, and its animation events (a method name at a time), which are sent
-// to the object as a clip would send them. Parameters are kept; no pose is computed.
+// the state that follows when it ends, its animation events (a method name at a time, with its string or int
+// parameter), which are sent to the object as a clip would send them, and the objects its clip shows (active
+// while the state plays, inactive otherwise, as an IsActive curve with write defaults). Parameters are kept;
+// no pose is computed.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -19,6 +21,8 @@ namespace UnityEngine
         public float time;
         public string functionName;
         public string stringParameter;
+        public int intParameter;
+        internal object argument;
     }
 
     public class Animator : Behaviour
@@ -29,6 +33,7 @@ namespace UnityEngine
             public float length = 1f;
             public bool loop;
             public List<AnimationEvent> events = new List<AnimationEvent>();
+            public List<GameObject> shows = new List<GameObject>();
         }
 
         public List<State> states = new List<State>();
@@ -48,21 +53,34 @@ namespace UnityEngine
         }
         public Animator AddEvent(string state, float at, string functionName, string parameter = null)
         {
-            Find(state).events.Add(new AnimationEvent { time = at, functionName = functionName, stringParameter = parameter });
+            Find(state).events.Add(new AnimationEvent { time = at, functionName = functionName, stringParameter = parameter, argument = parameter });
+            return this;
+        }
+        public Animator AddEvent(string state, float at, string functionName, int parameter)
+        {
+            Find(state).events.Add(new AnimationEvent { time = at, functionName = functionName, intParameter = parameter, argument = parameter });
+            return this;
+        }
+
+        public Animator AddShown(string state, GameObject shown)
+        {
+            Find(state).shows.Add(shown);
             return this;
         }
 
         State Find(string name) { return states.Find(s => s.name == name || name.EndsWith("." + s.name)); }
         State Current { get { if (current == null && states.Count > 0) current = states[0].name; return current == null ? null : Find(current); } }
 
-        public void Play(string stateName) { Play(stateName, -1, 0f); }
-        public void Play(string stateName, int layer) { Play(stateName, layer, 0f); }
+        // Without a time, a state that is already playing goes on from where it is (Unity's negative infinity).
+        public void Play(string stateName) { Play(stateName, -1, float.NegativeInfinity); }
+        public void Play(string stateName, int layer) { Play(stateName, layer, float.NegativeInfinity); }
         public void Play(string stateName, int layer, float normalizedTime)
         {
             var s = Find(stateName);
             if (s == null) { Debug.LogWarning("Animator.GotoState: State could not be found"); return; }
+            if (float.IsNegativeInfinity(normalizedTime) && Current == s) return;
             current = s.name;
-            time = normalizedTime * s.length;
+            time = float.IsNegativeInfinity(normalizedTime) ? 0 : normalizedTime * s.length;
         }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
@@ -81,8 +99,17 @@ namespace UnityEngine
         public float GetFloat(string name) { return parameters.TryGetValue(name, out var v) && v is float f ? f : 0f; }
         public int GetInteger(string name) { return parameters.TryGetValue(name, out var v) && v is int i ? i : 0; }
 
-        // Advances the current state, sending each event whose time is passed.
+        // Advances the current state, sending each event whose time is passed; then shows what the state shows.
         public void Update(float deltaTime)
+        {
+            Advance(deltaTime);
+            var now = Current;
+            foreach (var s in states)
+                foreach (var g in s.shows)
+                    if (g && g.activeSelf != (now != null && now.shows.Contains(g))) g.SetActive(!g.activeSelf);
+        }
+
+        void Advance(float deltaTime)
         {
             var s = Current;
             if (s == null) return;
@@ -91,8 +118,7 @@ namespace UnityEngine
             foreach (var e in s.events.ToArray())
                 if (e.time > before && e.time <= time || (before == 0 && e.time == 0 && time > 0))
                 {
-                    if (e.stringParameter != null) SendMessage(e.functionName, e.stringParameter, SendMessageOptions.RequireReceiver);
-                    else SendMessage(e.functionName, null, SendMessageOptions.RequireReceiver);
+                    SendMessage(e.functionName, e.argument, SendMessageOptions.RequireReceiver);
                     if (current != s.name) return;
                 }
             if (time < s.length) return;

@@ -266,11 +266,12 @@ namespace UnityEngine
         {
             if (dt <= 0) return;
             var colliders = Colliders();
+            var bodyOf = colliders.ToDictionary(c => c, c => c.attachedRigidbody);
             var newTouches = new HashSet<(Collider2D, Collider2D)>();
             foreach (var body in Object.FindObjectsOfType<Rigidbody2D>())
             {
                 if (!body.simulated || body.bodyType == RigidbodyType2D.Static) continue;
-                var own = colliders.Where(c => c.attachedRigidbody == body).ToList();
+                var own = colliders.Where(c => (object)bodyOf[c] == body).ToList();
                 Vector2 move;
                 if (body.moveTo.HasValue) { move = body.moveTo.Value - body.position; body.moveTo = null; }
                 else
@@ -298,9 +299,10 @@ namespace UnityEngine
                 }
             }
             // Bodies that rest against a collider keep touching it.
-            foreach (var a in colliders.Where(c => !c.isTrigger && c.attachedRigidbody != null))
+            var box = colliders.ToDictionary(c => c, c => c.bounds);
+            foreach (var a in colliders.Where(c => !c.isTrigger && (object)bodyOf[c] != null))
                 foreach (var b in colliders)
-                    if (a != b && !b.isTrigger && b.attachedRigidbody != a.attachedRigidbody && !Ignored(a, b) && Overlap(a.bounds, b.bounds, Skin * 2))
+                    if (a != b && !b.isTrigger && (object)bodyOf[b] != bodyOf[a] && Overlap(box[a], box[b], Skin * 2) && !Ignored(a, b))
                         newTouches.Add(Pair(a, b));
             Report(touches, newTouches, "OnCollisionEnter2D", "OnCollisionStay2D", "OnCollisionExit2D", true);
             touches = newTouches;
@@ -310,9 +312,10 @@ namespace UnityEngine
                 for (int j = i + 1; j < colliders.Count; j++)
                 {
                     Collider2D a = colliders[i], b = colliders[j];
-                    if (!(a.isTrigger || b.isTrigger) || (a.attachedRigidbody == null && b.attachedRigidbody == null)) continue;
-                    if (a.attachedRigidbody != null && a.attachedRigidbody == b.attachedRigidbody) continue;
-                    if (!Ignored(a, b) && Overlap(a.bounds, b.bounds, 0)) newTriggers.Add(Pair(a, b));
+                    object ra = bodyOf[a], rb = bodyOf[b];
+                    if (!(a.isTrigger || b.isTrigger) || (ra == null && rb == null)) continue;
+                    if (ra != null && ra == rb) continue;
+                    if (Overlap(box[a], box[b], 0) && !Ignored(a, b)) newTriggers.Add(Pair(a, b));
                 }
             Report(triggers, newTriggers, "OnTriggerEnter2D", "OnTriggerStay2D", "OnTriggerExit2D", false);
             triggers = newTriggers;
