@@ -124,7 +124,7 @@ public static partial class Scenes
     // among the prefabs until the player summons it.
     static GameObject DoublePrefab(Level l, PlayerControl p, GameObject blood, Transform view)
     {
-        var d = Player(l, p.PlayerIndex, Vector2.zero, new PlayerControlInput(), p.aCameraMove);
+        var d = Player(l, p.PlayerIndex, Vector2.zero, p.aPlayerControlInput, p.aCameraMove);
         p.aCameraMove.target = p;
         d.name = p.name + "-double";
         d.IsSeparate = true;
@@ -206,7 +206,7 @@ public static partial class Scenes
     // and the boss are, from the ladder eastwards.
     static void CabinMonsters(Level l)
     {
-        var fire = Sensor<Fire>(l.room.Find("stove"), "stove-fire", 2.4f, 1, 0, 0.5f);
+        Sensor<Fire>(l.room.Find("stove"), "stove-fire", 2.4f, 1, 0, 0.5f);
         l.room.Find("oil-can").gameObject.AddComponent<FireTarget>();
         var window = Thing(l, "window", -8, 3, "window");
         var snow = Drawn(window.transform, "snowfall", "snowfall");
@@ -214,7 +214,7 @@ public static partial class Scenes
         var delay = window.AddComponent<DelayStartGameObject>();
         delay.go = snow;
         delay.delay = 2;
-        Qte(l);
+        Qte();
 
         const float y = 8;
         Ladder(l, "attic-ladder", 35, y + 0.4f);
@@ -256,7 +256,6 @@ public static partial class Scenes
         var claws = Obj("claws", ghoul.transform);
         TriggerBox(claws, 1.6f, 1, 0, 1);
         claws.AddComponent<MonsterContinueHurtArea>();
-        Label("ghoul-mark", l.ui.transform.parent, "!").gameObject.AddComponent<UIOnGameObject>().aGameObject = ghoul.Top;
 
         Solid(l, "crate", 51.5f, 52.5f, y + 1, LayerMap.Ground);
         LifeOf(MonsterAt(l, "lurker", 56, y, 0.8f, 0.8f).gameObject, 1);
@@ -290,6 +289,7 @@ public static partial class Scenes
 
         // The boss and its hand, which strikes on its own and slides into the steam, where it stops.
         var boss = MonsterAt(l, "boss", 82, y, 2, 4);
+        Label("boss-mark", l.ui.transform.parent, "!").gameObject.AddComponent<UIOnGameObject>().aGameObject = boss.Top;
         var steam = Thing(l, "steam", 74, y, "steam").AddComponent<SceneObject_Steam>();
         steam.state = SceneObject_Steam.State.Big;
         TriggerBox(steam.gameObject, 1, 2, 0, 1);
@@ -310,7 +310,7 @@ public static partial class Scenes
 
     // The QTE panel (below the level): the bar sweeps between its ends over the red strip with the green
     // area; the button starts a round.
-    static void Qte(Level l)
+    static void Qte()
     {
         var root = Obj("QTE", null, typeof(Canvas)).transform;
         root.position = new Vector3(0, -30, 0);
