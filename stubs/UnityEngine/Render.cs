@@ -9,8 +9,7 @@ namespace UnityEngine.Rendering
 {
     public enum BlendMode
     {
-        Zero = 0, One = 1, DstColor = 2, SrcColor = 3, OneMinusDstColor = 4, SrcAlpha = 5,
-        OneMinusSrcColor = 6, DstAlpha = 7, OneMinusDstAlpha = 8, SrcAlphaSaturate = 9, OneMinusSrcAlpha = 10
+        SrcAlpha = 5, OneMinusSrcAlpha = 10
     }
 }
 
@@ -21,8 +20,6 @@ namespace UnityEngine
         Material shared;
         [NonSerialized] bool ownMaterial; // a clone makes its own copy again
         public bool enabled = true;
-        public int sortingOrder;
-        public string sortingLayerName = "Default";
 
         public Material sharedMaterial { get { return shared; } set { shared = value; ownMaterial = false; } }
         // As in Unity, reading material gives this renderer its own copy of the shared material.
@@ -35,52 +32,22 @@ namespace UnityEngine
             }
             set { sharedMaterial = value; }
         }
-
-        internal virtual Bounds LocalBounds { get { return new Bounds(Vector3.zero, Vector3.zero); } }
-        // The world-space box around the local bounds, as the object's transform places them.
-        public Bounds bounds
-        {
-            get
-            {
-                var local = LocalBounds;
-                Vector3 lo = Vector3.one * float.MaxValue, hi = Vector3.one * float.MinValue;
-                for (int i = 0; i < 8; i++)
-                {
-                    var c = local.center + Vector3.Scale(local.extents, new Vector3((i & 1) == 0 ? -1 : 1, (i & 2) == 0 ? -1 : 1, (i & 4) == 0 ? -1 : 1));
-                    var w = transform.TransformPoint(c);
-                    lo = new Vector3(Mathf.Min(lo.x, w.x), Mathf.Min(lo.y, w.y), Mathf.Min(lo.z, w.z)); hi = new Vector3(Mathf.Max(hi.x, w.x), Mathf.Max(hi.y, w.y), Mathf.Max(hi.z, w.z));
-                }
-                return new Bounds((lo + hi) * 0.5f, hi - lo);
-            }
-        }
     }
 
     public class SpriteRenderer : Renderer
     {
-        Vector2? customSize;
         public Sprite sprite;
         public Color color = Color.white;
-        public bool flipX, flipY;
-        public Vector2 size
-        {
-            get { return customSize ?? (sprite != null ? (Vector2)sprite.bounds.size : Vector2.zero); }
-            set { customSize = value; }
-        }
-        internal override Bounds LocalBounds { get { return sprite != null ? new Bounds(sprite.bounds.center, customSize ?? (Vector2)sprite.bounds.size) : base.LocalBounds; } }
     }
 
     public class SpriteMask : Renderer
     {
         public Sprite sprite;
-        internal override Bounds LocalBounds { get { return sprite != null ? sprite.bounds : base.LocalBounds; } }
     }
 
     public class LineRenderer : Renderer
     {
         Vector3[] points = new Vector3[0];
-        public float startWidth = 1f, endWidth = 1f;
-        public Color startColor = Color.white, endColor = Color.white;
-        public bool useWorldSpace = true;
         public int positionCount { get { return points.Length; } set { Array.Resize(ref points, Math.Max(0, value)); } }
         public void SetPosition(int index, Vector3 position)
         {
@@ -96,38 +63,29 @@ namespace UnityEngine
 
     public class Light : Behaviour
     {
-        public float intensity = 1f, range = 10f;
+        public float intensity = 1f;
         public Color color = Color.white;
     }
 
-    public interface ICanvasRaycastFilter
-    {
-        bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera);
-    }
+    public interface ICanvasRaycastFilter { }
 
-    public class CanvasGroup : Behaviour, ICanvasRaycastFilter
+    public class CanvasGroup : Behaviour
     {
         public float alpha = 1f;
-        public bool interactable = true, blocksRaycasts = true, ignoreParentGroups;
-        public bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera) { return blocksRaycasts; }
     }
 
     public class Camera : Behaviour
     {
-        public float fieldOfView = 60f, orthographicSize = 5f, depth, nearClipPlane = 0.3f, farClipPlane = 1000f;
+        public float fieldOfView = 60f, orthographicSize = 5f;
         public bool orthographic;
         public Rect rect = new Rect(0f, 0f, 1f, 1f);
-        public Color backgroundColor = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
         public int cullingMask = -1;
 
         // The first enabled camera tagged "MainCamera" on an active object.
         public static Camera main { get { return FindObjectsOfType<Camera>().FirstOrDefault(c => c.CompareTag("MainCamera")); } }
-        public static Camera[] allCameras { get { return FindObjectsOfType<Camera>(); } }
 
         // The viewport in screen pixels.
         public Rect pixelRect { get { return new Rect(rect.x * Screen.width, rect.y * Screen.height, rect.width * Screen.width, rect.height * Screen.height); } }
-        public int pixelWidth { get { return (int)pixelRect.width; } }
-        public int pixelHeight { get { return (int)pixelRect.height; } }
         public float aspect { get { var r = pixelRect; return r.height > 0 ? r.width / r.height : 1f; } }
 
         // Half the height seen at distance z in front of the camera (which looks along its local +z).
@@ -158,7 +116,6 @@ namespace UnityEngine
         Color[] cols = new Color[0];
         int[] tris = new int[0];
 
-        public int vertexCount { get { return verts.Length; } }
         public Vector3[] vertices
         {
             get { return (Vector3[])verts.Clone(); }
@@ -197,17 +154,15 @@ namespace UnityEngine
         {
             verts = new Vector3[0]; norms = new Vector3[0]; tans = new Vector4[0]; uvs = new Vector2[0]; cols = new Color[0]; tris = new int[0];
         }
-        public int[] GetIndices(int submesh) { return triangles; }
         public void RecalculateBounds() { }
     }
 
     public static class GL
     {
-        public const int LINES = 1, LINE_STRIP = 2, TRIANGLES = 4, TRIANGLE_STRIP = 5, QUADS = 7;
+        public const int TRIANGLES = 4;
         public static void Begin(int mode) { }
         public static void End() { }
         public static void Vertex(Vector3 v) { }
-        public static void Vertex3(float x, float y, float z) { }
         public static void Color(Color c) { }
         public static void PushMatrix() { }
         public static void PopMatrix() { }
@@ -280,20 +235,12 @@ namespace UnityEngine
     public static class SystemInfo
     {
         public static int processorCount { get { return Environment.ProcessorCount; } }
-        // In megabytes.
-        public static int systemMemorySize { get { return (int)(GC.GetGCMemoryInfo().TotalAvailableMemoryBytes / (1024 * 1024)); } }
-        public static string deviceModel { get { return "PC"; } }
     }
 
     [Serializable]
     public struct Keyframe
     {
         public float time, value, inTangent, outTangent;
-        public Keyframe(float time, float value) : this(time, value, 0f, 0f) { }
-        public Keyframe(float time, float value, float inTangent, float outTangent)
-        {
-            this.time = time; this.value = value; this.inTangent = inTangent; this.outTangent = outTangent;
-        }
     }
 
     [Serializable]
@@ -304,15 +251,6 @@ namespace UnityEngine
         public AnimationCurve() : this(new Keyframe[0]) { }
 
         public Keyframe[] keys { get { return (Keyframe[])m_Keys.Clone(); } set { m_Keys = (value ?? new Keyframe[0]).OrderBy(k => k.time).ToArray(); } }
-        public int length { get { return m_Keys.Length; } }
-        public Keyframe this[int index] { get { return m_Keys[index]; } }
-        public int AddKey(float time, float value) { return AddKey(new Keyframe(time, value)); }
-        public int AddKey(Keyframe key)
-        {
-            if (m_Keys.Any(k => k.time == key.time)) return -1;
-            keys = m_Keys.Concat(new[] { key }).ToArray();
-            return Array.FindIndex(m_Keys, k => k.time == key.time);
-        }
 
         // Between two keys the curve follows Unity's cubic Hermite by their tangents (straight when the
         // tangents are the slope, as Linear makes them); outside the keys it holds the end values.
@@ -330,18 +268,6 @@ namespace UnityEngine
             float s = (time - a.time) / dt, s2 = s * s, s3 = s2 * s;
             return (2 * s3 - 3 * s2 + 1) * a.value + (s3 - 2 * s2 + s) * a.outTangent * dt + (-2 * s3 + 3 * s2) * b.value + (s3 - s2) * b.inTangent * dt;
         }
-
-        public static AnimationCurve Linear(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            if (timeStart == timeEnd) return new AnimationCurve(new Keyframe(timeStart, valueStart));
-            float slope = (valueEnd - valueStart) / (timeEnd - timeStart);
-            return new AnimationCurve(new Keyframe(timeStart, valueStart, 0f, slope), new Keyframe(timeEnd, valueEnd, slope, 0f));
-        }
-        public static AnimationCurve EaseInOut(float timeStart, float valueStart, float timeEnd, float valueEnd)
-        {
-            if (timeStart == timeEnd) return new AnimationCurve(new Keyframe(timeStart, valueStart));
-            return new AnimationCurve(new Keyframe(timeStart, valueStart), new Keyframe(timeEnd, valueEnd));
-        }
     }
 
     [Serializable]
@@ -350,11 +276,6 @@ namespace UnityEngine
         public Vector3 position, normal;
         public Vector4 tangent;
         public Color32 color;
-        public Vector4 uv0, uv1, uv2, uv3;
-        public static UIVertex simpleVert = new UIVertex
-        {
-            position = Vector3.zero, normal = Vector3.back, tangent = new Vector4(1f, 0f, 0f, -1f),
-            color = new Color32(255, 255, 255, 255)
-        };
+        public Vector4 uv0, uv1;
     }
 }
