@@ -20,7 +20,6 @@ namespace UnityEngine.EventSystems
     {
         public static EventSystem current { get; set; }
         public GameObject currentSelectedGameObject { get; private set; }
-        public GameObject firstSelectedGameObject;
         protected override void OnEnable() { current = this; }
         protected override void OnDisable() { if (current == this) current = null; }
         public void SetSelectedGameObject(GameObject selected)
@@ -33,22 +32,18 @@ namespace UnityEngine.EventSystems
     public class BaseEventData
     {
         public BaseEventData(EventSystem eventSystem) { }
-        public GameObject selectedObject { get { return EventSystem.current ? EventSystem.current.currentSelectedGameObject : null; } }
     }
 
     public class PointerEventData : BaseEventData
     {
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
-        public Vector2 position;
-        public int pointerId;
     }
 
     public interface IEventSystemHandler { }
     public interface IPointerDownHandler : IEventSystemHandler { void OnPointerDown(PointerEventData eventData); }
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
-    public interface IPointerEnterHandler : IEventSystemHandler { void OnPointerEnter(PointerEventData eventData); }
-    public interface IPointerExitHandler : IEventSystemHandler { void OnPointerExit(PointerEventData eventData); }
-    public interface IPointerClickHandler : IEventSystemHandler { void OnPointerClick(PointerEventData eventData); }
+    public interface IPointerEnterHandler : IEventSystemHandler { }
+    public interface IPointerExitHandler : IEventSystemHandler { }
 }
 
 namespace UnityEngine.UI
@@ -57,10 +52,8 @@ namespace UnityEngine.UI
     {
         public Color color = Color.white;
         public Material material;
-        public bool raycastTarget = true;
         public RectTransform rectTransform { get { return transform as RectTransform ?? gameObject.AddComponent<RectTransform>(); } }
         public virtual void SetNativeSize() { }
-        public void SetAllDirty() { SetVerticesDirty(); }
         public virtual void SetVerticesDirty() { verticesDirty = true; }
 
         // The canvas's rebuild of a dirty (or resized) graphic: its rect as one quad (an Image's simple mesh;
@@ -97,18 +90,12 @@ namespace UnityEngine.UI
         public Font font;
         public int fontSize = 14;
         public FontStyle fontStyle;
-        public TextAnchor alignment;
-        public bool supportRichText = true;
-        public float lineSpacing = 1f;
     }
 
     public class Image : MaskableGraphic
     {
-        public enum Type { Simple, Sliced, Tiled, Filled }
         public Sprite sprite;
-        public Type type;
         public float fillAmount = 1f;
-        public bool preserveAspect;
         public override void SetNativeSize()
         {
             if (sprite != null) rectTransform.sizeDelta = new Vector2(sprite.rect.width, sprite.rect.height);
@@ -137,13 +124,11 @@ namespace UnityEngine.UI
             if (EventSystem.current != null) EventSystem.current.SetSelectedGameObject(gameObject);
         }
         public virtual void OnSelect(BaseEventData eventData) { selected = true; }
-        public virtual void OnDeselect(BaseEventData eventData) { selected = false; }
     }
 
     public class InputField : Selectable
     {
         public string text = "";
-        public Text textComponent;
     }
 
     public class Button : Selectable
@@ -187,9 +172,6 @@ namespace UnityEngine.UI
             indices.AddRange(m.triangles);
         }
 
-        public int currentVertCount { get { return positions.Count; } }
-        public int currentIndexCount { get { return indices.Count; } }
-
         public void Clear()
         {
             positions.Clear(); normals.Clear(); colors.Clear(); uv0s.Clear(); uv1s.Clear(); tangents.Clear(); indices.Clear();
@@ -200,11 +182,6 @@ namespace UnityEngine.UI
         {
             vertex.position = positions[i]; vertex.color = colors[i]; vertex.uv0 = uv0s[i]; vertex.uv1 = uv1s[i];
             vertex.normal = normals[i]; vertex.tangent = tangents[i];
-        }
-        public void SetUIVertex(UIVertex vertex, int i)
-        {
-            positions[i] = vertex.position; colors[i] = vertex.color; uv0s[i] = vertex.uv0; uv1s[i] = vertex.uv1;
-            normals[i] = vertex.normal; tangents[i] = vertex.tangent;
         }
 
         public void AddVert(Vector3 position, Color32 color, Vector4 uv0, Vector4 uv1, Vector3 normal, Vector4 tangent)
@@ -252,7 +229,6 @@ namespace UnityEngine.UI
 
     public interface IMeshModifier
     {
-        void ModifyMesh(Mesh mesh);
         void ModifyMesh(VertexHelper verts);
     }
 
@@ -276,15 +252,7 @@ namespace UnityEngine.UI
         public SliderEvent onValueChanged = new SliderEvent();
 
         public float minValue { get { return m_MinValue; } set { if (m_MinValue == value) return; m_MinValue = value; Set(m_Value); } }
-        public float maxValue { get { return m_MaxValue; } set { if (m_MaxValue == value) return; m_MaxValue = value; Set(m_Value); } }
-        public bool wholeNumbers { get { return m_WholeNumbers; } set { if (m_WholeNumbers == value) return; m_WholeNumbers = value; Set(m_Value); } }
         public virtual float value { get { return m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; } set { Set(value); } }
-        public float normalizedValue
-        {
-            get { return Mathf.Approximately(minValue, maxValue) ? 0f : Mathf.InverseLerp(minValue, maxValue, value); }
-            set { this.value = Mathf.Lerp(minValue, maxValue, value); }
-        }
-        public virtual void SetValueWithoutNotify(float input) { Set(input, false); }
 
         // Clamped to minValue..maxValue (rounded with wholeNumbers); onValueChanged only when it changes.
         protected virtual void Set(float input, bool sendCallback = true)
@@ -306,7 +274,6 @@ namespace UnityEngine.UI
             public Sprite image;
             public OptionData() { }
             public OptionData(string text) { this.text = text; }
-            public OptionData(string text, Sprite image) { this.text = text; this.image = image; }
         }
         [System.Serializable] public class DropdownEvent : Events.UnityEvent<int> { }
 
@@ -318,7 +285,6 @@ namespace UnityEngine.UI
 
         public List<OptionData> options { get { return m_Options; } set { m_Options = value; RefreshShownValue(); } }
         public int value { get { return m_Value; } set { Set(value); } }
-        public void SetValueWithoutNotify(int input) { Set(input, false); }
 
         // As Unity: nothing happens for the same value or with no options; otherwise clamped, shown and reported.
         void Set(int v, bool sendCallback = true)
