@@ -28,7 +28,6 @@ namespace UnityEngine
 
         public Transform transform { get { return (Transform)components[0]; } }
         public GameObject gameObject { get { return this; } }
-        public Scene scene { get { return EngineHost.SceneOf(transform.root.gameObject.sceneHandle); } }
         internal bool IsAsset { get { return transform.root.gameObject.sceneHandle == Scene.AssetHandle; } }
         public bool activeSelf { get { return selfActive; } }
         public bool activeInHierarchy
@@ -81,11 +80,6 @@ namespace UnityEngine
             foreach (var c in components) if (!c.destroyed && type.IsInstanceOfType(c)) return c;
             return null;
         }
-        public Component GetComponent(string type)
-        {
-            foreach (var c in components) if (!c.destroyed && c.GetType().Name == type) return c;
-            return null;
-        }
         public T[] GetComponents<T>()
         {
             var res = new List<T>();
@@ -119,12 +113,6 @@ namespace UnityEngine
                 if (c != null && !(c is Object o && !o)) return c;
             }
             return default(T);
-        }
-        public T[] GetComponentsInParent<T>()
-        {
-            var res = new List<T>();
-            for (var t = transform; t != null; t = t.parent) res.AddRange(t.gameObject.GetComponents<T>());
-            return res.ToArray();
         }
 
         public void SendMessage(string methodName) { SendMessage(methodName, null, SendMessageOptions.RequireReceiver); }
@@ -167,18 +155,6 @@ namespace UnityEngine
             foreach (var go in EngineHost.LiveObjects())
                 if (go.name == name && go.activeInHierarchy) return go;
             return null;
-        }
-        public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            var all = FindGameObjectsWithTag(tag);
-            return all.Length > 0 ? all[0] : null;
-        }
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            var res = new List<GameObject>();
-            foreach (var go in EngineHost.LiveObjects()) if (go.tag == tag && go.activeInHierarchy) res.Add(go);
-            return res.ToArray();
         }
     }
 }
