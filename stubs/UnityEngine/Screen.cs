@@ -25,12 +25,9 @@ namespace UnityEngine
                     .Select(p => new Resolution { width = int.Parse(p[0]), height = int.Parse(p[1]), refreshRate = 60 }).ToArray();
             }
         }
-        public static Resolution currentResolution { get { return new Resolution { width = width, height = height, refreshRate = 60 }; } }
         public static int width { get { Init(); return w; } }
         public static int height { get { Init(); return h; } }
         public static bool fullScreen { get; set; }
-        public static float dpi { get { return 96f; } }
-        public static ScreenOrientation orientation { get; set; } = ScreenOrientation.LandscapeLeft;
 
         static void Init()
         {
@@ -54,7 +51,6 @@ namespace UnityEngine
     public static class Cursor
     {
         public static bool visible { get; set; } = true;
-        public static CursorLockMode lockState { get; set; }
         public static Texture2D texture { get; private set; }
         public static void SetCursor(Texture2D texture, Vector2 hotspot, CursorMode cursorMode) { Cursor.texture = texture; }
     }
