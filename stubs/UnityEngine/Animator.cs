@@ -39,7 +39,6 @@ namespace UnityEngine
         public List<State> states = new List<State>();
         public float speed = 1f;
         public AnimatorUpdateMode updateMode;
-        public bool applyRootMotion;
         string current;
         float time;
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
@@ -73,7 +72,6 @@ namespace UnityEngine
 
         // Without a time, a state that is already playing goes on from where it is (Unity's negative infinity).
         public void Play(string stateName) { Play(stateName, -1, float.NegativeInfinity); }
-        public void Play(string stateName, int layer) { Play(stateName, layer, float.NegativeInfinity); }
         public void Play(string stateName, int layer, float normalizedTime)
         {
             var s = Find(stateName);
@@ -94,10 +92,6 @@ namespace UnityEngine
         public void SetFloat(string name, float value) { parameters[name] = value; }
         public void SetInteger(string name, int value) { parameters[name] = value; }
         public void SetTrigger(string name) { parameters[name] = true; }
-        public void ResetTrigger(string name) { parameters.Remove(name); }
-        public bool GetBool(string name) { return parameters.TryGetValue(name, out var v) && v is bool b && b; }
-        public float GetFloat(string name) { return parameters.TryGetValue(name, out var v) && v is float f ? f : 0f; }
-        public int GetInteger(string name) { return parameters.TryGetValue(name, out var v) && v is int i ? i : 0; }
 
         // Advances the current state, sending each event whose time is passed; then shows what the state shows.
         public void Update(float deltaTime)

@@ -14,8 +14,7 @@ namespace UnityEngine
         public AudioClip clip { get { return m_Clip; } set { if (value == m_Clip) return; m_Clip = value; Stop(); } }
         public float volume = 1f;
         public float pitch = 1f;
-        public bool loop, mute, playOnAwake = true;
-        public float spatialBlend;
+        public bool loop;
         public Audio.AudioMixerGroup outputAudioMixerGroup;
         public float time;
         bool playing, paused;
@@ -25,8 +24,6 @@ namespace UnityEngine
         public void Stop() { playing = paused = false; time = 0; }
         public void Pause() { paused = true; }
         public void UnPause() { paused = false; }
-        public void PlayOneShot(AudioClip oneShot) { }
-        public void PlayOneShot(AudioClip oneShot, float volumeScale) { }
 
         internal override void EngineTick(float deltaTime, float unscaledDeltaTime)
         {

@@ -14,8 +14,6 @@ namespace UnityEngine.Networking
     public class DownloadHandler
     {
         internal byte[] bytes = new byte[0];
-        public byte[] data { get { return bytes; } }
-        public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
     }
 
     public class UnityWebRequest : System.IDisposable
@@ -27,13 +25,10 @@ namespace UnityEngine.Networking
 
         public UnityWebRequest(string url) { this.url = url; }
         public string url { get; set; }
-        public string method { get; set; } = "GET";
         public long responseCode { get; private set; }
         public DownloadHandler downloadHandler { get; set; } = new DownloadHandler();
         public bool isDone { get { Poll(); return finished && Time.frameCount > startFrame; } }
         public bool isNetworkError { get { return isDone && networkError; } }
-        public bool isHttpError { get { return isDone && !networkError && responseCode >= 400; } }
-        public string error { get { return isDone ? failure : null; } }
 
         public UnityWebRequestAsyncOperation SendWebRequest()
         {

@@ -41,9 +41,6 @@ namespace UnityEngine
         // As over a network, the answer comes in a later frame at the soonest.
         public bool isDone { get { Poll(); return finished && Time.frameCount > startFrame; } }
         public string error { get { Poll(); return failure; } }
-        public byte[] bytes { get { Poll(); return data; } }
-        public string text { get { return System.Text.Encoding.UTF8.GetString(bytes); } }
-        public float progress { get { return isDone ? 1f : 0f; } }
         public override bool keepWaiting { get { return !isDone; } }
         public void Dispose() { }
 
