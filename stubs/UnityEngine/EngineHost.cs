@@ -255,10 +255,6 @@ namespace UnityEngine
         {
             invocations.RemoveAll(i => i.mb == (object)mb && (name == null || i.name == name));
         }
-        internal static bool IsInvoking(MonoBehaviour mb, string name)
-        {
-            return invocations.Any(i => i.mb == (object)mb && (name == null || i.name == name));
-        }
         static void RunInvokes()
         {
             foreach (var inv in invocations.ToArray())
@@ -477,15 +473,12 @@ namespace UnityEngine
         }
 
         internal static int SceneIndex(string name) { return scenes.FindIndex(s => s.name == name); }
-        internal static int SceneCountInBuild { get { return scenes.Count; } }
-        internal static Scene SceneOf(int handle) { return new Scene(handle); }
         internal static Scene ActiveScene { get { return new Scene(activeHandle); } }
         internal static string SceneName(int handle)
         {
             if (handle == Scene.DontDestroyHandle) return "DontDestroyOnLoad";
             return handleToIndex.TryGetValue(handle, out var i) ? scenes[i].name : "";
         }
-        internal static int SceneBuildIndex(int handle) { return handleToIndex.TryGetValue(handle, out var i) ? i : -1; }
         internal static bool SceneLoaded(int handle) { return handle == activeHandle || handle == Scene.DontDestroyHandle; }
 
         static void LogUnknown(string what)

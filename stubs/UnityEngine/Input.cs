@@ -19,12 +19,8 @@ namespace UnityEngine
 
         public static bool GetKey(KeyCode key) { return now.Contains(key); }
         public static bool GetKeyDown(KeyCode key) { return now.Contains(key) && !before.Contains(key); }
-        public static bool GetKeyUp(KeyCode key) { return !now.Contains(key) && before.Contains(key); }
         public static bool GetKey(string name) { return GetKey(KeyFromName(name)); }
         public static bool GetKeyDown(string name) { return GetKeyDown(KeyFromName(name)); }
-        public static bool GetKeyUp(string name) { return GetKeyUp(KeyFromName(name)); }
-        public static bool anyKey { get { return now.Count > 0; } }
-        public static bool anyKeyDown { get { foreach (var k in now) if (!before.Contains(k)) return true; return false; } }
 
         // Unity's key names: "a", "1", "space", "return", "escape", "left shift", "up", "[1]", "f1", ...
         public static KeyCode KeyFromName(string name)
@@ -63,7 +59,6 @@ namespace UnityEngine
             }
             return 0;
         }
-        public static float GetAxisRaw(string axisName) { return GetAxis(axisName); }
 
         static KeyCode[] ButtonKeys(string buttonName)
         {
@@ -79,14 +74,11 @@ namespace UnityEngine
             // The project's input settings name further buttons after the key they stand for ("e", "space").
             return new[] { KeyFromName(buttonName) };
         }
-        public static bool GetButton(string buttonName) { foreach (var k in ButtonKeys(buttonName)) if (GetKey(k)) return true; return false; }
         public static bool GetButtonDown(string buttonName) { foreach (var k in ButtonKeys(buttonName)) if (GetKeyDown(k)) return true; return false; }
-        public static bool GetButtonUp(string buttonName) { foreach (var k in ButtonKeys(buttonName)) if (GetKeyUp(k)) return true; return false; }
 
         public static bool GetMouseButton(int button) { return mouseNow.Contains(button); }
         public static bool GetMouseButtonDown(int button) { return mouseNow.Contains(button) && !mouseBefore.Contains(button); }
         public static bool GetMouseButtonUp(int button) { return !mouseNow.Contains(button) && mouseBefore.Contains(button); }
         public static Vector3 mousePosition { get { return EngineHost.MousePosition; } }
-        public static int touchCount { get { return 0; } }
     }
 }

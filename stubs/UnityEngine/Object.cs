@@ -50,10 +50,6 @@ namespace UnityEngine
         {
             return (T)EngineHost.Clone(original, t => { t.position = position; t.rotation = rotation; });
         }
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object
-        {
-            return (T)EngineHost.Clone(original, t => { t.SetParent(parent, false); t.position = position; t.rotation = rotation; });
-        }
         public static Object Instantiate(Object original) { return EngineHost.Clone(original, null); }
 
         public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
@@ -74,19 +70,10 @@ namespace UnityEngine
 
     public class ScriptableObject : Object
     {
-        public static T CreateInstance<T>() where T : ScriptableObject { return (T)CreateInstance(typeof(T)); }
-        public static ScriptableObject CreateInstance(Type type)
-        {
-            var so = (ScriptableObject)Activator.CreateInstance(type, true);
-            EngineHost.CallMessage(so, "Awake");
-            EngineHost.CallMessage(so, "OnEnable");
-            return so;
-        }
     }
 
     public class UnityException : Exception
     {
-        public UnityException() { }
         public UnityException(string message) : base(message) { }
     }
 }

@@ -46,7 +46,6 @@ namespace UnityEngine
         public static string GetString(string key, string defaultValue = "") { JsonElement v; return Get(key, "s", out v) ? v.GetString() : defaultValue; }
 
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); }
         public static void DeleteAll() { Values.Clear(); }
 
         public static void Save()

@@ -5,7 +5,7 @@ using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
@@ -13,17 +13,12 @@ namespace UnityEngine.SceneManagement
         readonly int handle;
         internal Scene(int handle) { this.handle = handle; }
         public string name { get { return EngineHost.SceneName(handle); } }
-        public int buildIndex { get { return EngineHost.SceneBuildIndex(handle); } }
         public bool isLoaded { get { return EngineHost.SceneLoaded(handle); } }
-        public bool IsValid() { return handle != 0; }
-        public int rootCount { get { return GetRootGameObjects().Length; } }
         public GameObject[] GetRootGameObjects()
         {
             int h = handle;
             return EngineHost.RootObjects().Where(g => g.sceneHandle == h).ToArray();
         }
-        public static bool operator ==(Scene a, Scene b) { return a.handle == b.handle; }
-        public static bool operator !=(Scene a, Scene b) { return a.handle != b.handle; }
         public override bool Equals(object o) { return o is Scene s && s.handle == handle; }
         public override int GetHashCode() { return handle; }
     }
@@ -34,7 +29,6 @@ namespace UnityEngine.SceneManagement
         internal static void RaiseLoaded(Scene s, LoadSceneMode mode) { sceneLoaded?.Invoke(s, mode); }
 
         public static int sceneCount { get { return 1; } }
-        public static int sceneCountInBuildSettings { get { return EngineHost.SceneCountInBuild; } }
         public static Scene GetActiveScene() { return EngineHost.ActiveScene; }
         public static Scene GetSceneAt(int index) { return EngineHost.ActiveScene; }
 
@@ -42,6 +36,5 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(string sceneName) { EngineHost.RequestLoad(EngineHost.SceneIndex(sceneName), sceneName); }
         public static void LoadScene(int sceneBuildIndex) { EngineHost.RequestLoad(sceneBuildIndex, sceneBuildIndex.ToString()); }
         public static AsyncOperation LoadSceneAsync(string sceneName) { return EngineHost.RequestLoadAsync(EngineHost.SceneIndex(sceneName), sceneName); }
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return EngineHost.RequestLoadAsync(sceneBuildIndex, sceneBuildIndex.ToString()); }
     }
 }
