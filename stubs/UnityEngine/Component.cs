@@ -1,5 +1,4 @@
 // Stand-in for the Unity engine's Component, Behaviour and MonoBehaviour: plain, only what the game calls.
-using System;
 using System.Collections;
 using System.Collections.Generic;
 

@@ -248,17 +248,15 @@ namespace UnityEngine.UI
     {
         [System.Serializable] public class SliderEvent : Events.UnityEvent<float> { }
         float m_MinValue, m_MaxValue = 1f, m_Value;
-        bool m_WholeNumbers;
         public SliderEvent onValueChanged = new SliderEvent();
 
         public float minValue { get { return m_MinValue; } set { if (m_MinValue == value) return; m_MinValue = value; Set(m_Value); } }
-        public virtual float value { get { return m_WholeNumbers ? Mathf.Round(m_Value) : m_Value; } set { Set(value); } }
+        public virtual float value { get { return m_Value; } set { Set(value); } }
 
-        // Clamped to minValue..maxValue (rounded with wholeNumbers); onValueChanged only when it changes.
+        // Clamped to minValue..maxValue; onValueChanged only when it changes.
         protected virtual void Set(float input, bool sendCallback = true)
         {
             float v = Mathf.Clamp(input, m_MinValue, m_MaxValue);
-            if (m_WholeNumbers) v = Mathf.Round(v);
             if (m_Value == v) return;
             m_Value = v;
             if (sendCallback) onValueChanged.Invoke(v);
