@@ -253,7 +253,7 @@ namespace UnityEngine
         public Keyframe[] keys { get { return (Keyframe[])m_Keys.Clone(); } set { m_Keys = (value ?? new Keyframe[0]).OrderBy(k => k.time).ToArray(); } }
 
         // Between two keys the curve follows Unity's cubic Hermite by their tangents (straight when the
-        // tangents are the slope, as Linear makes them); outside the keys it holds the end values.
+        // tangents are the slope); outside the keys it holds the end values.
         public float Evaluate(float time)
         {
             if (m_Keys.Length == 0) return 0f;
