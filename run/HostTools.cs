@@ -73,7 +73,7 @@ public static class HostTools
         }
     }
 
-    static readonly string[] noise = { "font", "fontSize", "fontStyle", "alignment", "supportRichText", "lineSpacing", "material", "raycastTarget", "type", "preserveAspect", "interactable", "colors", "targetGraphic", "hideFlags", "onValueChanged", "captionImage" };
+    static readonly string[] noise = { "font", "fontSize", "fontStyle", "material", "interactable", "colors", "targetGraphic", "hideFlags", "onValueChanged", "captionImage" };
 
     static IEnumerable Fields(object o)
     {
