@@ -11,11 +11,6 @@ namespace UnityEngine.Networking
         public UnityWebRequest webRequest { get; internal set; }
     }
 
-    public class DownloadHandler
-    {
-        internal byte[] bytes = new byte[0];
-    }
-
     public class UnityWebRequest : System.IDisposable
     {
         Task<HttpResponseMessage> request;
@@ -26,7 +21,6 @@ namespace UnityEngine.Networking
         public UnityWebRequest(string url) { this.url = url; }
         public string url { get; set; }
         public long responseCode { get; private set; }
-        public DownloadHandler downloadHandler { get; set; } = new DownloadHandler();
         public bool isDone { get { Poll(); return finished && Time.frameCount > startFrame; } }
         public bool isNetworkError { get { return isDone && networkError; } }
 
@@ -46,7 +40,6 @@ namespace UnityEngine.Networking
             if (request.IsFaulted || request.IsCanceled) { networkError = true; failure = "Cannot connect to destination host"; return; }
             var response = request.Result;
             responseCode = (int)response.StatusCode;
-            downloadHandler.bytes = response.Content.ReadAsByteArrayAsync().Result;
             if (responseCode >= 400) failure = "HTTP/1.1 " + responseCode + " " + response.ReasonPhrase;
         }
 

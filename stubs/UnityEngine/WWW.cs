@@ -25,7 +25,6 @@ namespace UnityEngine
     public class WWW : CustomYieldInstruction, IDisposable
     {
         readonly Task<HttpResponseMessage> request;
-        byte[] data = new byte[0];
         string failure;
         bool finished;
         readonly int startFrame = Time.frameCount;
@@ -50,7 +49,6 @@ namespace UnityEngine
             finished = true;
             if (request.IsFaulted || request.IsCanceled) { failure = "Cannot connect to destination host"; return; }
             var response = request.Result;
-            data = response.Content.ReadAsByteArrayAsync().Result;
             if (!response.IsSuccessStatusCode) failure = (int)response.StatusCode + " " + response.ReasonPhrase;
         }
     }
