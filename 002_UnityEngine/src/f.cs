@@ -68,10 +68,16 @@ public static class f
         return floatBook[key];
     }
 
+    /// <summary>
+    /// Sets the value and writes it to disk now, also while InTimeSave is off.
+    /// </summary>
     public static void SaveFloat(string key, float value)
     {
         floatBook[key] = value;
-        HandSave();
+        if (!InTimeSave)
+        {
+            HandSave();
+        }
     }
 
     public static void HandSave()
