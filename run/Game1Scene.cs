@@ -24,10 +24,15 @@ public static partial class Scenes
         lights.globalLight = Add<Light>("global-light");
         lights.turnOnLightDistance = 5;
 
+        // The rooms stand under the GameSystem, whose start broadcasts BGWStart to what is under it.
+        var canvas = Obj("Canvas", null, typeof(Canvas)).transform;
+        var fade = Add<Image>("fade", canvas);
+        fade.color = Color.black;
+        var system = Add<GameSystem>("GameSystem", canvas);
         var dark = AudioClip.Create("music-dark", 8000, 1, 1000, false);
-        var room1 = Room("room-1", 0, AudioClip.Create("music-house", 8000, 1, 1000, false));
-        var room2 = Room("room-2", 40, dark);
-        var room3 = Room("room-3", 80, dark);
+        var room1 = Room("room-1", system.transform, 0, AudioClip.Create("music-house", 8000, 1, 1000, false));
+        var room2 = Room("room-2", system.transform, 40, dark);
+        var room3 = Room("room-3", system.transform, 80, dark);
 
         var player = Prop("Player", room1.unitz.transform, 2, "player", typeof(Rigidbody2D), typeof(BoxCollider2D), typeof(ClampInSmallScene));
         player.GetComponent<BoxCollider2D>().size = new Vector2(1, 2);
@@ -61,10 +66,6 @@ public static partial class Scenes
         States(clock, "tick");
         clock.AddComponent<OnlyPlayerInSmallSceneActive>();
 
-        var canvas = Obj("Canvas", null, typeof(Canvas)).transform;
-        var fade = Add<Image>("fade", canvas);
-        fade.color = Color.black;
-        var system = Add<GameSystem>("GameSystem", canvas);
         system.ep = 1;
         system.type = GameSystem.Type.game;
         system.eventSystem = events;
@@ -147,9 +148,9 @@ public static partial class Scenes
     }
 
     // A room: a trigger box over it (ClampInSmallScene's bounds), a floor, its units, a lamp and its music.
-    static SmallScene Room(string name, float x, AudioClip music)
+    static SmallScene Room(string name, Transform parent, float x, AudioClip music)
     {
-        var room = Obj(name, null, typeof(BoxCollider2D));
+        var room = Obj(name, parent, typeof(BoxCollider2D));
         room.transform.position = new Vector3(x, 0, 0);
         var area = room.GetComponent<BoxCollider2D>();
         area.isTrigger = true;

@@ -21,7 +21,8 @@ public static class HostTools
             case "mouse": EngineHost.MousePosition = new Vector3(F(w[1]), F(w[2]), 0); EngineHost.Frame(); return true;
             case "press":
                 int button = Array.IndexOf(new[] { "left", "right", "middle" }, w[1]);
-                EngineHost.HeldMouseButtons.Add(button < 0 ? int.Parse(w[1]) : button);
+                if (button < 0) return false;
+                EngineHost.HeldMouseButtons.Add(button);
                 EngineHost.Frames(w.Length > 2 ? int.Parse(w[2]) : 1);
                 EngineHost.HeldMouseButtons.Clear();
                 EngineHost.Frame();

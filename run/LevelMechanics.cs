@@ -19,7 +19,6 @@ public static partial class Scenes
         }
 
         var canvas = l.ui.transform.parent;
-        var p1 = l.players[0];
         var bullets = Add<BulletUIShower>("bullet-shower", canvas);
         bullets.BulletShower = bullets.gameObject.AddComponent<Image>();
         bullets.BulletSpritez = new Sprite[7];
@@ -32,7 +31,7 @@ public static partial class Scenes
         var ammo = ((RectTransform)Obj("ammo-bar", canvas, typeof(RectTransform)).transform).gameObject.AddComponent<ScaleBar>();
         ((RectTransform)ammo.transform).sizeDelta = new Vector2(120, 12);
         ammo.aScaleBy = ScaleBy.Width;
-        ammo.Value = p1.clipManager.EquipClip;
+        ammo.Value = Lock(0, 6, 6);
         ammo.gameObject.AddComponent<Image>().sprite = Blank("ammo");
         ammo.InsideValueBar = Picture("low", ammo.transform, "ammo-low");
         var flame = Add<FlamethrowerUIShower>("flamethrower", canvas);
@@ -78,7 +77,7 @@ public static partial class Scenes
         p.startSeparateSound = SoundAt(go.transform, "summon-sound");
         p.separateSuccess = SoundAt(go.transform, "double-sound");
         p.deleteSeparate = SoundAt(go.transform, "recall-sound");
-        p.LoadBulletTimer = new Trigger.Time { Cycle = 1 };
+        p.LoadBulletTimer = new Trigger.Time { Cycle = 1, AutoRefresh = true };
         p.ShotLightOffset = new Vector2(0, -0.3f);
         p.StartLightOffsetz = new[] { new Vector2(0, 0.2f), new Vector2(0, 0.1f), Vector2.zero, Vector2.zero, new Vector2(0, -0.1f), new Vector2(0, -0.2f) };
         var hud = p.UI.transform.Find("hud") ?? p.UI.transform;
@@ -124,7 +123,7 @@ public static partial class Scenes
     // among the prefabs until the player summons it.
     static GameObject DoublePrefab(Level l, PlayerControl p, GameObject blood, Transform view)
     {
-        var d = Player(l, p.PlayerIndex, Vector2.zero, p.aPlayerControlInput, p.aCameraMove);
+        var d = Player(l, p.PlayerIndex, Vector2.zero, p.aCameraMove);
         p.aCameraMove.target = p;
         d.name = p.name + "-double";
         d.IsSeparate = true;

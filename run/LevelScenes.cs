@@ -33,6 +33,8 @@ public static partial class Scenes
         HidePlace(l, "locker", 16);
         LightSwitch(l, "light-switch", 19, Thing(l, "cabin-lamp-1", 17, 3.5f, "lamp-light"), Thing(l, "cabin-lamp-2", 21, 3.5f, "lamp-light"));
         Solid(l, "pipe-floor", 21, 32, -4, LayerMap.Ground);
+        WallAt(l, "pipe-end-left", 20.5f, -3, 4);
+        WallAt(l, "pipe-end-right", 32.5f, -3, 4);
         VentilationPipe(l, "pipe", 23, new Vector2(23, -4), 30, new Vector2(30, 0));
         Door(l, "door-to-outside", 33, "alaska-door", "arrive-from-cabin", GameManager.PlayerFaceTo.Right);
         Point(l, "arrive-from-door", 33);
@@ -110,12 +112,8 @@ public static partial class Scenes
         l.room = Add<SmallScene>("room").transform;
         l.players = new[]
         {
-            Player(l, 0, spawn1, new PlayerControlInput(), down.GetComponent<CameraMove>()),
-            Player(l, 1, spawn2, new PlayerControlInput
-            {
-                LeftMove = "left", RightMove = "right", UpMove = "up", DownMove = "down", Squat = "down", Jump = "[0]",
-                Survey = "[1]", Attack = "[2]", SwitchAimMode = "[3]", AddHp = "[4]", SwitchSuperJump = "[5]", Space = "[6]", Roll = "[7]",
-            }, up.GetComponent<CameraMove>()),
+            Player(l, 0, spawn1, down.GetComponent<CameraMove>()),
+            Player(l, 1, spawn2, up.GetComponent<CameraMove>()),
         };
         gm.NowPlayer = gm.PlayerMan = l.players[0].gameObject;
         gm.PlayerWoman = l.players[1].gameObject;
@@ -153,7 +151,17 @@ public static partial class Scenes
         return ui;
     }
 
-    static PlayerControl Player(Level l, int index, Vector2 at, PlayerControlInput keys, CameraMove cameraMove)
+    // Player 1's keys are the input's defaults; player 2's the arrows and the pad's buttons.
+    static PlayerControlInput Keys(int index)
+    {
+        return index == 0 ? new PlayerControlInput() : new PlayerControlInput
+        {
+            LeftMove = "left", RightMove = "right", UpMove = "up", DownMove = "down", Squat = "down", Jump = "[0]",
+            Survey = "[1]", Attack = "[2]", SwitchAimMode = "[3]", AddHp = "[4]", SwitchSuperJump = "[5]", Space = "[6]", Roll = "[7]",
+        };
+    }
+
+    static PlayerControl Player(Level l, int index, Vector2 at, CameraMove cameraMove)
     {
         var go = Obj("Player-" + (index + 1), l.room);
         go.layer = index == 0 ? LayerMap.player1 : LayerMap.player2;
@@ -168,7 +176,7 @@ public static partial class Scenes
 
         var p = go.AddComponent<PlayerControl>();
         p.PlayerIndex = index;
-        p.aPlayerControlInput = keys;
+        p.aPlayerControlInput = Keys(index);
         p.MainCollider = box;
         p.setCanUseSeparate = false;
         p.xforce = 200;
@@ -311,11 +319,11 @@ public static partial class Scenes
         return go;
     }
 
-    public static Wall WallAt(Level l, string name, float x)
+    public static Wall WallAt(Level l, string name, float x, float y = 3, float height = 6)
     {
-        var go = Thing(l, name, x, 3, name);
+        var go = Thing(l, name, x, y, name);
         go.layer = LayerMap.Wall;
-        Box(go, 1, 6, 0, 0);
+        Box(go, 1, height, 0, 0);
         return go.AddComponent<Wall>();
     }
 

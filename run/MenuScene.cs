@@ -115,8 +115,12 @@ public static partial class Scenes
         Btn("btn-card", support, "Card", menu.openCard);
         Btn("btn-donate", support, "Donate", menu.openDonte);
         Btn("btn-back", support, "Back", menu.backToMenu);
-        s.donte = Page("donate", support);
+        // The donate page, a page of its own (openDonte hides the support page): its back button leaves it
+        // for the support page.
+        s.donte = Page(code + "-donate", canvas);
         Label("message", s.donte.transform, "Donate");
+        var donate = s.donte;
+        Btn("btn-back", donate.transform, "Back", menu.backSupportUs).onClick.AddListener(() => donate.SetActive(false));
         return s;
     }
 }

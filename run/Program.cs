@@ -1,9 +1,10 @@
 // The start of the game on the engine stand-in: registers the scenes, loads scene 0 (or the one asked
 // for) and drives frames from the commands read on standard input, one a line:
 //   key <k> | hold <k> <frames> | press <k> | release <k> | click <button object> | touch <object> <frames>
-//   | slide <slider object> <value> | wait <seconds> | screen | quit
-// (press keeps a key held through the commands that follow, until release), and the mouse and
-// inspection commands of HostTools.
+//   | slide <slider object> <value> | type <input field object> <text> | wait <seconds> | screen | quit
+// (press keeps a key held through the commands that follow, until release; press left, right or middle
+// is the mouse's), and the mouse and inspection commands of HostTools. The pointer commands reach only
+// what Unity's event system would: see Pointed.
 using System;
 using System.Linq;
 using UnityEngine;
@@ -32,18 +33,19 @@ public static class Program
         return 0;
     }
 
-    static void Run(string[] words)
+    public static void Run(string[] words)
     {
         switch (words[0])
         {
             case "key": Hold(Key(words[1]), 1); break;
             case "hold": Hold(Key(words[1]), int.Parse(words[2])); break;
-            case "press": EngineHost.HeldKeys.Add(Key(words[1])); break;
+            case "press": if (!HostTools.Run(words)) EngineHost.HeldKeys.Add(Key(words[1])); break;
             case "release": EngineHost.HeldKeys.Remove(Key(words[1])); break;
             case "wait": Frames(Mathf.CeilToInt(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture) / EngineHost.FrameStep - 1e-4f)); break;
             case "click": Click(string.Join(" ", words.Skip(1))); break;
             case "touch": Touch(words[1], int.Parse(words[2])); break;
             case "slide": Slide(words[1], float.Parse(words[2], System.Globalization.CultureInfo.InvariantCulture)); break;
+            case "type": Type(words[1], string.Join(" ", words.Skip(2))); break;
             case "screen": Screen(); break;
             case "quit": Application.Quit(); break;
             default: if (!HostTools.Run(words)) Console.WriteLine("unknown command: " + words[0]); break;
@@ -75,24 +77,50 @@ public static class Program
         }
     }
 
-    static void Click(string name)
+    // The object as Unity's event system would reach it: active, showing an enabled graphic (its own or a
+    // child's), and let through by each raycast filter on it at the mouse position, seen by its canvas's camera.
+    static GameObject Pointed(string name)
     {
         var go = GameObject.Find(name);
+        if (!go || !go.GetComponentsInChildren<Graphic>().Any(g => g.enabled)) return null;
+        var canvas = go.GetComponentInParent<Canvas>();
+        var camera = canvas != null ? canvas.worldCamera : null;
+        return go.GetComponents<ICanvasRaycastFilter>().All(f => f.IsRaycastLocationValid(EngineHost.MousePosition, camera)) ? go : null;
+    }
+
+    static void Click(string name)
+    {
+        var go = Pointed(name);
         var button = go ? go.GetComponent<Button>() : null;
-        if (button == null) { Console.WriteLine("no active button named " + name); return; }
+        if (button == null || !button.IsActive() || !button.interactable) { Console.WriteLine("no clickable button named " + name); return; }
         button.onClick.Invoke();
         EngineHost.Frame();
     }
 
-    // A finger on the object for some frames: its pointer-down handlers, then its pointer-up handlers.
+    // A finger on the object for some frames, held as the left mouse button (as Unity's touch-as-mouse does):
+    // its enabled pointer-down handlers, then its pointer-up handlers.
     static void Touch(string name, int frames)
     {
-        var go = GameObject.Find(name);
-        if (!go) { Console.WriteLine("no active object named " + name); return; }
+        var go = Pointed(name);
+        if (!go) { Console.WriteLine("no touchable object named " + name); return; }
         var data = new UnityEngine.EventSystems.PointerEventData(UnityEngine.EventSystems.EventSystem.current);
-        foreach (var h in go.GetComponents<MonoBehaviour>().OfType<UnityEngine.EventSystems.IPointerDownHandler>()) h.OnPointerDown(data);
+        var handlers = go.GetComponents<MonoBehaviour>().Where(h => h.isActiveAndEnabled).ToList();
+        EngineHost.HeldMouseButtons.Add(0);
+        EngineHost.Frame();
+        foreach (var h in handlers.OfType<UnityEngine.EventSystems.IPointerDownHandler>()) h.OnPointerDown(data);
         EngineHost.Frames(frames);
-        foreach (var h in go.GetComponents<MonoBehaviour>().OfType<UnityEngine.EventSystems.IPointerUpHandler>()) h.OnPointerUp(data);
+        EngineHost.HeldMouseButtons.Remove(0);
+        foreach (var h in handlers.OfType<UnityEngine.EventSystems.IPointerUpHandler>()) h.OnPointerUp(data);
+        EngineHost.Frame();
+    }
+
+    // Types the text into the field, in place of what it held.
+    static void Type(string name, string text)
+    {
+        var go = GameObject.Find(name);
+        var field = go ? go.GetComponent<InputField>() : null;
+        if (field == null || !field.IsActive() || !field.interactable) { Console.WriteLine("no active input field named " + name); return; }
+        field.text = text;
         EngineHost.Frame();
     }
 

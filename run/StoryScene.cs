@@ -2,6 +2,7 @@
 // boxes), typewriter text boxes, and the episode's story objects (talk triggers, the radio, the letter,
 // the ending page with its flow and buttons).
 using UnityEngine;
+using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 public static partial class Scenes
@@ -45,8 +46,20 @@ public static partial class Scenes
             box.image = box.gameObject.AddComponent<Image>();
             box.text = Label("Text", box.transform, "");
             avg.showChoosez[i] = box;
+            // The pointer on a choice box chooses it (choose and upBoxChoose count from 1).
+            int n = i + 1;
+            var trigger = box.gameObject.AddComponent<EventTrigger>();
+            trigger.triggers.Add(On(EventTriggerType.PointerDown, e => avg.choose(n)));
+            trigger.triggers.Add(On(EventTriggerType.PointerUp, e => avg.upBoxChoose(n)));
         }
         return avg;
+    }
+
+    static EventTrigger.Entry On(EventTriggerType id, UnityEngine.Events.UnityAction<BaseEventData> call)
+    {
+        var entry = new EventTrigger.Entry { eventID = id };
+        entry.callback.AddListener(call);
+        return entry;
     }
 
     // A typewriter on the object: the effect script and the shower, whose characters are pooled copies

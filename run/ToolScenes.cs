@@ -40,7 +40,7 @@ public static partial class Scenes
 
     static Sprite ToolSprite(string name, int size) { return Blank(name, size, size); }
 
-    // A2 the music requests, A3 the door's fixed sounds.
+    // A2 the music requests.
     static void ToolSound()
     {
         ToolCamera();
@@ -54,17 +54,6 @@ public static partial class Scenes
         var canvas = ToolCanvas();
         Btn("btn-chase-start", canvas, "Chase", () => chase.gameObject.SetActive(true));
         Btn("btn-chase-stop", canvas, "Escape", () => chase.gameObject.SetActive(false));
-
-        var player = Obj("Player", null, typeof(Rigidbody2D), typeof(BoxCollider2D));
-        player.GetComponent<Rigidbody2D>().gravityScale = 0;
-        player.AddComponent<Player>();
-        var door = Obj("door", null, typeof(BoxCollider2D), typeof(SurveyObject));
-        door.GetComponent<BoxCollider2D>().isTrigger = true;
-        var door2 = door.AddComponent<SurveyObject_Door2>();
-        door2.Locked = true;
-        door2.Target = Obj("door-target");
-        door2.whenEnterSoundName = FixedSoundList.SoundName.change_scene;
-        door2.whenLockSoundName = door2.whenDelockedSoundName = FixedSoundList.SoundName.C1_door;
     }
 
     // U1
@@ -97,8 +86,9 @@ public static partial class Scenes
     // U2
     static void ToolUiEffects()
     {
-        ToolCamera();
+        var camera = ToolCamera();
         var canvas = ToolCanvas();
+        canvas.GetComponent<Canvas>().worldCamera = camera;
         var blink = Picture("blink", canvas, "arrow");
         var shine = blink.gameObject.AddComponent<EasyUGUIAnimation>();
         shine.aGraphic = blink;
@@ -141,6 +131,13 @@ public static partial class Scenes
         combo.GetComponent<Dropdown>().captionText = Label("caption", combo.transform, "");
         combo.GetComponent<Dropdown>().AddOptions(new System.Collections.Generic.List<string> { "low", "high" });
         combo.AddComponent<bgwComboBox>();
+
+        // A triangular button: only a click inside its shape (UIPolygon) presses it.
+        var pressed = Label("triangle-pressed", canvas, "Pressed").gameObject;
+        pressed.SetActive(false);
+        var triangle = Btn("btn-triangle", canvas, "Triangle", () => pressed.SetActive(true)).gameObject;
+        triangle.AddComponent<PolygonCollider2D>().SetPath(0, new[] { new Vector2(-1, -1), new Vector2(1, -1), new Vector2(-1, 1) });
+        triangle.AddComponent<UIPolygon>();
     }
 
     // U3

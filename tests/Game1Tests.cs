@@ -146,6 +146,7 @@ public class Game1Tests : EngineTest
         // Through the first pair: the key is used up, both sides open, the music changes.
         player.survey();
         Assert.Empty(player.hasItemz);
+        Assert.Contains(UnityEngine.Object.FindObjectsOfType<AudioSource>(), s => s.isPlaying && s.clip != null && s.clip.name == "C1_door");
         Assert.False(Find<SurveyObject_Door2>("room-2/door-to-room-1").Locked);
         player.survey();
         EngineHost.Frame();
@@ -268,6 +269,31 @@ public class Game1Tests : EngineTest
         GameSystem.active.ep = 2;
         EngineHost.Frame();
         Assert.Equal(0.2f, LightManager.active.globalLight.intensity);
+    }
+
+    [Fact]
+    public void ThePointerReachesNoButtonOrPadThatIsSwitchedOff()
+    {
+        var system = Enter();
+        var pause = system.pauseMenu;
+        Host("click btn-pause");
+        Host("click btn-brightness");
+        Host("click btn-resume");
+        Assert.Equal(PauseMenu.State.brightness, pause.state);
+        Assert.True(pause.pauseMenuGameObject.activeSelf);
+        Host("click btn-brightness-back");
+        Host("click btn-resume");
+        Assert.False(pause.pauseMenuGameObject.activeSelf);
+
+        // The move pads that a story hides are not reached.
+        EngineHost.Frame();
+        float x = player.transform.position.x;
+        system.setMoveButtonVisible(false);
+        Host("touch move-right 10");
+        Assert.Equal(x, player.transform.position.x);
+        system.setMoveButtonVisible(true);
+        Host("touch move-right 10");
+        Assert.True(player.transform.position.x > x);
     }
 
     [Fact]

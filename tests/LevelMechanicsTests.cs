@@ -101,10 +101,15 @@ public class LevelMechanicsTests : EngineTest, IDisposable
         EngineHost.Seconds(1.5f);
         Assert.Equal(4, P.clipManager.EquipClip.V);
 
+        // A round a second.
         Key(KeyCode.K);
-        EngineHost.Seconds(2.1f);
+        EngineHost.Seconds(1.1f);
+        Assert.Equal("5/11", P.characterUI.BulletText.text);
+        EngineHost.Seconds(1f);
         Assert.Equal("6/10", P.characterUI.BulletText.text);
-        Assert.Equal(120, ((RectTransform)Find("ammo-bar").transform).sizeDelta.x);
+        // The HUD's bar and the double hold values of their own.
+        Assert.NotSame(P.clipManager.EquipClip, Find<ScaleBar>("ammo-bar").Value);
+        Assert.NotSame(P.aPlayerControlInput, P.SeparatePrefab.GetComponent<PlayerControl>().aPlayerControlInput);
     }
 
     [Fact]

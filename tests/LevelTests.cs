@@ -170,6 +170,12 @@ public class LevelTests : EngineTest, IDisposable
         Assert.Equal(new Vector3(23, -4, 0), P.transform.position);
         Assert.Equal(PlayerControl.State.Crawl, P.aState);
         Assert.True(GM.VentilationPipeWhenOnMask.activeSelf);
+        // Its ends hold the player in.
+        Key(KeyCode.A, 100);
+        Assert.InRange(P.transform.position.x, 21, 22);
+        Key(KeyCode.D, 200);
+        Assert.InRange(P.transform.position.x, 31, 32);
+        Assert.Equal(-4, P.transform.position.y, 1);
         Place(30, -4);
         Assert.Equal("ENTER", Prompt);
         Key(KeyCode.E);

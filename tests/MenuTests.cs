@@ -24,7 +24,7 @@ public class MenuTests : EngineTest
 
     GameObject[] Pages()
     {
-        return new[] { menu.first, menu.languagePanel, menu.nowUI.needToOpenSupportUsPage, menu.epChoose, menu.noSign, menu.payFailed, menu.paySuccess, menu.team, menu.card, menu.esc };
+        return new[] { menu.first, menu.languagePanel, menu.nowUI.needToOpenSupportUsPage, menu.epChoose, menu.noSign, menu.payFailed, menu.paySuccess, menu.team, menu.card, menu.esc, menu.nowUI.donte };
     }
 
     // The local server answers in real time, while frames run as fast as they can.
@@ -69,8 +69,8 @@ public class MenuTests : EngineTest
     {
         Launch();
         Faded(menu.backToMenu);
-        var openers = new Action[] { menu.openEpChoose, menu.backToMenu, menu.openLanguage, menu.backToMenu, menu.openSupportUs, menu.openTeam, menu.backSupportUs, menu.openCard };
-        var shown = new[] { menu.epChoose, menu.first, menu.languagePanel, menu.first, menu.nowUI.needToOpenSupportUsPage, menu.team, menu.nowUI.needToOpenSupportUsPage, menu.card };
+        var openers = new Action[] { menu.openEpChoose, menu.backToMenu, menu.openLanguage, menu.backToMenu, menu.openSupportUs, menu.openTeam, menu.backSupportUs, menu.openCard, menu.openDonte, () => Host("click btn-back") };
+        var shown = new[] { menu.epChoose, menu.first, menu.languagePanel, menu.first, menu.nowUI.needToOpenSupportUsPage, menu.team, menu.nowUI.needToOpenSupportUsPage, menu.card, menu.nowUI.donte, menu.nowUI.needToOpenSupportUsPage };
         for (int i = 0; i < openers.Length; i++)
         {
             Faded(openers[i]);
@@ -170,7 +170,10 @@ public class MenuTests : EngineTest
         f.SaveFloat("ep", 2);
         Launch();
         Assert.Equal(2f, DataCenter.GlobalDataFloatTable["ep"]);
-        DataCenter.setOrAddValueForFloatTable("ep", 3.7f);
+        Faded(menu.backToMenu);
+        Host("type ep-input 3.7");
+        Host("click btn-set-ep");
+        Assert.Equal(3.7f, DataCenter.GlobalDataFloatTable["ep"]);
         menu.saveTableToForever();
         Assert.Equal(3f, f.LoadFloat("ep"));
     }

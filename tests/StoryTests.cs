@@ -92,6 +92,11 @@ public class StoryTests : EngineTest
         Assert.Null(GameObject.Find("cobweb"));
         Hold(KeyCode.D, 5);
         Assert.Equal(-3.5f, player.transform.position.x, 3);
+
+        // Its story told, the trigger stays gone when the scene is loaded again.
+        EngineHost.LoadScene("game1-into");
+        EngineHost.Frame();
+        Assert.Null(GameObject.Find("intro-trigger"));
     }
 
     [Fact]
@@ -162,7 +167,7 @@ public class StoryTests : EngineTest
         Assert.Equal(new[] { "Listen", "Turn it off" }, avg.showChoosez.Select(c => c.text.text));
         Hold(KeyCode.D, 1);
         Assert.Equal(2f, Value(AVGSystem.systemChooseText));
-        Hold(KeyCode.A, 1);
+        Host("touch choice-1 5");
         Assert.Equal(1f, Value(AVGSystem.systemChooseText));
         Assert.Equal("choice-on", avg.showChoosez[0].image.sprite.name);
         Next();
@@ -366,6 +371,19 @@ public class StoryTests : EngineTest
         Assert.Throws<System.Collections.Generic.KeyNotFoundException>(() => Run(string.Join("\n", "［數值［c［加［missing", "［數值［d［加［1")));
         Assert.Equal(0f, Value("c"));
         Assert.False(DataCenter.GlobalDataFloatTable.ContainsKey("d"));
+    }
+
+    [Fact]
+    public void TheSoundsOfAnObjectFadeToSilenceWhileTheStoryWaits()
+    {
+        Enter();
+        var music = GameObject.Find("room-1").GetComponent<SmallScene>().bgm.audioSource;
+        Run("［關掉聲音［room-1［並等待\n［數值［r［加［1");
+        EngineHost.Seconds(0.9f);
+        Assert.False(DataCenter.GlobalDataFloatTable.ContainsKey("r"));
+        EngineHost.Seconds(0.2f);
+        Assert.Equal(0f, music.volume);
+        Assert.Equal(1f, Value("r"));
     }
 
     [Fact]

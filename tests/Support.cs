@@ -27,6 +27,9 @@ public abstract class EngineTest : IDisposable
         Environment.SetEnvironmentVariable("UNITY_SYSTEM_LANGUAGE", null);
     }
 
+    // One line of the start's commands (run/Program.cs), as typed into it.
+    protected static void Host(string line) { Program.Run(line.Split(' ')); }
+
     public void Dispose()
     {
         EngineHost.Reset();

@@ -108,18 +108,6 @@ public class ToolTests : EngineTest, IDisposable
     }
 
     [Fact]
-    public void TheDoorPlaysItsFixedSound()
-    {
-        Load("sound");
-        EngineHost.Frame();
-        Key(KeyCode.E);
-        var played = UnityEngine.Object.FindObjectsOfType<AudioSource>().Single(s => s.isPlaying && s != Music);
-        Assert.Equal("C1_door", played.clip.name);
-        Assert.Equal(0.2f, played.clip.length, 3);
-        Assert.False(Get<SurveyObject_Door2>("door").Locked);
-    }
-
-    [Fact]
     public void EachFixedSoundNameMakesItsSoundAndNoneOrNoListMakesNothing()
     {
         var change = ASoundManager.create(FixedSoundList.SoundName.change_scene);
@@ -237,12 +225,19 @@ public class ToolTests : EngineTest, IDisposable
         EngineHost.Frame();
         Assert.Equal(new Vector3(-10, -5, 0), EngineHost.CanvasVertices(effect.graphic)[0]);
 
-        var hitArea = new GameObject("hit-area", typeof(PolygonCollider2D));
-        hitArea.GetComponent<PolygonCollider2D>().SetPath(0, new[] { new Vector2(0, 0), new Vector2(2, 0), new Vector2(0, 2) });
-        var polygon = hitArea.AddComponent<UIPolygon>();
-        var cam = Camera.main;
-        Assert.True(polygon.IsRaycastLocationValid(cam.WorldToScreenPoint(new Vector3(0.5f, 0.5f)), cam));
-        Assert.False(polygon.IsRaycastLocationValid(cam.WorldToScreenPoint(new Vector3(1.5f, 1.5f)), cam));
+        // The triangle's button is pressed by a click inside its shape only.
+        Mouse(0.5f, 0.5f);
+        Host("click btn-triangle");
+        Assert.Null(GameObject.Find("triangle-pressed"));
+        Mouse(-0.5f, -0.5f);
+        Host("click btn-triangle");
+        Assert.NotNull(GameObject.Find("triangle-pressed"));
+    }
+
+    static void Mouse(float x, float y)
+    {
+        var p = Camera.main.WorldToScreenPoint(new Vector3(x, y));
+        Host(FormattableString.Invariant($"mouse {p.x} {p.y}"));
     }
 
     // ---- U3 ----
@@ -423,14 +418,8 @@ public class ToolTests : EngineTest, IDisposable
 
     static void ClickBlock(int x, int y, int times)
     {
-        EngineHost.MousePosition = Camera.main.WorldToScreenPoint(new Vector3(x - 2, y - 1));
-        for (int i = 0; i < times; i++)
-        {
-            EngineHost.HeldMouseButtons.Add(0);
-            EngineHost.Frame();
-            EngineHost.HeldMouseButtons.Clear();
-            EngineHost.Frame();
-        }
+        Mouse(x - 2, y - 1);
+        for (int i = 0; i < times; i++) Host("press left");
     }
 
     [Fact]

@@ -12,7 +12,9 @@ namespace UnityEngine
         AudioClip m_Clip;
         // As in Unity, another clip stops the source; it starts from 0 at the next Play.
         public AudioClip clip { get { return m_Clip; } set { if (value == m_Clip) return; m_Clip = value; Stop(); } }
-        public float volume = 1f;
+        float m_Volume = 1f;
+        // As in Unity, the volume stays within 0..1.
+        public float volume { get { return m_Volume; } set { m_Volume = Mathf.Clamp01(value); } }
         public float pitch = 1f;
         public bool loop;
         public Audio.AudioMixerGroup outputAudioMixerGroup;

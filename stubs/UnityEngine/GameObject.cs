@@ -141,13 +141,14 @@ namespace UnityEngine
         {
             if (name.Contains("/"))
             {
+                // As in Unity: a path that starts with '/' starts at a root object, any other anywhere.
                 var trimmed = name.TrimStart('/');
                 var first = trimmed.Split('/')[0];
-                foreach (var root in EngineHost.RootObjects())
-                    if (root.name == first && root.activeInHierarchy)
+                foreach (var start in name.StartsWith("/") ? EngineHost.RootObjects() : EngineHost.LiveObjects())
+                    if (start.name == first && start.activeInHierarchy)
                     {
-                        if (first == trimmed) return root;
-                        var t = root.transform.Find(trimmed.Substring(first.Length + 1));
+                        if (first == trimmed) return start;
+                        var t = start.transform.Find(trimmed.Substring(first.Length + 1));
                         if (t != null && t.gameObject.activeInHierarchy) return t.gameObject;
                     }
                 return null;

@@ -67,7 +67,7 @@ namespace UnityEngine
         public Color color = Color.white;
     }
 
-    public interface ICanvasRaycastFilter { }
+    public interface ICanvasRaycastFilter { bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera); }
 
     public class CanvasGroup : Behaviour
     {

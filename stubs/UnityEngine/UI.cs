@@ -44,6 +44,18 @@ namespace UnityEngine.EventSystems
     public interface IPointerUpHandler : IEventSystemHandler { void OnPointerUp(PointerEventData eventData); }
     public interface IPointerEnterHandler : IEventSystemHandler { }
     public interface IPointerExitHandler : IEventSystemHandler { }
+
+    // The component a scene wires pointer events with: each entry calls its listeners for its event.
+    public enum EventTriggerType { PointerDown = 2, PointerUp = 3 }
+    public class EventTrigger : MonoBehaviour, IPointerDownHandler, IPointerUpHandler
+    {
+        [System.Serializable] public class TriggerEvent : Events.UnityEvent<BaseEventData> { }
+        [System.Serializable] public class Entry { public EventTriggerType eventID; public TriggerEvent callback = new TriggerEvent(); }
+        public List<Entry> triggers = new List<Entry>();
+        public void OnPointerDown(PointerEventData eventData) { Execute(EventTriggerType.PointerDown, eventData); }
+        public void OnPointerUp(PointerEventData eventData) { Execute(EventTriggerType.PointerUp, eventData); }
+        void Execute(EventTriggerType id, BaseEventData eventData) { foreach (var e in triggers) if (e.eventID == id) e.callback.Invoke(eventData); }
+    }
 }
 
 namespace UnityEngine.UI
@@ -141,7 +153,7 @@ namespace UnityEngine.UI
 namespace UnityEngine
 {
     public class Font : Object { }
-    public class Canvas : Behaviour { }
+    public class Canvas : Behaviour { public Camera worldCamera; }
 }
 
 namespace UnityEngine.UI
