@@ -119,8 +119,7 @@ public static partial class Scenes
         // for the support page.
         s.donte = Page(code + "-donate", canvas);
         Label("message", s.donte.transform, "Donate");
-        var donate = s.donte;
-        Btn("btn-back", donate.transform, "Back", menu.backSupportUs).onClick.AddListener(() => donate.SetActive(false));
+        Btn("btn-back", s.donte.transform, "Back", menu.backSupportUs).onClick.AddListener(() => s.donte.SetActive(false));
         return s;
     }
 }
