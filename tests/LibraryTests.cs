@@ -68,7 +68,9 @@ public class LibraryTests : EngineTest
         EngineHost.Seconds(0.2f);
         Assert.False(s);
 
-        var easy = sound.PlayEasy(ResourceLoader.GetMusic("hit"));
+        var clip = ResourceLoader.GetMusic("hit");
+        var easy = sound.PlayEasy(clip);
+        Assert.Same(clip, easy.clip);
         EngineHost.Seconds(0.6f);
         Assert.False(easy);
     }
@@ -83,6 +85,9 @@ public class LibraryTests : EngineTest
         var cache = new ResourceLoader.ResourceCache<string> { Max = 2 };
         cache["a"] = "1"; cache["b"] = "2"; cache["c"] = "3";
         Assert.False(cache.Contain("a"));
+        Assert.Equal("3", cache["c"]);
+        cache["b"] = "22"; cache["d"] = "4";
+        Assert.False(cache.Contain("b"));
         Assert.Equal("3", cache["c"]);
 
         int made = 0;
@@ -158,6 +163,7 @@ public class LibraryTests : EngineTest
         Assert.Equal(3f, MathUtil.Mirror(-3, 0, 10));
         Assert.Equal(5, MathUtil.Lock(9, 0, 5));
         Assert.Equal(0f, MathUtil.Lock01(-2f));
+        Assert.True(MathUtil.Lock01no1(1f) < 1f);
         Assert.True(MathUtil.InRange(5, 5, 1));
         Assert.Throws<UnityException>(() => MathUtil.Ring(200001, 0, 9));
         Assert.Equal(1.5f, MathUtil.InverseLerpUnscale(2, 6, 8));

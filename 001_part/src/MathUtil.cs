@@ -26,7 +26,7 @@ public static class MathUtil{
     { return -(a - c) / (-a + b); }
     public static float Lock01no1(float v)
     {
-        return Lock<float>(v, 0, 1 - Mathf.Epsilon);
+        return Lock<float>(v, 0, System.MathF.BitDecrement(1));
     }
     public static float Lock01(float v)
     {

@@ -139,30 +139,21 @@ public static class ResourceLoader
 
 
     /// <summary>
-    /// Keyed cache that also keeps values in insertion order. When the key count goes above Max,
-    /// the oldest queued value is dropped by removing the first key whose value equals it.
+    /// Keyed cache that also keeps its keys in insertion order. When the key count goes above Max,
+    /// the oldest key is dropped; storing under a key that is already there keeps its place.
     /// </summary>
     public class ResourceCache<T> : Cache<T>
     {
-        private Queue<T> queue = new Queue<T>();
+        private Queue<string> queue = new Queue<string>();
         private EasyDictionary<string, T> StorageFinder = new EasyDictionary<string, T>();
 
         public void Storage(string name, T data)
         {
+            if (!StorageFinder.ContainsKey(name)) queue.Enqueue(name);
             StorageFinder.EasySet(name, data);
-            queue.Enqueue(data);
             if (StorageFinder.Count > Max)
             {
-                T dequeued = queue.Dequeue();
-                string key=null;
-                foreach (var S in StorageFinder.Keys)
-                {
-                    if (StorageFinder[S].Equals(dequeued))
-                    {
-                        key = S;
-                        break;
-                    }
-                }
+                string key = queue.Dequeue();
                 StorageFinder.Remove(key);
             }
         }

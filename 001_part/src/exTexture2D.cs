@@ -14,6 +14,7 @@ public static class exTexture2D {
         Color[] buffer = origin.GetPixels(cutout.x, cutout.y, cutout.w, cutout.h);
 
         res.SetPixels(buffer);
+        res.Apply();
 
         return res;
     }

@@ -69,7 +69,7 @@ public class sound{
 
 
     /// <summary>
-    /// Plays an Instantiate copy of the clip and destroys the object after the clip length.
+    /// Plays the clip and destroys the object after the clip length.
     /// </summary>
     public static AudioSource PlayEasy(AudioClip Sound) {
         //查找監聽體
@@ -89,7 +89,7 @@ public class sound{
         var audio = MusicBox.AddComponent<AudioSource>();
 
         //AudioSource連線到聲音檔
-        audio.clip = Object.Instantiate(Sound);
+        audio.clip = Sound;
 
 
         //聲音大小調整!

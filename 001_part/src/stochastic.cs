@@ -18,7 +18,7 @@ public class stochastic{
     public static bool YesOrNo(){return Probability(0.5f);}
 
     public static float DotValue(float from, float to) { return Random.Range(Mathf.Min(from,to),Mathf.Max(from,to)); }
-    public static float DotValueNearTop(float min, float noIncludeMax){return Random.Range(min,noIncludeMax-Mathf.Epsilon);}
+    public static float DotValueNearTop(float min, float noIncludeMax){return Random.Range(min,System.MathF.BitDecrement(noIncludeMax));}
 
     public static float Angle360(){return DotValueNearTop(0,360);}
 
