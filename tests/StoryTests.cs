@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -92,6 +93,24 @@ public class StoryTests : EngineTest
         Assert.Null(GameObject.Find("cobweb"));
         Hold(KeyCode.D, 5);
         Assert.Equal(-3.5f, player.transform.position.x, 3);
+
+        // Skipped, a story ends once: its lines chain to the end, reach the end command, or fade.
+        int ends = 0;
+        avg.OnEnd = () => ends++;
+        foreach (var story in new[] { "［允許跳過\nHello.\n［數值［r［加［1", "［允許跳過\nHello.\n［結束此腳本\nNo.", "［允許跳過\nHello.\n［變黑\n［數值［r［加［1" })
+        {
+            Run(story);
+            Hold(KeyCode.J, 1);
+            EngineHost.Seconds(1.2f);
+        }
+        Assert.Equal(3, ends);
+        // A scene without a pause menu ends its story too.
+        GameSystem.active.pauseMenu = null;
+        Run("Hello.");
+        Next();
+        Assert.Equal(4, ends);
+        Assert.False(avg.gameObject.activeSelf);
+        Assert.True(player.controllable);
 
         // Its story told, the trigger stays gone when the scene is loaded again.
         EngineHost.LoadScene("game1-into");
@@ -235,6 +254,11 @@ public class StoryTests : EngineTest
         DataCenter.GlobalDataBoolTable["radio-on"] = false;
         letter.GetComponent<BGWEffectTextScript1>().Start();
         Assert.EndsWith("Listen Radio off.", string.Concat(boxes.Select(b => b.Word)));
+
+        // In a story line, a break goes on to the next line when the typing reaches it.
+        Run("Hi［break］\nThere.");
+        Assert.Equal("Hi［break］", Line);
+        Until(() => Line == "There.");
     }
 
     [Fact]
@@ -305,6 +329,18 @@ public class StoryTests : EngineTest
         GameObject.Find("btn-menu").GetComponent<Button>().onClick.Invoke();
         EngineHost.Frame();
         Assert.Equal("menu", SceneManager.GetActiveScene().name);
+
+        // A script ending with a newline, its wait fractional where the decimal mark is a comma,
+        // ends on time.
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try
+        {
+            flow.StartFlow("wait,0.5\n");
+            EngineHost.Seconds(0.7f);
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
+        Assert.Null(GameObject.Find("flow"));
     }
 
     // ---- the rules the story rests on ----
@@ -367,6 +403,13 @@ public class StoryTests : EngineTest
         Run(string.Join("\n", "［數值［a［加［3", "［數值［b［設定［a", "［數值［b［乘［a", "［數值［b［除［2", "［數值［b［減［-0.5", "［數值［a［次方［2"));
         Assert.Equal(3f, Value("a"));
         Assert.Equal(5f, Value("b"));
+        // Where the decimal mark is a comma, the story's numbers are still read with a dot.
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try { Run("［數值［h［加［0.5\n［設定背景音量與背景最大音量［0.5"); }
+        finally { CultureInfo.CurrentCulture = culture; }
+        Assert.Equal(0.5f, Value("h"));
+        Assert.Equal(0.5f, BGM_Manager.active.GetComponent<AudioSource>().volume);
         // A key that is not there cannot be an operand: the story stops at that line.
         Assert.Throws<System.Collections.Generic.KeyNotFoundException>(() => Run(string.Join("\n", "［數值［c［加［missing", "［數值［d［加［1")));
         Assert.Equal(0f, Value("c"));

@@ -1190,7 +1190,7 @@ public class AVGSystem : MonoBehaviour
         if (IsCheckInner(data, "［漸漸關掉背景音樂", 0))
         {
             // The manager receives a rate of 1/pTime. Example: a 2 second fade passes 0.5.
-            float pTime = float.Parse(data.Substring("［漸漸關掉背景音樂［".Length));
+            float pTime = float.Parse(data.Substring("［漸漸關掉背景音樂［".Length), System.Globalization.CultureInfo.InvariantCulture);
             BGM_Manager.active.volumeDownNowBGM(null, 1 / pTime);
             AddIndexAndHandleOKOrEnd();
             return;
@@ -1212,7 +1212,7 @@ public class AVGSystem : MonoBehaviour
         {
             var words = data.Substring("［漸漸打開背景音樂［".Length).Split(CommandSign);
             string BGMName = words[0];
-            float pTime = float.Parse(words[1]);
+            float pTime = float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture);
             BGM_Manager.active.volumeUpNowBGM(null, BGMName, 1 / pTime);
             AddIndexAndHandleOKOrEnd();
             return;
@@ -1221,7 +1221,7 @@ public class AVGSystem : MonoBehaviour
         {
             var words = data.Substring("［漸漸關掉後再設定背景音樂［".Length).Split(CommandSign);
             string BGMName = words[0];
-            float pTime = float.Parse(words[1]);
+            float pTime = float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture);
             BGM_Manager.active.volumeDownAndChangeBGM(BGMName, BGM_Manager.Channel.BGM, 1 / pTime);
             AddIndexAndHandleOKOrEnd();
             return;
@@ -1234,7 +1234,7 @@ public class AVGSystem : MonoBehaviour
         }
         if (IsCheckInner(data, "［設定背景音量與背景最大音量［", 0))
         {
-            float value = float.Parse(data.Substring("［設定背景音量與背景最大音量［".Length).Split(CommandSign)[0]);
+            float value = float.Parse(data.Substring("［設定背景音量與背景最大音量［".Length).Split(CommandSign)[0], System.Globalization.CultureInfo.InvariantCulture);
             BGM_Manager.active.setVolumeAndMaxVlome(value);
             AddIndexAndHandleOKOrEnd();
             return;
@@ -1243,7 +1243,7 @@ public class AVGSystem : MonoBehaviour
         {
             var words = data.Substring("［同時漸變切換背景音樂［".Length).Split(CommandSign);
             string ChangeTo = words[0];
-            float changeSpeed = float.Parse(words[1]);
+            float changeSpeed = float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture);
             BGM_Manager.active.fadeBGM_change(ChangeTo, changeSpeed);
             AddIndexAndHandleOKOrEnd();
             return;
@@ -1561,11 +1561,13 @@ public class AVGSystem : MonoBehaviour
 
         // Every command branch of OK ends here, and this calls OK again for the next line. A run
         // of command lines therefore executes in one synchronous chain until a text line, a wait
-        // or the end of the file stops it.
+        // or the end of the file stops it. Only the step onto the end ends the story: a fade or
+        // wait that finishes after a skip has already ended the story moves Index past the end
+        // and ends nothing again.
         Index += 1;
         if (Index < linez.Length)
             OK();
-        else
+        else if (Index == linez.Length)
             End();
     }
     /// <summary>
@@ -1581,7 +1583,8 @@ public class AVGSystem : MonoBehaviour
         if (GameSystem.active)
         {
             GameSystem.active.setMoveButtonVisible(true);
-            GameSystem.active.pauseMenu.canESC_Pause = allowESC;
+            if (GameSystem.active.pauseMenu)
+                GameSystem.active.pauseMenu.canESC_Pause = allowESC;
         }
         callObject = null;
         if (NowPlayerControlTarget)
@@ -1621,7 +1624,7 @@ public class AVGSystem : MonoBehaviour
     /// </summary>
     private float GetValueOrDataValue(string keyOrValue)
     {
-        if (float.TryParse(keyOrValue, out float result))
+        if (float.TryParse(keyOrValue, System.Globalization.NumberStyles.Float | System.Globalization.NumberStyles.AllowThousands, System.Globalization.CultureInfo.InvariantCulture, out float result))
         {
             return result;
         }
@@ -1738,7 +1741,7 @@ public class AVGSystem : MonoBehaviour
                 }
             }
         }
-        if (AllowSkip && Player.active.aPlayerControlInput.AnyKeyDown)
+        if (AllowSkip && Player.active && Player.active.aPlayerControlInput.AnyKeyDown)
         {
             // The key press that advanced the dialogue in this frame is not also treated as a
             // skip.
@@ -1748,14 +1751,17 @@ public class AVGSystem : MonoBehaviour
                 Skip = true;
                 // Runs every remaining line with Skip set. Commands that advance on their own also
                 // move Index inside OK, so this loop and the recursive chain together reach the
-                // end. Fades read Skip and use speed 1000.
+                // end. Fades read Skip and use speed 1000. A line that already ended the story in
+                // OK (the chain past the last line, or the end command) leaves Index past the end,
+                // so End runs here only when the loop stopped on the end itself.
                 while (Index < linez.Length)
                 {
                     OK();
                     Index++;
                 }
                 Skip = false;
-                End();
+                if (Index == linez.Length)
+                    End();
             }
         }
     }

@@ -57,7 +57,7 @@ public class BGWEffectTextScript1 : BGWBase {
                     // Bold and italic stack, so "［i］［b］" gives BoldAndItalic; only reset-style
                     // clears them.
                     case "b":
-                    if(aEffectWord.aFontStyle==FontStyle.Italic)
+                    if(aEffectWord.aFontStyle==FontStyle.Italic || aEffectWord.aFontStyle==FontStyle.BoldAndItalic)
                     {
                          aEffectWord.aFontStyle=FontStyle.BoldAndItalic;
                     }else{
@@ -67,7 +67,7 @@ public class BGWEffectTextScript1 : BGWBase {
                     break;
 
                     case "i":
-                        if(aEffectWord.aFontStyle==FontStyle.Bold)
+                        if(aEffectWord.aFontStyle==FontStyle.Bold || aEffectWord.aFontStyle==FontStyle.BoldAndItalic)
                         {
                             aEffectWord.aFontStyle=FontStyle.BoldAndItalic;
                         }else{
@@ -164,9 +164,8 @@ public class BGWEffectTextScript1 : BGWBase {
                             aEffectWord.aFont=ResourceLoader.GetData<Font>(csx);
                         }else if(cs.IndexOf("speed-")==0)
                         {
-                            // float.Parse uses the current culture, so a value like "1.5" may not
-                            // parse where the decimal mark is a comma.
-                            float speed=(float)float.Parse(cs.Substring("speed-".Length));
+                            // Read with a dot as the decimal mark whatever the device's culture.
+                            float speed=(float)float.Parse(cs.Substring("speed-".Length),System.Globalization.CultureInfo.InvariantCulture);
 
                             print(speed);
 
@@ -240,7 +239,7 @@ public class BGWEffectTextScript1 : BGWBase {
                             aEffectWord.aImage=null;
                         }else if(cs.IndexOf("wait-")==0)
                         {
-                           float waitTime=float.Parse(cs.Substring("wait-".Length));
+                           float waitTime=float.Parse(cs.Substring("wait-".Length),System.Globalization.CultureInfo.InvariantCulture);
                            aEffectWord.Wait=waitTime;
                             CreateNewEffectBox("");
                             aEffectWord.Wait=0;

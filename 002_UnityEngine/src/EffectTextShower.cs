@@ -164,7 +164,8 @@ public class EffectTextShower : BGWBase
                         
                         EffectBox prewW=EffectWordz[(int)Index-1];
 
-                        if(signHelper.isWordPart(EW.Word[0]) && signHelper.isWordPart(prewW.Word[0]))
+                        if(!string.IsNullOrEmpty(EW.Word) && !string.IsNullOrEmpty(prewW.Word)
+                        && signHelper.isWordPart(EW.Word[0]) && signHelper.isWordPart(prewW.Word[0]))
                         {
                             for(int i=(int)Index-2;i>=0;i--)
                             {
@@ -245,9 +246,9 @@ public class EffectTextShower : BGWBase
 
         
 
-        // A break empties the list and hands control to onBreakToNext. With no handler, the break
-        // box is skipped as a normal unit.
-        if(EW.breakToNext && onBreakToNext!=null)
+        // A break empties the list and hands control to onBreakToNext. With no handler, or in the
+        // off-screen layout pass, the break box is skipped as a normal unit.
+        if(EW.breakToNext && onBreakToNext!=null && activeRunFlowScritpt)
         {
             Clear();
             onBreakToNext();
@@ -339,8 +340,8 @@ public class EffectTextShower : BGWBase
                 EffectBox prew=EffectWordz[i-1];
                 EffectBox cur=EffectWordz[i];
 
-                // If the word has no earlier space or sign, nothing is inserted and the split is
-                // left as it is.
+                // If the word has no earlier space or sign on its line (a line break comes first),
+                // nothing is inserted and the split is left as it is.
                 if(
                     prew.gameObject.GetComponent<RectTransform>().localPosition.y 
                 != cur.gameObject.GetComponent<RectTransform>().localPosition.y
@@ -358,6 +359,8 @@ public class EffectTextShower : BGWBase
                     for(int ii=i-2;ii>=0;ii--)
                     {
                         EffectBox curI=EffectWordz[ii];
+                        if(curI.Word=="\n")
+                            break;
                         if(string.IsNullOrEmpty(curI.Word) || signHelper.isSignOrSpace(curI.Word[0]))
                         {
                             EffectWordz.Insert(ii+1,newLine);

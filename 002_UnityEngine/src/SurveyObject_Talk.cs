@@ -34,7 +34,8 @@ public class SurveyObject_Talk : MonoBehaviour {
     public void OnSurvey(Player player) {
         if (talkPosition != null && goToTalkPosition) {
             player.controllable = false;
-            GameSystem.active.pauseMenu.canESC_Pause = false;
+            if (GameSystem.active.pauseMenu)
+                GameSystem.active.pauseMenu.canESC_Pause = false;
             player.moveTargetX = talkPosition.position.x;
             // The dialogue starts only after the player reaches talkPosition; control and Esc
             // pause stay off until then.

@@ -61,7 +61,7 @@ public class flow : MonoBehaviour
                 NextWork();
                 break;
             case "wait":
-                float waitSecound = float.Parse(words[1]);
+                float waitSecound = float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture);
                 if (WorkedTime >= waitSecound)
                 {
                     NextWork();
@@ -82,13 +82,13 @@ public class flow : MonoBehaviour
                 }else if(words.Length == 4)  //指定音量
                 {
                     var newSoundOn = float.Parse(words[2]);    //0不強制撥放,1強制撥放
-                    var newVolume = float.Parse(words[3]);
+                    var newVolume = float.Parse(words[3], System.Globalization.CultureInfo.InvariantCulture);
                     sound.Play(audioClipKey, newSoundOn).volume = newVolume;
                 }
                 else
                 {                      //指定混音器輸出
                     var newSoundOn = float.Parse(words[2]);    //0不強制撥放,1強制撥放
-                    var newVolume = float.Parse(words[3]);
+                    var newVolume = float.Parse(words[3], System.Globalization.CultureInfo.InvariantCulture);
                     var newMixValue = int.Parse(words[4]);    //混音器輸出
                     var aAudioSource = sound.Play(audioClipKey, newSoundOn);
                     aAudioSource.volume = newVolume;
@@ -144,8 +144,9 @@ public class flow : MonoBehaviour
                 NextWork();
                 break;
 
-            // An empty line never advances, so the flow stays on it.
+            // An empty line, such as the last one left by a trailing newline, only moves on.
             case "":
+                NextWork();
                 break;
             // Unknown commands also never advance, and they print every frame.
             default:
