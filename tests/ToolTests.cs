@@ -60,6 +60,14 @@ public class ToolTests : EngineTest, IDisposable
         return output.ToString();
     }
 
+    // Whether the action ends within five seconds; one that hangs is left running in the background.
+    static bool Ends(Action action)
+    {
+        var thread = new System.Threading.Thread(() => action()) { IsBackground = true };
+        thread.Start();
+        return thread.Join(5000);
+    }
+
     static AudioSource Music { get { return BackgroundMusicManager.Instance.AS; } }
 
     // ---- A2, A3 ----
@@ -147,6 +155,7 @@ public class ToolTests : EngineTest, IDisposable
             Assert.InRange(fit, 0.63f, 0.64f);
             Assert.True(Get<MaxWidthHeight>("window").toFit);
             Assert.Equal(new Vector3(101.22f, 50.56f, 0), Get<RectTransform>("icon").position);
+            Assert.Equal(1f, Get<RectTransform>("icon").localScale.z);
 
             AtScreen("1280x720,1920x1080,2560x1080");
             Assert.Equal(1280, Screen.width);
@@ -265,8 +274,12 @@ public class ToolTests : EngineTest, IDisposable
         Assert.Contains("MomentTrigger", Printed(EngineHost.Frame));
         Assert.Equal(0.1f, tester.Wheel);
 
+        // Ten frames a second: a tenth of a second shows the next sprite.
+        var frame = EngineHost.GuiTextures.Single().Value.width;
+        EngineHost.Seconds(0.1f);
+        Assert.NotEqual(frame, EngineHost.GuiTextures.Single().Value.width);
         EngineHost.Seconds(1);
-        Assert.Equal(24, EngineHost.GuiTextures.Single().Value.width);
+        Assert.Equal(16, EngineHost.GuiTextures.Single().Value.width);
     }
 
     // ---- U4 ----
@@ -350,6 +363,19 @@ public class ToolTests : EngineTest, IDisposable
         Assert.Equal(9, line.positionCount);
         Assert.Equal(new Vector3(2, 0), line.GetPosition(8), new VectorEq());
         Assert.Equal(new[] { new Vector2(0, 0), new Vector2(0, 2), new Vector2(3, 2), new Vector2(1, 0) }, Get<PolygonCollider2D>("shape").GetPath(0));
+
+        // The corners are local: the object's matrix places them.
+        polygon.transform.position = new Vector3(1, 1, 0);
+        EngineHost.Frame();
+        Assert.Equal(new Vector2(2, 0), polygon.Beta[0]);
+        // A negative step goes round the other way.
+        var circle = Get<CircleLineDrawer>("circle");
+        circle.aDegree = -45;
+        circle.Updating = true;
+        Assert.True(Ends(EngineHost.Frame));
+        Assert.Equal(9, line.positionCount);
+        Assert.Equal(new Vector3(0, -2), line.GetPosition(2), new VectorEq());
+        Assert.Equal(new Vector3(2, 0), line.GetPosition(8), new VectorEq());
     }
 
     class VectorEq : IEqualityComparer<Vector2>, IEqualityComparer<Vector3>
@@ -389,6 +415,19 @@ public class ToolTests : EngineTest, IDisposable
             ".####.", Picture(texture));
         Assert.Equal(Color.clear, drawer.GetPixel(6, 0));
         Assert.Equal(Color.red, drawer.GetPixel(5, 3));
+
+        // A top corner past the middle of a row: the fill ends on the last row its edges reach.
+        drawer.SetColor(Color.clear);
+        drawer.FillRectangle(new Vector2(3, 2), 6, 5);
+        drawer.SetColor(Color.red);
+        Assert.True(Ends(() => drawer.FillTriangle(new Vector2(0, 0), new Vector2(4, 0), new Vector2(0, 3.6f))));
+        drawer.Apply();
+        Assert.Equal(
+            "......\n" +
+            "#.....\n" +
+            ".#....\n" +
+            ".##...\n" +
+            ".###..", Picture(texture));
     }
 
     [Fact]

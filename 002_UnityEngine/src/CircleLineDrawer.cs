@@ -42,14 +42,14 @@ public class CircleLineDrawer : BGWBase {
         if(aDegree!=OldDegree)
         {
             OldDegree=aDegree;
-            // A 1 degree step gives 361 points, 0 through 360. The loop below must produce the
-            // same number; a step that does not divide 360 evenly, or float drift, can break this.
+            // A 1 degree step gives 361 points, 0 through 360. The loop below produces exactly that
+            // many, going the other way round for a negative step.
             aLineRenderer.positionCount=Mathf.FloorToInt(1+360/MathUtil.Abs(aDegree));
             
         }
         
 
-        for(float v=0;v<=360;v+=aDegree)
+        for(float v=0;index<aLineRenderer.positionCount;v+=aDegree)
         {
             Vector2 aVector=VectorHelper.CreateVector2DByRotateAndLength(v,Radius);
             aLineRenderer.SetPosition(index,aVector);

@@ -42,9 +42,8 @@ public class CursorLogic : BGWBase {
                 machin.Convert();
             }
 
-            // Ten frames per second. The cast binds to GameTime.total before the multiply, so the frame
-            // only changes once per whole second. An empty sprite list makes this divide by zero.
-            Cursor=machin.AniTexturez[(int)GameTime.total*10%machin.AniTexturez.Length];
+            // Ten frames per second. An empty sprite list makes this divide by zero.
+            Cursor=machin.AniTexturez[(int)(GameTime.total*10)%machin.AniTexturez.Length];
         }
     }
    

@@ -74,19 +74,18 @@ public class DrawByCode : MonoBehaviour
                ( (float)i)*360f/(float)(Side)+RotateZAngle
             ,Length);
 
-            // Points include transform.position, and the transform matrix below is also applied.
-            Beta.Add(transform.position+unit);
+            // Points are local; the transform matrix below places them in the world.
+            Beta.Add(unit);
 
             Vector3 unit2=VectorHelper.SetLength(unit,Length-Thickness);
 
-            Alpha.Add(transform.position+(unit2));
+            Alpha.Add(unit2);
         }
 
      
-        // LoadOrtho is called before PushMatrix, so the ortho projection is not undone by
-        // PopMatrix.
-        GL.LoadOrtho();
+        // LoadOrtho comes after PushMatrix, so PopMatrix restores the projection.
         GL.PushMatrix(); 
+        GL.LoadOrtho();
 
         
 

@@ -70,12 +70,12 @@ public class PixelDrawer {
         int ix = Mathf.FloorToInt (x);
         int iy = Mathf.FloorToInt (y);
         Color mainC = c;
-        // Each corner weight is the average of its x and y closeness, not the bilinear product.
-        // The weights add up to 2c over the four pixels, not c.
-        Color c00 = (1f - (x - ix) + (1f - (y - iy))) * 0.5f * c;
-        Color c10 = ((x - ix) + (1f - (y - iy))) * 0.5f * c;
-        Color c01 = ((1f - (x - ix)) + (y - iy)) * 0.5f * c;
-        Color c11 = ((x - ix) + (y - iy)) * 0.5f * c;
+        // Each corner weight is the bilinear product of its x and y closeness, so the weights add
+        // up to c over the four pixels.
+        Color c00 = (1f - (x - ix)) * (1f - (y - iy)) * c;
+        Color c10 = (x - ix) * (1f - (y - iy)) * c;
+        Color c01 = (1f - (x - ix)) * (y - iy) * c;
+        Color c11 = (x - ix) * (y - iy) * c;
         SetColor (c00);
         DrawMixAlphaDot (ix, iy);
         SetColor (c10);
@@ -216,9 +216,7 @@ public class PixelDrawer {
     public void FillTriangle (Vector2 v1, Vector2 v2, Vector2 v3) {
         //计算Y轴最大值和最小值，用于扫描
         float yMin = float.PositiveInfinity;
-        // yMax starts at 0 rather than negative infinity, so a triangle lying wholly below y = 0
-        // returns early at the check further down.
-        float yMax = 0;
+        float yMax = float.NegativeInfinity;
 
         //记录三角形三边
         dic1.Clear ();
@@ -247,11 +245,11 @@ public class PixelDrawer {
                 yMax = (y > yMax ? y : yMax);
             }
         });
-        int intYMin = Mathf.RoundToInt (yMin);
-        int intYMax = Mathf.RoundToInt (yMax);
+        int intYMin = (int) yMin;
+        int intYMax = (int) yMax;
         // Both bounds stay unset only when all three DDA calls returned early, that is, when every
         // vertex is the same point.
-        if (yMin == float.PositiveInfinity || yMax == 0)
+        if (yMin == float.PositiveInfinity || yMax == float.NegativeInfinity)
             return;
 
         LoopGuard.SafeStart();
@@ -280,7 +278,7 @@ public class PixelDrawer {
                 DrawLine (x1, i, x2, i);
             } else {
                 float xmin = float.PositiveInfinity;
-                float xmax = 0f;
+                float xmax = float.NegativeInfinity;
                 while (xstack.Count > 0) {
                     float xx = xstack.Pop ();
                     if (xx < xmin) xmin = xx;

@@ -38,7 +38,7 @@ public class goodUI_Scale : MonoBehaviour
             fixsize.z = fixTo2(fixsize.z); ;
             var targetLocalScale =(Vector3) (rectTransform.sizeDelta*topCanvasRectTransform.localScale);
 
-            var finallocal = new Vector3(fixsize.x / targetLocalScale.x, fixsize.y / targetLocalScale.y, fixsize.z / targetLocalScale.z);
+            var finallocal = new Vector3(fixsize.x / targetLocalScale.x, fixsize.y / targetLocalScale.y, this.transform.localScale.z);
             this.transform.localScale = finallocal;
 
             this.transform.SetParent(oldP);

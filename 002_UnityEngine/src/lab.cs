@@ -23,7 +23,7 @@ public class lab : CallableMonoBehaviour
 
         set
         {
-            a = Mathf.Clamp(a, min, max);
+            a = Mathf.Clamp(value, min, max);
         }
     }
 

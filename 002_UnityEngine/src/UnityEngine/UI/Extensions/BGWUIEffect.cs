@@ -19,12 +19,12 @@ namespace UnityEngine.UI.Extensions
             System.Collections.Generic.List<UIVertex> workingList = new System.Collections.Generic.List<UIVertex>();
 
             vHelper.GetUIVertexStream(workingList);
-            // Cleared before the active check, so an inactive effect or an empty stream leaves no
-            // geometry.
-            vHelper.Clear();
 
+            // An inactive effect or an empty stream leaves the geometry as it is.
             if (!IsActive() || workingList.Count == 0)
                 return;
+
+            vHelper.Clear();
 
             UIVertex current = workingList[0];
 
