@@ -347,5 +347,13 @@ public class Game1Tests : EngineTest
         Assert.False(sign.gameObject.activeSelf);
         Assert.True(Player.active.controllable);
         Assert.Equal(1, ended);
+
+        // A count equal to the number of marks fades the last one in.
+        DataCenter.setOrAddValueForFloatTable("ghoul-kill", 5);
+        sign.gameObject.SetActive(true);
+        EngineHost.Seconds(2);
+        Assert.False(sign.spaceButton.activeSelf);
+        EngineHost.Seconds(3.1f);
+        Assert.Equal(new[] { 1f, 1f, 1f, 1f, 1f }, sign.imagez.Select(i => i.color.a));
     }
 }

@@ -65,6 +65,7 @@ public class LevelTests : EngineTest, IDisposable
         GameManager.PlayerGoToPosition = "arrive-from-door";
         EngineHost.Frame();
         EngineHost.Seconds(0.5f);
+        P.HasItems.Add("key");
         Assert.Equal(new Vector3(33, 0, 0), P.transform.position);
         Assert.Equal("", GameManager.PlayerGoToPosition);
         Assert.Equal(ViewManager.ViewCameraType.down, ViewManager.active.Type);
@@ -82,6 +83,11 @@ public class LevelTests : EngineTest, IDisposable
         EngineHost.Seconds(0.5f);
         Assert.True(P.Controllable);
         Assert.Equal(GameManager.State.GameWorld, GM.aState);
+
+        // The slot keeps the player's items, and loading it gives them back.
+        P.HasItems.Clear();
+        new SaveSystem { SaveBlockIndex = 2 }.justLoad();
+        Assert.Equal(new[] { "key" }, P.HasItems);
     }
 
     [Fact]

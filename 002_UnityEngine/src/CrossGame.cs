@@ -131,7 +131,16 @@ public class CrossGame : MonoBehaviour
         {
             TimeSpan totalTime = new TimeSpan(0);
             // Sums processor time over every process on the machine, not only this game.
-            totalTime = Process.GetProcesses().Aggregate(totalTime, (current, process) => current + process.TotalProcessorTime);
+            // A process that exits or denies access while it is read adds nothing.
+            totalTime = Process.GetProcesses().Aggregate(totalTime, (current, process) =>
+            {
+                using (process)
+                {
+                    try { return current + process.TotalProcessorTime; }
+                    catch (InvalidOperationException) { return current; }
+                    catch (System.ComponentModel.Win32Exception) { return current; }
+                }
+            });
 
             // The first pass subtracts from zero, so it counts all the time used before sampling
             // began.

@@ -86,10 +86,12 @@ internal class GameFlow
 
     internal static void clearCrossSceneObjectAndStaticPlayerzList()
     {
-        // Destroys each object but leaves its entry in the list.
+        // Destroys each object, then empties the list and the static player lists.
         for (int i = 0; i < GameManager.CrossSceneGameObjectz.Count; i++)
         {
             GameObject.Destroy(GameManager.CrossSceneGameObjectz[i]);
         }
+        GameManager.CrossSceneGameObjectz.Clear();
+        PlayerControl.clearPlayers();
     }
 }

@@ -52,14 +52,15 @@ public static class ItemSystem
     /// </summary>
     public static void DatabaseSetDataz()
     {
-        // Runs once, because setting RealData at the end marks the table as built. Later calls do
-        // nothing, even after a language change.
+        // Runs once, because setting RealData at the end marks the table as built (a missing
+        // database leaves it unbuilt). Later calls do nothing, even after a language change.
         if (RealData == null)
         {
             ItemDatabase aDatabase = LanguageSystem.GetNowLanguageItemDatabase();
             if (!aDatabase)
             {
                 Debug.Log("道具資料庫遺失！");
+                return;
             }
             else
             {

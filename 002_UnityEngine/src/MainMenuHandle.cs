@@ -52,6 +52,7 @@ public class MainMenuHandle : MonoBehaviour
     {
         overDoing = setOverDoing;
         animator.Play("turn-black");
+        animator.Update(0);
         Invoke("realTurn", animator.GetCurrentAnimatorStateInfo(0).length);
     }
 

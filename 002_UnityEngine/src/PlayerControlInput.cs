@@ -44,7 +44,7 @@ public class PlayerControlInput
                          RightOneceDown ||
                          UpOneceDown ||
                          DownOneceDown ||
-                         Input.GetButtonDown(Survey) ||
+                         Input.GetKeyDown(Survey) ||
                          Input.GetKeyDown(Attack) ||
                          Input.GetKeyDown(SwitchAimMode)||
                          Input.GetKeyDown(AddHp) ||

@@ -16,6 +16,7 @@ public class SaveBlock : MonoBehaviour
     public Text ChapterText;
     public Image ScreenImage;
     public GameObject SelectBox;
+    private Sprite screenSprite;
 
     public void ini()
     {
@@ -37,8 +38,9 @@ public class SaveBlock : MonoBehaviour
             Texture2D aTexture2D = aSaveSystem.LoadScreenImage();
             ScreenImage.enabled = true;
             // A new sprite, pivoted at its centre, is built from the loaded screenshot on every
-            // ini call.
-            ScreenImage.sprite =
+            // ini call; the one built before goes with its texture.
+            if (screenSprite) { Destroy(screenSprite.texture); Destroy(screenSprite); }
+            ScreenImage.sprite = screenSprite =
                 Sprite.Create(aTexture2D,
                 new Rect(0, 0, aTexture2D.width, aTexture2D.height),
                 new Vector2(0.5f, 0.5f));

@@ -60,6 +60,9 @@ class SaveSystem
         SaveDictionaryBool("global-data-bool-table", DataCenter.GlobalDataBoolTable);
         SaveDictionaryFloat("global-data-float-table", DataCenter.GlobalDataFloatTable);
 
+        trySavePlayer(0);
+        trySavePlayer(1);
+
         f.HandSave();
 
         Debug.Log(SaveBlockIndex + "- Save OK!");

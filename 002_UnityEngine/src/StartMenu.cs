@@ -309,6 +309,7 @@ public class StartMenu : MonoBehaviour
 
     public void startGame(int index)
     {
+        if (blackStep != 0) return;
         // Loading starts at once but activation waits until the screen is black, so the scene
         // switch is never seen.
         AsyncOperation aAsyncOperation = SceneManager.LoadSceneAsync(epz[index]);

@@ -7,8 +7,9 @@ public class TestGoogleSave : MonoBehaviour
 
     public float ep = 0;
     public void setEp() {
-        // float.Parse throws on empty or non-numeric input.
-        ep = float.Parse(inputField.text);
+        // Empty or non-numeric input stores nothing.
+        if (!float.TryParse(inputField.text, out var value)) return;
+        ep = value;
         DataCenter.setOrAddValueForFloatTable("ep", ep);
     }
 

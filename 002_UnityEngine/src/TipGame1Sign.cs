@@ -41,13 +41,13 @@ public class TipGame1Sign : MonoBehaviour
             imagez[i].color = new Color(1, 1, 1, 1);
         }
 
-        // Starting at lengthWillRed + 1 leaves one slot untouched. For counts that are zero or too
-        // large, that slot keeps its earlier color.
+        // Starting at lengthWillRed + 1 leaves the newest mark's slot, when there is one, to be set
+        // clear below.
         for (int i = lengthWillRed + 1; i < imagez.Length; i++) {
             imagez[i].color = new Color(1, 1, 1, 0);
         }
 
-        if (replayCount >= 1 && replayCount< imagez.Length) {
+        if (replayCount >= 1 && replayCount <= imagez.Length) {
             imagez[replayCount - 1].color = new Color(1, 1, 1, 0);
         }
 
@@ -70,7 +70,7 @@ public class TipGame1Sign : MonoBehaviour
     {
         switch (stateStep) {
             case 0:
-                if (replayCount >= 1 && replayCount< imagez.Length) {
+                if (replayCount >= 1 && replayCount <= imagez.Length) {
                     var nowIm = imagez[replayCount - 1];
                     var c = nowIm.color;
                     // At redSpeed 0.2 the fade takes about 5 seconds.
