@@ -250,6 +250,7 @@ public static partial class Scenes
         var ghoul = MonsterAt(l, "ghoul", 48, y, 1, 2.2f);
         LifeOf(ghoul.gameObject, 3).aPlayerShaderControl = Flash(ghoul.gameObject);
         var sensor = Obj("player-sensor", ghoul.transform);
+        sensor.layer = LayerMap.SenseArea;
         TriggerBox(sensor, 6, 2, 0, 1);
         sensor.AddComponent<PlayerSensor>().Receiver = ghoul.gameObject;
         var claws = Obj("claws", ghoul.transform);

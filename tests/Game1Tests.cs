@@ -127,6 +127,13 @@ public class Game1Tests : EngineTest
         player.controllable = true;
         Hold(KeyCode.E, 1);
         Assert.False(door.Locked);
+        // Left while it took no survey, the door is not surveyed from afar once it takes them again.
+        door.GetComponent<SurveyObject>().CanSurvey = false;
+        WalkTo(3);
+        door.GetComponent<SurveyObject>().CanSurvey = true;
+        player.survey();
+        Assert.Same(GameObject.Find("room-1/units"), player.transform.parent.gameObject);
+        WalkTo(5.5f);
         Find<Button>("btn-a").onClick.Invoke();
         Assert.Same(GameObject.Find("room-2/units"), player.transform.parent.gameObject);
     }
@@ -179,6 +186,13 @@ public class Game1Tests : EngineTest
         back.OnSurvey(player);
         Assert.False(back.Locked || locked.Locked);
         Assert.Equal(new[] { "key" }, player.hasItemz);
+
+        // A door with an unlock sound alone starts as the others do.
+        var plain = new GameObject("plain-door").AddComponent<SurveyObject>().gameObject.AddComponent<SurveyObject_Door2>();
+        plain.Target = back.Target;
+        plain.whenDelockedSoundName = FixedSoundList.SoundName.C1_door;
+        EngineHost.Frame();
+        Assert.Equal("ENTER", plain.GetComponent<SurveyObject>().ShowEBoxText);
     }
 
     [Fact]

@@ -196,6 +196,10 @@ public class LevelMechanicsTests : EngineTest, IDisposable
         Assert.Contains("OnPlayerCome", seen.Got);
         At(47.1f);
         Assert.Contains("OnMonsterContinueHurt", clawed.Got);
+        // Its body out of reach, its claws still in it keep it listed.
+        At(45.85f);
+        Assert.Contains(Find<Monster>("ghoul"), P.aMonsterCheckerUp.Monsterz);
+        At(47.1f);
 
         Key(KeyCode.K);
         for (int i = 0; i < 3; i++) { Key(KeyCode.J); EngineHost.Seconds(0.5f); }
@@ -210,6 +214,16 @@ public class LevelMechanicsTests : EngineTest, IDisposable
         Assert.False(DataCenter.GlobalDataBoolTable["door-slab"]);
         Assert.Equal(new Vector3(69, Attic, 0), GameObject.Find("ammo-box").transform.position);
         Assert.Equal(new[] { "crawler", "mimesis", "lurker", "boss" }, GameManager.AliveMonsterz.Select(m => m.name));
+
+        // What is hidden at start to be copied when its holder is destroyed shows as the copy.
+        var holder = new GameObject("loot-holder").AddComponent<IfDestroyThrow>();
+        holder.copyGameObject = new GameObject("loot");
+        holder.startDesactive = true;
+        EngineHost.Frame();
+        Assert.False(holder.copyGameObject.activeSelf);
+        UnityEngine.Object.Destroy(holder.gameObject);
+        EngineHost.Frame();
+        Assert.True(GameObject.Find("loot(Clone)"));
     }
 
     [Fact]
@@ -227,6 +241,10 @@ public class LevelMechanicsTests : EngineTest, IDisposable
         Assert.Contains("mimic", GameManager.AliveMonsterz.Select(m => m.name));
         EngineHost.Seconds(0.7f);
         Assert.False(Find("mimesis").activeSelf);
+        var mimesis = Find<Mimesis>("mimesis");
+        UnityEngine.Object.Destroy(mimesis.gameObject);
+        EngineHost.Frame();
+        Assert.DoesNotContain(mimesis, GameManager.AliveMonsterz);
     }
 
     [Fact]
@@ -289,6 +307,15 @@ public class LevelMechanicsTests : EngineTest, IDisposable
         Key(KeyCode.J);
         EngineHost.Seconds(0.5f);
         Assert.True(lost);
+
+        // The round over, a press with the bar brought into the green area wins nothing.
+        won = false;
+        qte.X = 0.4f;
+        EngineHost.Frames(2);
+        Assert.True(qte.On);
+        Key(KeyCode.J);
+        EngineHost.Seconds(0.5f);
+        Assert.False(won);
     }
 
     [Fact]

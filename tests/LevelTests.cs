@@ -88,6 +88,13 @@ public class LevelTests : EngineTest, IDisposable
         P.HasItems.Clear();
         new SaveSystem { SaveBlockIndex = 2 }.justLoad();
         Assert.Equal(new[] { "key" }, P.HasItems);
+        // A player placed outside any room is registered all the same.
+        var outside = UnityEngine.Object.Instantiate(P.gameObject).GetComponent<PlayerControl>();
+        Assert.Same(outside, P);
+        DataCenter.GlobalDataBoolTable["PlayerControl.canUseSeparate"] = true;
+        Key(KeyCode.Space, 40);
+        Key(KeyCode.Space, 55);
+        Assert.True(outside.SeparateReal);
     }
 
     [Fact]

@@ -24,7 +24,7 @@ public class BulletUIShower : MonoBehaviour
             return;
         }
         BulletShower.enabled = true;
-        if (keyboard.DownMoment["j"] && BulletShower.transform.eulerAngles.z == 0 || BulletShower.transform.eulerAngles.z<-45) {
+        if (keyboard.DownMoment["j"] && BulletShower.transform.eulerAngles.z == 0 || Mathf.DeltaAngle(0, BulletShower.transform.eulerAngles.z)<-45) {
             ReadyRotate = 0;
         }
 

@@ -44,8 +44,8 @@ public class FollowPlayer {
 			GoPoint=thisTransform.position;
 			//看向正確方向			
 			tre.Set(thisTransform);
-			if(!Mathf.Approximately(tre.xPos,GoPoint.x)){
-				if(GoPoint.x<tre.xPos){
+			if(!Mathf.Approximately(tre.xPos,TargetPlayer.transform.position.x)){
+				if(TargetPlayer.transform.position.x<tre.xPos){
 					tre.xLocalScale = 1f;
 				} else{
 					tre.xLocalScale=-1f;

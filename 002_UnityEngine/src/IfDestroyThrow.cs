@@ -40,9 +40,10 @@ public class IfDestroyThrow : MonoBehaviour
     {
       // The copy is made at the destroyed object's position plus throwOffset.
       GameObject a = UnityEngine.Object.Instantiate(copyGameObject);
+      a.SetActive(true);
       a.transform.position = this.transform.position + throwOffset;
     }
-    if (!openActiveGameObject.IsDestroyed())
+    if (openActiveGameObject)
     {
       // The existing object is switched on and moved, not copied.
       openActiveGameObject.SetActive(true);

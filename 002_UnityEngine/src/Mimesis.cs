@@ -103,6 +103,8 @@ public class Mimesis : Monster
             Destroy(inductionArea.gameObject);
         if (targetShow)
             Destroy(targetShow.gameObject);
+
+        base.OnDestroy();
     }
 
     // Update is called once per frame

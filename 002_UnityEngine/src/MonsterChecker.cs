@@ -4,6 +4,9 @@ using UnityEngine;
 public class MonsterChecker : MonoBehaviour
 {
     public List<Monster> Monsterz;
+    // Each collider inside and the monster it stands for, so a monster stays listed while any of
+    // its colliders is inside.
+    Dictionary<Collider2D, Monster> insideColliderz = new Dictionary<Collider2D, Monster>();
 
     /// <summary>
     /// Returns 0 when no monster is valid, and also when every height is zero or negative.
@@ -153,9 +156,10 @@ public class MonsterChecker : MonoBehaviour
             aMonster = aCollider2D.GetComponentInParent<Monster>();
         }
         // The Contains check prevents duplicates when a monster has several colliders entering.
-        if (aMonster && !Monsterz.Contains(aMonster))
+        if (aMonster)
         {
-            Monsterz.Add(aMonster);
+            insideColliderz[aCollider2D] = aMonster;
+            if (!Monsterz.Contains(aMonster)) Monsterz.Add(aMonster);
             return;
         }
 
@@ -163,6 +167,7 @@ public class MonsterChecker : MonoBehaviour
         MonsterBody aMonsterBody = aCollider2D.GetComponent<MonsterBody>();
         if (aMonsterBody)
         {
+            insideColliderz[aCollider2D] = aMonsterBody.monster;
             if (!Monsterz.Contains(aMonsterBody.monster))
             {
                 Monsterz.Add(aMonsterBody.monster);
@@ -173,17 +178,18 @@ public class MonsterChecker : MonoBehaviour
     private void OnTriggerExit2D(Collider2D aCollider2D)
     {
         // Exit always looks in parents, even for DontUpperSend colliders, unlike enter.
+        insideColliderz.Remove(aCollider2D);
         Monster aMonster = aCollider2D.GetComponentInParent<Monster>();
         if (aMonster)
         {
-            Monsterz.Remove(aMonster);
+            if (!insideColliderz.ContainsValue(aMonster)) Monsterz.Remove(aMonster);
             return;
         }
 
         MonsterBody aMonsterBody = aCollider2D.GetComponent<MonsterBody>();
         if (aMonsterBody)
         {
-            Monsterz.Remove(aMonsterBody.monster);
+            if (!insideColliderz.ContainsValue(aMonsterBody.monster)) Monsterz.Remove(aMonsterBody.monster);
             return;
         }
     }

@@ -64,7 +64,7 @@ public class MonsterHelper
 
 
 
-    public static void radomMove(Trigger.Time randomMoveTimer, ref int randomMoveDirection, Rigidbody2D rigidbody2D, Animator animator, string noMoveAnimatorName = "walk", string moveAnimatorName = "stand", float speed = 1)
+    public static void radomMove(Trigger.Time randomMoveTimer, ref int randomMoveDirection, Rigidbody2D rigidbody2D, Animator animator, string noMoveAnimatorName = "stand", string moveAnimatorName = "walk", float speed = 1)
     {
         if (randomMoveTimer.Trigger())
         {
@@ -72,8 +72,7 @@ public class MonsterHelper
             // keeps the last choice.
             randomMoveDirection = stochastic.Value(-1, 1);
         }
-        // Direction 0 plays noMoveAnimatorName. The default names are swapped relative to their
-        // meaning, so callers should pass names explicitly.
+        // Direction 0 plays noMoveAnimatorName; -1 and 1 play moveAnimatorName.
         switch (randomMoveDirection)
         {
             case -1:

@@ -44,7 +44,7 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
         set
         {
             private_inPlace = value;
-            transform.SetParent(private_inPlace.transform);
+            if (private_inPlace) transform.SetParent(private_inPlace.transform);
         }
     }
     public enum AttackType
@@ -1846,7 +1846,7 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
     {
         nightVisionHandle.Open();
         separateSuccess.play();
-        SeparateReal = Instantiate(SeparatePrefab, private_inPlace.transform);
+        SeparateReal = Instantiate(SeparatePrefab, private_inPlace ? private_inPlace.transform : null);
         separatePlayerControl = SeparateReal.GetComponent<PlayerControl>();
         for (int i = 0; i < Ground.grounds.Count; i++)
         {

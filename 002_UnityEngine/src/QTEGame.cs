@@ -2,8 +2,8 @@ using System;
 using UnityEngine;
 
 /// <summary>
-/// A bar sweeps between Left and Right. Pressing j while the bar overlaps a "qte-area" collider
-/// plays the green result; otherwise the red one plays.
+/// A bar sweeps between Left and Right. Pressing j during a round while the bar overlaps a
+/// "qte-area" collider plays the green result; otherwise the red one plays.
 /// </summary>
 public class QTEGame : MonoBehaviour
 {
@@ -103,7 +103,7 @@ public class QTEGame : MonoBehaviour
             }
         }
 
-        if (keyboard.DownMoment["j"])
+        if (Playing && keyboard.DownMoment["j"])
         {
             Playing = false;
             J.SetActive(false);

@@ -90,10 +90,10 @@ public class SurveyObject : MonoBehaviour
         Player player = C.GetComponentInParent<Player>();
         if (player)
         {
+            player.exitSurvey(this);
             if (CanSurvey)
             {
                 PlayerEnter = false;
-                player.exitSurvey(this);
             }
         }
     }

@@ -142,11 +142,9 @@ public class SurveyObject_Door2 : MonoBehaviour
         whenEnterSound = ASoundManager.create(whenEnterSoundName);
         whenLockSound = ASoundManager.create(whenLockSoundName);
         whenDelockedSound = ASoundManager.create(whenDelockedSoundName);
-        // All three sounds are assumed to exist once the unlock sound does.
-        if (whenDelockedSound)
-        {
-            whenEnterSound.mainTransform = whenLockSound.mainTransform = whenDelockedSound.mainTransform = transform;
-        }
+        if (whenEnterSound) whenEnterSound.mainTransform = transform;
+        if (whenLockSound) whenLockSound.mainTransform = transform;
+        if (whenDelockedSound) whenDelockedSound.mainTransform = transform;
 
         GetComponent<SurveyObject>().ShowEBoxText = "ENTER";
         if (!Target) print("警告["+name+"]門未設定目標!");
