@@ -332,15 +332,20 @@ public class StoryTests : EngineTest
 
         // A script ending with a newline, its wait fractional where the decimal mark is a comma,
         // ends on time.
-        var culture = CultureInfo.CurrentCulture;
-        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-        try
+        WhereTheDecimalMarkIsAComma(() =>
         {
             flow.StartFlow("wait,0.5\n");
             EngineHost.Seconds(0.7f);
-        }
-        finally { CultureInfo.CurrentCulture = culture; }
+        });
         Assert.Null(GameObject.Find("flow"));
+    }
+
+    static void WhereTheDecimalMarkIsAComma(Action action)
+    {
+        var culture = CultureInfo.CurrentCulture;
+        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+        try { action(); }
+        finally { CultureInfo.CurrentCulture = culture; }
     }
 
     // ---- the rules the story rests on ----
@@ -404,10 +409,7 @@ public class StoryTests : EngineTest
         Assert.Equal(3f, Value("a"));
         Assert.Equal(5f, Value("b"));
         // Where the decimal mark is a comma, the story's numbers are still read with a dot.
-        var culture = CultureInfo.CurrentCulture;
-        CultureInfo.CurrentCulture = new CultureInfo("de-DE");
-        try { Run("［數值［h［加［0.5\n［設定背景音量與背景最大音量［0.5"); }
-        finally { CultureInfo.CurrentCulture = culture; }
+        WhereTheDecimalMarkIsAComma(() => Run("［數值［h［加［0.5\n［設定背景音量與背景最大音量［0.5"));
         Assert.Equal(0.5f, Value("h"));
         Assert.Equal(0.5f, BGM_Manager.active.GetComponent<AudioSource>().volume);
         // A key that is not there cannot be an operand: the story stops at that line.
