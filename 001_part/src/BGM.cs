@@ -17,9 +17,7 @@ public class BGM{
     {get{
             GameObject BGM = BGMObject;
 
-            bool alreadypass= BGM.GetComponent<AudioSource>().time>=BGM.GetComponent<AudioSource>().clip.length;
-
-            return alreadypass;
+            return BGM.GetComponent<AudioSource>().time>=BGM.GetComponent<AudioSource>().clip.length;
     }}
 
     public static AudioControl.State nowState{

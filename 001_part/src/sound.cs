@@ -26,12 +26,12 @@ public class sound{
     public static AudioSource Play(string SoundName, float startTime = 0) { return Play(SoundName, GetNormalName(SoundName), startTime); }
     public static AudioSource Play(string SoundName, string NameIt,float startTime) { return Play(ResourceLoader.GetMusic(SoundName),NameIt,startTime); }
 
-    public static AudioSource Play(AudioClip SoundName){return Play(SoundName,GetNormalName(SoundName.name));}
+    public static AudioSource Play(AudioClip Sound){return Play(Sound,GetNormalName(Sound.name));}
     /// <summary>
     /// The sound lives on a new child of the listener at zero local offset, so it plays at the
     /// listener's position.
     /// </summary>
-    public static AudioSource Play(AudioClip SoundName, string NameIt,float startTime=0)
+    public static AudioSource Play(AudioClip Sound, string NameIt,float startTime=0)
     {
         
 
@@ -47,7 +47,7 @@ public class sound{
         MusicBox.transform.localPosition=Vector3.zero;
 
         var audio=MusicBox.AddComponent<AudioSource>();
-        audio.clip=SoundName;
+        audio.clip=Sound;
         // Volume is read once at start; later changes to Volume_MultiplyType do not reach sounds
         // already playing.
         audio.volume=Volume_MultiplyType;
