@@ -175,10 +175,10 @@ public class LibraryTests : EngineTest
         for (int i = 0; i < 200; i++)
         {
             Assert.InRange(stochastic.Value(3, 1), 1, 3);
-            Assert.InRange(stochastic.CicleRing(2f).magnitude, 1.999f, 2.001f);
+            Assert.InRange(stochastic.CircleRing(2f).magnitude, 1.999f, 2.001f);
             Assert.InRange(stochastic.BallRing(3f).magnitude, 2.999f, 3.001f);
         }
-        var shuffled = stochastic.MassArray(new[] { 1, 2, 3, 4 });
+        var shuffled = stochastic.Shuffle(new[] { 1, 2, 3, 4 });
         Assert.Equal(new[] { 1, 2, 3, 4 }, shuffled.OrderBy(x => x));
         Assert.True(stochastic.InRange(5, 3, 1));
         Assert.False(stochastic.InRange(1, 6, 5));

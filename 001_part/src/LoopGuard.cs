@@ -11,7 +11,7 @@ public class LoopGuard{
         count = 0;
     }
      
-    public static void LoopNoToLarge(){
+    public static void LoopNotTooLarge(){
         if (++count > max) {
             throw new UnityException("超過安全範圍的迴圈!");
         }

@@ -6,11 +6,11 @@ public static class MathUtil{
     /// Quadratic Bézier curve with v2 as the control point; t = 0.5 gives 0.25·v1 + 0.5·v2 +
     /// 0.25·v3.
     /// </summary>
-    public static Vector3 Bazier(Vector3 v1, Vector3 v2, Vector3 v3, float t)
+    public static Vector3 Bezier(Vector3 v1, Vector3 v2, Vector3 v3, float t)
     {
         return Mathf.Pow(1 - t, 2) * v1 + 2 * t * (1 - t) * v2 + Mathf.Pow(t, 2) * v3;
     }
-    public static Vector2 Bazier(Vector2 v1, Vector2 v2, Vector2 v3, float t)
+    public static Vector2 Bezier(Vector2 v1, Vector2 v2, Vector2 v3, float t)
     {
         return Mathf.Pow(1 - t, 2) * v1 + 2 * t * (1 - t) * v2 + Mathf.Pow(t, 2) * v3;
     }
@@ -83,12 +83,12 @@ public static class MathUtil{
         float width = max - min + 1;
         while (result < min)
         {
-            LoopGuard.LoopNoToLarge();
+            LoopGuard.LoopNotTooLarge();
             result += width;
         }
         while (result >= max+1)
         {
-            LoopGuard.LoopNoToLarge();
+            LoopGuard.LoopNotTooLarge();
             result -= width;
         }
         return result;
@@ -103,12 +103,12 @@ public static class MathUtil{
         int width = max - min + 1;
         while (result < min)
         {
-            LoopGuard.LoopNoToLarge();
+            LoopGuard.LoopNotTooLarge();
             result += width;
         }
         while (result >= max + 1)
         {
-            LoopGuard.LoopNoToLarge();
+            LoopGuard.LoopNotTooLarge();
             result -= width;
         }
         return result;
@@ -126,7 +126,7 @@ public static class MathUtil{
         LoopGuard.SafeStart();
         while (result< min || result >max)
         {
-            LoopGuard.LoopNoToLarge();
+            LoopGuard.LoopNotTooLarge();
             if (result > max)
             {
                 betweenStartPoint = result - max;

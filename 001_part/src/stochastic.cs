@@ -29,8 +29,8 @@ public class stochastic{
     /// </summary>
     public static int Value(int from,int to) { return Random.Range(Mathf.Min(from,to),Mathf.Max(from,to)+1); }
 
-    public static int PostiveOrNegative(){ if(YesOrNo()){return 1;} return -1;}
-    public static int PostiveOrNegativeOrZero() { return Value(-1, 1); }
+    public static int PositiveOrNegative(){ if(YesOrNo()){return 1;} return -1;}
+    public static int PositiveOrNegativeOrZero() { return Value(-1, 1); }
 
     public static int InValue(int Length){return Random.Range(0,Length);}
 
@@ -47,9 +47,9 @@ public class stochastic{
     /// <summary>
     /// Shuffles into a new array and leaves the source untouched.
     /// </summary>
-    public static T[] MassArray<T>(List<T> Arr){return NoSameChild(Arr,Arr.Count);}
+    public static T[] Shuffle<T>(List<T> Arr){return NoSameChild(Arr,Arr.Count);}
 
-    public static T[] MassArray<T>(T[] Arr){return NoSameChild(Arr,Arr.Length);}
+    public static T[] Shuffle<T>(T[] Arr){return NoSameChild(Arr,Arr.Length);}
 
 
 
@@ -82,13 +82,13 @@ public class stochastic{
     }
 
 
-    public static Vector2 Cicle(float Length){return Random.insideUnitCircle*Length;}
+    public static Vector2 Circle(float Length){return Random.insideUnitCircle*Length;}
 
-    public static Vector2 CicleRing(float Length){return VectorHelper.CreateVector2DByRotateAndLength(Angle360(), Length) ;}
+    public static Vector2 CircleRing(float Length){return VectorHelper.CreateVector2DByRotateAndLength(Angle360(), Length) ;}
 
 
-    public static Vector3 Ball(float Lenth){return Random.insideUnitSphere*Lenth;}
-    public static Vector3 BallRing(float Lenth){return Ball(Lenth).SetLength(Lenth);}
+    public static Vector3 Ball(float Length){return Random.insideUnitSphere*Length;}
+    public static Vector3 BallRing(float Length){return Ball(Length).SetLength(Length);}
 
 
 

@@ -67,7 +67,7 @@ public class MaxWidthHeight : MonoBehaviour
     while (rectTransform.sizeDelta.x * mScale.x > Screen.width)
     {
       toFit = true;
-      LoopGuard.LoopNoToLarge();
+      LoopGuard.LoopNotTooLarge();
 
       // x is always set from y, so both axes stay equal.
       mScale.x = mScale.y -= 0.01f;

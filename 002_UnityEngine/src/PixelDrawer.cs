@@ -254,7 +254,7 @@ public class PixelDrawer {
 
         LoopGuard.SafeStart();
         for (int i = intYMin; i <= intYMax; i++) {
-            LoopGuard.LoopNoToLarge();
+            LoopGuard.LoopNotTooLarge();
             int count = 0;
             xstack.Clear();
             //填充内部

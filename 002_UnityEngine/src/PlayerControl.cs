@@ -1880,10 +1880,10 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
         OutBulletClipCount = 1;//彈殼生成數
         for (int i = 0; i < OutBulletClipCount; i++)
         {
-            var aBulletClip = Instantiate(BulletClip, BulletClipOutPosition.transform.position + (Vector3)stochastic.Cicle(0.01f), transform.rotation);
+            var aBulletClip = Instantiate(BulletClip, BulletClipOutPosition.transform.position + (Vector3)stochastic.Circle(0.01f), transform.rotation);
             var BulletRigidbody2D = aBulletClip.GetComponent<Rigidbody2D>();
 
-            Vector2 Outforce = new Vector2(100, 50) + stochastic.Cicle(30);
+            Vector2 Outforce = new Vector2(100, 50) + stochastic.Circle(30);
             // Shells are ejected backwards: the x force is negated when facing forward. Each shell
             // is destroyed after 5 s.
             if (aFaceMoveState >= FaceMoveState.StopForward)
