@@ -468,11 +468,11 @@ public class GameManager : MonoBehaviour {
     IEnumerator Start() {
         Application.backgroundLoadingPriority = ThreadPriority.Normal;
         //全部角色間不碰撞
-        Physics2D.IgnoreLayerCollision(24, 24);
-        Physics2D.IgnoreLayerCollision(25, 25);
-        Physics2D.IgnoreLayerCollision(24, 25);
-        Physics2D.IgnoreLayerCollision(14, 24);
-        Physics2D.IgnoreLayerCollision(14, 25);
+        Physics2D.IgnoreLayerCollision(LayerMap.player1, LayerMap.player1);
+        Physics2D.IgnoreLayerCollision(LayerMap.player2, LayerMap.player2);
+        Physics2D.IgnoreLayerCollision(LayerMap.player1, LayerMap.player2);
+        Physics2D.IgnoreLayerCollision(LayerMap.Clip, LayerMap.player1);
+        Physics2D.IgnoreLayerCollision(LayerMap.Clip, LayerMap.player2);
 
         //開始時儲存
         ToSave();
@@ -544,12 +544,12 @@ public class GameManager : MonoBehaviour {
         }
 
         //二個角色間不碰撞
-        Physics2D.IgnoreLayerCollision(13, 13);
-        Physics2D.IgnoreLayerCollision(13, 16);
-        Physics2D.IgnoreLayerCollision(13, 19);
-        Physics2D.IgnoreLayerCollision(13, 28);
-        Physics2D.IgnoreLayerCollision(24, 28);
-        Physics2D.IgnoreLayerCollision(25, 28);
+        Physics2D.IgnoreLayerCollision(LayerMap.Monster, LayerMap.Monster);
+        Physics2D.IgnoreLayerCollision(LayerMap.Monster, LayerMap.MonsterDie);
+        Physics2D.IgnoreLayerCollision(LayerMap.Monster, LayerMap.PenetrateAirGround);
+        Physics2D.IgnoreLayerCollision(LayerMap.Monster, LayerMap.SceneItem);
+        Physics2D.IgnoreLayerCollision(LayerMap.player1, LayerMap.SceneItem);
+        Physics2D.IgnoreLayerCollision(LayerMap.player2, LayerMap.SceneItem);
 
         switch (mode) {
             case Mode.onePlayer:
