@@ -34,10 +34,10 @@ public class flow : MonoBehaviour
     /// </summary>
     public static void StartFlow(string script)
     {
-        var A = scene.Create("flow").AddComponent<flow>();
-        A.DebugInfomation = false;
-        A.UISetScript = true;
-        A.WaitToDoScritpt = script;
+        var newFlow = scene.Create("flow").AddComponent<flow>();
+        newFlow.DebugInfomation = false;
+        newFlow.UISetScript = true;
+        newFlow.WaitToDoScritpt = script;
     }
     /// <summary>
     /// Runs the current command once per frame. A command that does not call NextWork stays current
@@ -48,21 +48,21 @@ public class flow : MonoBehaviour
     {
         var WorkString = NowWorkEvent;
         var words = WorkString.Split(',');    //有可能有分隔文字
-        var w1 = words[0];                       //第1參數是指令
+        var command = words[0];                       //第1參數是指令
         // InitialEvent is true only on the first frame of each command, so this log prints once
         // per step.
         if (InitialEvent)
         {
             print(string.Format("事件:[{0}] 開始執行,遊戲時間[{1}]", WorkString, GameTime.total.ToString("0.00")));
         }
-        switch (w1)
+        switch (command)
         {
             case "idle":
                 NextWork();
                 break;
             case "wait":
-                float waitSecound = float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture);
-                if (WorkedTime >= waitSecound)
+                float waitSeconds = float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture);
+                if (WorkedTime >= waitSeconds)
                 {
                     NextWork();
                 }
@@ -104,9 +104,7 @@ public class flow : MonoBehaviour
             // This does not call NextWork, so the step repeats every frame while this object
             // exists.
             case "go":
-                var aws = WorkString.Split(',');
-                var scene = aws[1];
-                CrossSceneSystem.The.GoScene(scene);
+                CrossSceneSystem.The.GoScene(words[1]);
                 break;
             case "call-down":
                 var methodName = words[1];
@@ -124,23 +122,19 @@ public class flow : MonoBehaviour
                 NextWork();
                 break;
             case "open":
-                GameObject _go = aGameObjectContainer.GameObjectz[GetIntByString(words[1])];
-                _go.SetActive(true);
+                aGameObjectContainer.GameObjectz[GetIntByString(words[1])].SetActive(true);
                 NextWork();
                 break;
             case "close":
-                GameObject _go2 = aGameObjectContainer.GameObjectz[GetIntByString(words[1])];
-                _go2.SetActive(false);
+                aGameObjectContainer.GameObjectz[GetIntByString(words[1])].SetActive(false);
                 NextWork();
                 break;
             case "disable":
-                MonoBehaviour _mono5 = MonoBehaviourz[GetIntByString(words[1])];
-                _mono5.enabled=false;
+                MonoBehaviourz[GetIntByString(words[1])].enabled=false;
                 NextWork();
                 break;
             case "enable":
-                MonoBehaviour _mono6 = MonoBehaviourz[GetIntByString(words[1])];
-                _mono6.enabled = true;
+                MonoBehaviourz[GetIntByString(words[1])].enabled = true;
                 NextWork();
                 break;
 
