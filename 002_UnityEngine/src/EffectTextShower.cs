@@ -97,8 +97,8 @@ public class EffectTextShower : BGWBase
         // An object is taken from the pool even for a null entry.
         GameObject aWord=TextPool.Create();
 
-        EffectBox EW=EffectWordz[(int)Index];
-        if(EW==null)
+        EffectBox box=EffectWordz[(int)Index];
+        if(box==null)
         {
             print("EW is null");
             Index++;
@@ -107,7 +107,7 @@ public class EffectTextShower : BGWBase
             return ;
         }
 
-        EW.gameObject=aWord;
+        box.gameObject=aWord;
 
 
         
@@ -117,7 +117,7 @@ public class EffectTextShower : BGWBase
 
         
 
-        if(EW.aImage==null)
+        if(box.aImage==null)
         {
             Image aImage=aWord.GetComponent<Image>();
             if(aImage)
@@ -126,17 +126,17 @@ public class EffectTextShower : BGWBase
             if(aText==null)
                 aText=aWord.AddComponent<Text>();
             
-            aText.text=EW.Word;
+            aText.text=box.Word;
 
-            aText.color=EW.aColor;
+            aText.color=box.aColor;
 
-            aText.fontStyle=EW.aFontStyle;
+            aText.fontStyle=box.aFontStyle;
 
-            aText.fontSize=EW.Size;
+            aText.fontSize=box.Size;
 
-            if(EW.aFont!=null)
+            if(box.aFont!=null)
             {
-                aText.font=EW.aFont;
+                aText.font=box.aFont;
             }
 
 
@@ -162,10 +162,10 @@ public class EffectTextShower : BGWBase
                     if(breakTime>1)
                     {
                         
-                        EffectBox prewW=EffectWordz[(int)Index-1];
+                        EffectBox previousBox=EffectWordz[(int)Index-1];
 
-                        if(!string.IsNullOrEmpty(EW.Word) && !string.IsNullOrEmpty(prewW.Word)
-                        && signHelper.isWordPart(EW.Word[0]) && signHelper.isWordPart(prewW.Word[0]))
+                        if(!string.IsNullOrEmpty(box.Word) && !string.IsNullOrEmpty(previousBox.Word)
+                        && signHelper.isWordPart(box.Word[0]) && signHelper.isWordPart(previousBox.Word[0]))
                         {
                             for(int i=(int)Index-2;i>=0;i--)
                             {
@@ -175,26 +175,26 @@ public class EffectTextShower : BGWBase
                                 if(string.IsNullOrEmpty(c.Word) || signHelper.isSignOrSpace(c.Word[0]))
                                 {
                                     print(i);
-                                    print(rt.localPosition.y+" "+prewW.gameObject.GetComponent<RectTransform>().localPosition.y);
+                                    print(rt.localPosition.y+" "+previousBox.gameObject.GetComponent<RectTransform>().localPosition.y);
                                     // breakCount shifts the pool index by the number of break
                                     // objects already inserted ahead of the words.
-                                    GameObject text=TextPool.InsertForNoMess(i+breakCount);
-                                    Text vText=text.GetComponent<Text>();
-                                    if(!vText)
+                                    GameObject breakObject=TextPool.InsertForNoMess(i+breakCount);
+                                    Text breakText=breakObject.GetComponent<Text>();
+                                    if(!breakText)
                                     {
-                                        vText=text.AddComponent<Text>();
+                                        breakText=breakObject.AddComponent<Text>();
                                     }
 
-                                    Image vImage=text.GetComponent<Image>();
-                                    if(vImage)
-                                        DestroyImmediate(vImage);
+                                    Image breakImage=breakObject.GetComponent<Image>();
+                                    if(breakImage)
+                                        DestroyImmediate(breakImage);
 
-                                    vText.text="\n";
+                                    breakText.text="\n";
 
                                     breakCount++;
-                                    previousWordPosition=vText.transform.position;
+                                    previousWordPosition=breakText.transform.position;
 
-                                    print("add break "+EW.Word+" "+prewW.Word);
+                                    print("add break "+box.Word+" "+previousBox.Word);
 
                                     break;
                                 }
@@ -215,28 +215,28 @@ public class EffectTextShower : BGWBase
 
         // Speed scale 2 halves the delay. With a 0.05s base, 2x speed and Wait 1, the next box
         // comes after 1.025s. A scale of 0 gives an infinite delay.
-        ShowWordTimer.need=OriginShowWordTimerCycle*(1/EW.SetSpeedScale)+EW.Wait;
+        ShowWordTimer.need=OriginShowWordTimerCycle*(1/box.SetSpeedScale)+box.Wait;
         ShowWordTimer.refresh();
 
         
 
-        if(activeRunFlowScritpt && !string.IsNullOrEmpty(EW.FlowScript))
+        if(activeRunFlowScript && !string.IsNullOrEmpty(box.FlowScript))
         {
-            flow.StartFlow(EW.FlowScript);
+            flow.StartFlow(box.FlowScript);
         }
 
-        Jumping=EW.Jump;
+        Jumping=box.Jump;
 
         
 
 
         
 
-        if(EW.aImage!=null)
+        if(box.aImage!=null)
         {
             DestroyImmediate(aText);
             Image aImage=sub.Keep<Image>(aWord);
-            aImage.sprite=EW.aImage;
+            aImage.sprite=box.aImage;
             aImage.SetNativeSize();
         }else{
             aText.SetNativeSize();
@@ -248,7 +248,7 @@ public class EffectTextShower : BGWBase
 
         // A break empties the list and hands control to onBreakToNext. With no handler, or in the
         // off-screen layout pass, the break box is skipped as a normal unit.
-        if(EW.breakToNext && onBreakToNext!=null && activeRunFlowScritpt)
+        if(box.breakToNext && onBreakToNext!=null && activeRunFlowScript)
         {
             Clear();
             onBreakToNext();
@@ -322,7 +322,7 @@ public class EffectTextShower : BGWBase
     void insertGoodNewLineForWordBreak()
     {
         print("start");
-        activeRunFlowScritpt=false;
+        activeRunFlowScript=false;
 
         bool restart=true;
 
@@ -337,20 +337,20 @@ public class EffectTextShower : BGWBase
             // Starts at 1 because each box is compared with the one before it.
             for(int i=1;i<EffectWordz.Count && !restart;i++)
             {
-                EffectBox prew=EffectWordz[i-1];
+                EffectBox previous=EffectWordz[i-1];
                 EffectBox cur=EffectWordz[i];
 
                 // If the word has no earlier space or sign on its line (a line break comes first),
                 // nothing is inserted and the split is left as it is.
                 if(
-                    prew.gameObject.GetComponent<RectTransform>().localPosition.y 
+                    previous.gameObject.GetComponent<RectTransform>().localPosition.y 
                 != cur.gameObject.GetComponent<RectTransform>().localPosition.y
 
-                &&  !string.IsNullOrEmpty(cur.Word) && !string.IsNullOrEmpty(prew.Word)
+                &&  !string.IsNullOrEmpty(cur.Word) && !string.IsNullOrEmpty(previous.Word)
 
                 &&  (
 
-                    signHelper.isWordPart(cur.Word[0]) && signHelper.isWordPart(prew.Word[0])
+                    signHelper.isWordPart(cur.Word[0]) && signHelper.isWordPart(previous.Word[0])
 
                     )
 
@@ -384,7 +384,7 @@ public class EffectTextShower : BGWBase
         Index=0;
         TextPool.clear();
 
-        activeRunFlowScritpt=true;
+        activeRunFlowScript=true;
     }
 
     string debug_showText()
@@ -401,7 +401,7 @@ public class EffectTextShower : BGWBase
     }
 
 
-    bool activeRunFlowScritpt=true;
+    bool activeRunFlowScript=true;
 
     internal void initialize()
     {
