@@ -70,16 +70,16 @@ public class DrawByCode : MonoBehaviour
 
         for(int i=0;i<Side;i++)
         {
-            Vector3 unit=VectorHelper.CreateVector2DByRotateAndLength(
-               ( (float)i)*360f/(float)(Side)+RotateZAngle
+            Vector3 outerCorner=VectorHelper.CreateVector2DByRotateAndLength(
+               i*360f/Side+RotateZAngle
             ,Length);
 
             // Points are local; the transform matrix below places them in the world.
-            Beta.Add(unit);
+            Beta.Add(outerCorner);
 
-            Vector3 unit2=VectorHelper.SetLength(unit,Length-Thickness);
+            Vector3 innerCorner=VectorHelper.SetLength(outerCorner,Length-Thickness);
 
-            Alpha.Add(unit2);
+            Alpha.Add(innerCorner);
         }
 
      
@@ -104,7 +104,7 @@ public class DrawByCode : MonoBehaviour
         {
 
             // Wraps to the next corner, so the last side joins back to corner 0.
-            int index2=MathUtil.Ring(i+1,0,Side-1);;
+            int next=MathUtil.Ring(i+1,0,Side-1);
             
             GL.Color(Color1);
             
@@ -116,13 +116,13 @@ public class DrawByCode : MonoBehaviour
             
             GL.Color(Color2);
 
-            GL.Vertex(Beta[index2]);
+            GL.Vertex(Beta[next]);
         }
 
         // The second triangle of each quad has two inner corners and one outer corner.
         for(int i=0;i<Side;i++)
         {
-            int index2=MathUtil.Ring(i+1,0,Side-1);
+            int next=MathUtil.Ring(i+1,0,Side-1);
             
             GL.Color(Color1);
             
@@ -130,11 +130,11 @@ public class DrawByCode : MonoBehaviour
 
             GL.Color(Color1);
             
-            GL.Vertex(Alpha[index2]);
+            GL.Vertex(Alpha[next]);
 
             GL.Color(Color2);
             
-            GL.Vertex(Beta[index2]);
+            GL.Vertex(Beta[next]);
         }
 
         
