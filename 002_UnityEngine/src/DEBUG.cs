@@ -97,7 +97,7 @@ public class DEBUG : MonoBehaviour
         {
             Save = false;
             // Saving waits for the end of the frame so the screenshot holds the finished image.
-            StartCoroutine(TakeAPictuire());
+            StartCoroutine(TakeAPicture());
 
         }
         if(Load)
@@ -142,12 +142,12 @@ public class DEBUG : MonoBehaviour
         }
         
     }
-    private System.Collections.IEnumerator TakeAPictuire()
+    private System.Collections.IEnumerator TakeAPicture()
 
     {
         yield return new WaitForEndOfFrame();
-        var a = new SaveSystem { SaveBlockIndex = SaveIndex };
-        a.Save();
-        a.SaveScreen();
+        var save = new SaveSystem { SaveBlockIndex = SaveIndex };
+        save.Save();
+        save.SaveScreen();
     }
 }
