@@ -81,7 +81,7 @@ public class DefenseRenderer : MonoBehaviour
         // Stays true until SetHurtOKFalse is called.
         hurtOK = true;
     }
-    internal void dispear()
+    internal void disappear()
     {
         gameObject.SetActive(false);
         HurtOKSignAnimator.gameObject.SetActive(false);
