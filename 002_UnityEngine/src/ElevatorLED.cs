@@ -7,11 +7,11 @@ public class ElevatorLED : MonoBehaviour
     public Animator aAnimator;
     public System.Action ArriveTargetDoing;
 
-    public void GetFloor(int f)
+    public void GetFloor(int floor)
     {
         // Compares an int floor with a float target, so a fractional TargetFloor never matches.
         // Stopping the animator freezes the display.
-        if (f == TargetFloor)
+        if (floor == TargetFloor)
         {
             aAnimator.enabled = false;
             if (ArriveTargetDoing != null)
