@@ -39,8 +39,8 @@ public class GameStart : MonoBehaviour {
         PlayerPrefs.Save();
         #endregion
 
-        foreach (var i in Screen.resolutions) {
-            Debug.Log(i.width + "x" + i.height);
+        foreach (var resolution in Screen.resolutions) {
+            Debug.Log(resolution.width + "x" + resolution.height);
         }
 
         SystemSettingz.UseFullScreen();
