@@ -352,7 +352,7 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
     void OnLie()
     {
         print("角色無血趴下。");
-        Physics2D.IgnoreLayerCollision(this.gameObject.layer, 13, true);
+        Physics2D.IgnoreLayerCollision(this.gameObject.layer, LayerMap.Monster, true);
         // LieHP starts full and is copied back into HP on wake-up. HP.V reaches exactly 0 to
         // trigger this.
         LieHP.SetLock(HP.min, HP.max);
@@ -709,13 +709,13 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
             GameObject go = hitObject.gameObject;
             // Targets on layer 15 count as a miss: the shot ends here with no damage and no
             // message sent.
-            if (go.layer == 15)
+            if (go.layer == LayerMap.ShotIgnore)
             {
                 HitName = "(未射擊到任何物件)";
                 print("射擊::" + HitName);
                 return;
             }
-            if (go.layer == 13 && !go.CompareTag("no-blood"))
+            if (go.layer == LayerMap.Monster && !go.CompareTag("no-blood"))
             {
 
                 GameObject BloodEffect = Instantiate(MonsterBlood, hitObject.bloodPosition.transform.position, go.transform.rotation);
@@ -769,7 +769,7 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
             HitName = hit.Value.transform.name;
             GameObject go = hit.Value.transform.gameObject;
 
-            if (go.layer == 13 && !go.CompareTag("no-blood"))
+            if (go.layer == LayerMap.Monster && !go.CompareTag("no-blood"))
             {
                 Monster hitObject = go.GetComponent<Monster>();
 
@@ -778,7 +778,7 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
                 // away from the shooter.
                 RaycastHit2D hit2 = Physics2D.Linecast(start, (hitObject.Top.transform.position + hitObject.Bottom.transform.position) / 2, LayerMask.GetMask("monster"));
 
-                GameObject BloodEffect = Instantiate(MonsterBlood, (Physics2D.Linecast(start, hit2.point, 1 << 13).point), go.transform.rotation);
+                GameObject BloodEffect = Instantiate(MonsterBlood, (Physics2D.Linecast(start, hit2.point, 1 << LayerMap.Monster).point), go.transform.rotation);
 
                 float rotation = VectorHelper.GetZRotationAngle(BloodEffect.transform.position - (Vector3)start);
                 tre.Set( BloodEffect.transform);
@@ -1415,7 +1415,7 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
             // 0.5 s. The scale is pinned so input cannot flip the character mid-roll.
             if (aThreePartAniamtorController.CheckFullState("duck") && transform.position.x != rollPosition.x)
             {
-                Physics2D.IgnoreLayerCollision(gameObject.layer, 13);
+                Physics2D.IgnoreLayerCollision(gameObject.layer, LayerMap.Monster);
                 tre.Set( transform);
                 float rollX = Mathf.MoveTowards(tre.xPos, rollPosition.x, RollSpeed * GameTimer.DeltaTime);
                 playerRigidbody2D.MovePosition(new Vector2(rollX, playerRigidbody2D.position.y));
@@ -1433,7 +1433,7 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
                     Rolling = false;
                     transform.localScale = BeforRollScale;
                 }
-                Physics2D.IgnoreLayerCollision(gameObject.layer, 13, false);
+                Physics2D.IgnoreLayerCollision(gameObject.layer, LayerMap.Monster, false);
             }
             horizontalDirection = 0;
             return;
@@ -1747,7 +1747,7 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
     {
 
         // While downed, collisions with layer 13 stay off. WakingUp turns them back on.
-        Physics2D.IgnoreLayerCollision(gameObject.layer, 13);
+        Physics2D.IgnoreLayerCollision(gameObject.layer, LayerMap.Monster);
         playerRigidbody2D.gravityScale = 1;
         if (Input.GetKey(aPlayerControlInput.LeftMove) && !Input.GetKey(aPlayerControlInput.RightMove))
         {
@@ -2008,7 +2008,7 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
     IEnumerator WakingUp()
     {
         playerRigidbody2D.gravityScale = OriginGravityScale;
-        Physics2D.IgnoreLayerCollision(this.gameObject.layer, 13, false);
+        Physics2D.IgnoreLayerCollision(this.gameObject.layer, LayerMap.Monster, false);
         aState = State.WakingUp;
         aThreePartAniamtorController.SetSquat();
         aThreePartAniamtorController.SetFullState("down");
@@ -2258,7 +2258,7 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
     {
         get
         {
-            int pengerateMask = LayerMask.GetMask(LayerMask.LayerToName(19));
+            int pengerateMask = LayerMask.GetMask(LayerMask.LayerToName(LayerMap.PenetrateAirGround));
 
             Vector2 EndPosition1 = groundCheck.position + IsGroundOffset;
             Vector2 StartPosition1 = new Vector2(EndPosition1.x, EndPosition1.y - distacne);
@@ -2446,7 +2446,7 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
 
     private void OnDestroy()
     {
-        Physics2D.IgnoreLayerCollision(this.gameObject.layer, 13, false);
+        Physics2D.IgnoreLayerCollision(this.gameObject.layer, LayerMap.Monster, false);
     }
 
     private bool isBeHurt
