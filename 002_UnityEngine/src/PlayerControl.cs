@@ -1067,13 +1067,13 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
         // The largest Priority wins. With >=, a tie goes to the later entry in CanSurveyObjectz.
         // That list is filled by iterating SurveyObjectz in reverse, so a tie goes to the entry
         // added earlier.
-        float Min = float.NegativeInfinity;
+        float maxPriority = float.NegativeInfinity;
         for (int i = 0; i < CanSurveyObjectz.Count; i++)
         {
             SurveyObject aSurveyObject = CanSurveyObjectz[i];
-            if (aSurveyObject.Priority >= Min)
+            if (aSurveyObject.Priority >= maxPriority)
             {
-                Min = aSurveyObject.Priority;
+                maxPriority = aSurveyObject.Priority;
                 EnterSurveyObject = aSurveyObject;
             }
         }
@@ -2041,10 +2041,10 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
                 hurtThanRecalSeparate();
             return;
         }
-        var isTheHurtAnimator = !separatePlayerControl.aThreePartAniamtorController.CheckFullState("hurt") && !mainPlayerControl.aThreePartAniamtorController.CheckFullState("hurt");
+        var neitherInHurtAnimation = !separatePlayerControl.aThreePartAniamtorController.CheckFullState("hurt") && !mainPlayerControl.aThreePartAniamtorController.CheckFullState("hurt");
         // A tap of space while the double is out begins a recall or a swap. Control is frozen and
         // the earlier control flags are saved.
-        if (isTheHurtAnimator && separateMode == SeparateMode.separate && aPlayerControlInput.IsSpaceDown)//開始收回
+        if (neitherInHurtAnimation && separateMode == SeparateMode.separate && aPlayerControlInput.IsSpaceDown)//開始收回
         {
             deleteSeparate.play();
             nowSeparateDownTimer = 0;
@@ -2058,16 +2058,15 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
             ZeroRigibody();
             separatePlayerControl.ZeroRigibody();
         }
-        else if (isTheHurtAnimator && separateMode == SeparateMode.backing && aPlayerControlInput.IsSpacing)//回收中
+        else if (neitherInHurtAnimation && separateMode == SeparateMode.backing && aPlayerControlInput.IsSpacing)//回收中
         {
             nowSeparateDownTimer+=GameTimer.DeltaTime;
             if (nowSeparateDownTimer>=changeSeparateLimitTime)
             {
-                var animatorName = "recall";
                 separatePlayerControl.aThreePartAniamtorController.SetFullState("call-in");
                 separatePlayerControl.separateMode = mainPlayerControl.separateMode = SeparateMode.backing;
                 separatePlayerControl.Controllable = mainPlayerControl.Controllable = false;
-                RecallAnimator.Play(animatorName);
+                RecallAnimator.Play("recall");
             }
         }
 
@@ -2258,17 +2257,17 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
     {
         get
         {
-            int pengerateMask = LayerMask.GetMask(LayerMask.LayerToName(LayerMap.PenetrateAirGround));
+            int penetrateMask = LayerMask.GetMask(LayerMask.LayerToName(LayerMap.PenetrateAirGround));
 
             Vector2 EndPosition1 = groundCheck.position + IsGroundOffset;
             Vector2 StartPosition1 = new Vector2(EndPosition1.x, EndPosition1.y - distacne);
             Debug.DrawLine(EndPosition1, StartPosition1, Color.blue);
-            var lineCast1 = Physics2D.Linecast(EndPosition1, StartPosition1, pengerateMask);
+            var lineCast1 = Physics2D.Linecast(EndPosition1, StartPosition1, penetrateMask);
 
             Vector2 EndPosition2 = groundCheck.position - IsGroundOffset;
             Vector2 StartPosition2 = new Vector2(EndPosition2.x, EndPosition2.y - distacne);
             Debug.DrawLine(EndPosition2, StartPosition2, Color.blue);
-            var lineCast2 = Physics2D.Linecast(EndPosition2, StartPosition2, pengerateMask);
+            var lineCast2 = Physics2D.Linecast(EndPosition2, StartPosition2, penetrateMask);
 
 
 
