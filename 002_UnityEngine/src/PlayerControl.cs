@@ -2218,15 +2218,15 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
     {
         get
         {
-            Vector2 EndPosition1 = groundCheck.position + IsGroundOffset;
-            Vector2 StartPosition1 = new Vector2(EndPosition1.x, EndPosition1.y - distacne);
-            Debug.DrawLine(EndPosition1, StartPosition1, Color.blue);
-            var lineCast1 = Physics2D.Linecast(EndPosition1, StartPosition1, groundLayer);
+            Vector2 rayStart1 = groundCheck.position + IsGroundOffset;
+            Vector2 rayEnd1 = new Vector2(rayStart1.x, rayStart1.y - distacne);
+            Debug.DrawLine(rayStart1, rayEnd1, Color.blue);
+            var lineCast1 = Physics2D.Linecast(rayStart1, rayEnd1, groundLayer);
 
-            Vector2 EndPosition2 = groundCheck.position - IsGroundOffset;
-            Vector2 StartPosition2 = new Vector2(EndPosition2.x, EndPosition2.y - distacne);
-            Debug.DrawLine(EndPosition2, StartPosition2, Color.blue);
-            var lineCast2 = Physics2D.Linecast(EndPosition2, StartPosition2, groundLayer);
+            Vector2 rayStart2 = groundCheck.position - IsGroundOffset;
+            Vector2 rayEnd2 = new Vector2(rayStart2.x, rayStart2.y - distacne);
+            Debug.DrawLine(rayStart2, rayEnd2, Color.blue);
+            var lineCast2 = Physics2D.Linecast(rayStart2, rayEnd2, groundLayer);
 
 
 
@@ -2242,10 +2242,10 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
     {
         get
         {
-            Vector2 EndPosition = groundCheck.position+new Vector3(0,distacne);
-            Vector2 StartPosition = new Vector2(groundCheck.position.x, groundCheck.position.y - distacne);
-            Debug.DrawLine(EndPosition, StartPosition, Color.black);
-            var lineCast = Physics2D.Linecast(EndPosition, StartPosition, groundLayer);
+            Vector2 rayStart = groundCheck.position+new Vector3(0,distacne);
+            Vector2 rayEnd = new Vector2(groundCheck.position.x, groundCheck.position.y - distacne);
+            Debug.DrawLine(rayStart, rayEnd, Color.black);
+            var lineCast = Physics2D.Linecast(rayStart, rayEnd, groundLayer);
             grounded = lineCast;
             return grounded;
         }
@@ -2259,15 +2259,15 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
         {
             int penetrateMask = LayerMask.GetMask(LayerMask.LayerToName(LayerMap.PenetrateAirGround));
 
-            Vector2 EndPosition1 = groundCheck.position + IsGroundOffset;
-            Vector2 StartPosition1 = new Vector2(EndPosition1.x, EndPosition1.y - distacne);
-            Debug.DrawLine(EndPosition1, StartPosition1, Color.blue);
-            var lineCast1 = Physics2D.Linecast(EndPosition1, StartPosition1, penetrateMask);
+            Vector2 rayStart1 = groundCheck.position + IsGroundOffset;
+            Vector2 rayEnd1 = new Vector2(rayStart1.x, rayStart1.y - distacne);
+            Debug.DrawLine(rayStart1, rayEnd1, Color.blue);
+            var lineCast1 = Physics2D.Linecast(rayStart1, rayEnd1, penetrateMask);
 
-            Vector2 EndPosition2 = groundCheck.position - IsGroundOffset;
-            Vector2 StartPosition2 = new Vector2(EndPosition2.x, EndPosition2.y - distacne);
-            Debug.DrawLine(EndPosition2, StartPosition2, Color.blue);
-            var lineCast2 = Physics2D.Linecast(EndPosition2, StartPosition2, penetrateMask);
+            Vector2 rayStart2 = groundCheck.position - IsGroundOffset;
+            Vector2 rayEnd2 = new Vector2(rayStart2.x, rayStart2.y - distacne);
+            Debug.DrawLine(rayStart2, rayEnd2, Color.blue);
+            var lineCast2 = Physics2D.Linecast(rayStart2, rayEnd2, penetrateMask);
 
 
 
@@ -2409,10 +2409,10 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
     {
         get
         {
-            Vector2 EndPosition = (SuperJumpPullChecker.transform.position);
-            Vector2 StartPosition = new Vector2(EndPosition.x, EndPosition.y - distacne);
-            Debug.DrawLine(EndPosition, StartPosition, Color.yellow);
-            var lineCast = Physics2D.Linecast(EndPosition, StartPosition, groundLayer);
+            Vector2 rayStart = (SuperJumpPullChecker.transform.position);
+            Vector2 rayEnd = new Vector2(rayStart.x, rayStart.y - distacne);
+            Debug.DrawLine(rayStart, rayEnd, Color.yellow);
+            var lineCast = Physics2D.Linecast(rayStart, rayEnd, groundLayer);
             return !lineCast;
         }
     }
