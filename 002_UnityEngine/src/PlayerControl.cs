@@ -335,7 +335,7 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
         nightVisionHandle.Close();
     }
 
-    private void hurtThanRecalSeparate()
+    private void hurtThenRecallSeparate()
     {
         if (separatePlayerControl.aState == State.Climb)
         {
@@ -452,7 +452,7 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
             GameManager.The.SetupPlayerControl(this);
         }
     }
-    public void BeHurtAndRepel(float v, Transform Repeler, Vector2 RepelPower)
+    public void BeHurtAndRepel(float damage, Transform Repeler, Vector2 RepelPower)
     {
 
         if (aState == PlayerControl.State.Lying) return;
@@ -479,7 +479,7 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
             }
             AimMode = false;
             if (OnBeHurtAndRepel != null)
-                OnBeHurtAndRepel(v, Repeler, RepelPower);
+                OnBeHurtAndRepel(damage, Repeler, RepelPower);
             if (aSurveyObject_PlayerLie)
                 aSurveyObject_PlayerLie.LoseSaveOther();
 
@@ -487,7 +487,7 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
             // recall.
             if (separateMode == SeparateMode.separate || separateMode == SeparateMode.backing)
             {
-                hurtThanRecalSeparate();
+                hurtThenRecallSeparate();
             }
 
             hurtSound.play();
@@ -495,7 +495,7 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
             pressSeparate = false;
             nowSeparateDownTimer = 0;
             separateTimer.RefreshTrigger();
-            HP.V -= v;
+            HP.V -= damage;
             if (HP.V > 0)
             {
                 if (aState == State.Normal)
@@ -2038,7 +2038,7 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
         if (!DataCenter.GlobalDataBoolTable["PlayerControl.canUseSeparate"])
         {
             if (separateMode != SeparateMode.backing)
-                hurtThanRecalSeparate();
+                hurtThenRecallSeparate();
             return;
         }
         var neitherInHurtAnimation = !separatePlayerControl.aThreePartAniamtorController.CheckFullState("hurt") && !mainPlayerControl.aThreePartAniamtorController.CheckFullState("hurt");
