@@ -186,7 +186,7 @@ public class Ground : MonoBehaviour
         {
           tre.Set(aPlayerControl.transform);
           tre.yPos = Bottom.transform.position.y;
-          aPlayerControl.IfLowerZeroThenZeroRigibodyY();
+          aPlayerControl.IfLowerZeroThenZeroRigidbodyY();
         }
         aPlayerControl.OnTheGround = this;
         // Collision is enabled only for this player, and only after it is known to be above.

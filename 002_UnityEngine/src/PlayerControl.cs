@@ -406,7 +406,7 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
             return playerRigidbody2D;
         }
     }
-    public bool CanSupuerJump
+    public bool CanSuperJump
     {
         get
         {
@@ -1209,7 +1209,7 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
         playerRigidbody2D.velocity = Vector2.zero;
     }
 
-    internal void IfLowerZeroThenZeroRigibodyY()
+    internal void IfLowerZeroThenZeroRigidbodyY()
     {
         if (playerRigidbody2D.velocity.y < 0)
         {
@@ -1328,7 +1328,7 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
             // While the summon is charging, all movement is suppressed for the frame.
             if (separateMode == SeparateMode.becoming)
             {
-                ZeroRigibody();
+                ZeroRigidbody();
                 return;
             }
         }
@@ -1389,7 +1389,7 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
             {
                 aThreePartAniamtorController.SetFullState("push");
             }
-            ZeroRigibody();
+            ZeroRigidbody();
             return;
         }
         if (!AimMode)
@@ -2055,8 +2055,8 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
             separatePlayerControl.Controllable = Controllable = false;//停止控制
             SetNormalCorrectAnimationState();
             separatePlayerControl.SetNormalCorrectAnimationState();
-            ZeroRigibody();
-            separatePlayerControl.ZeroRigibody();
+            ZeroRigidbody();
+            separatePlayerControl.ZeroRigidbody();
         }
         else if (neitherInHurtAnimation && separateMode == SeparateMode.backing && aPlayerControlInput.IsSpacing)//回收中
         {
@@ -2151,7 +2151,7 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
         aState = State.CarryObject;
     }
 
-    internal void ZeroRigibody()
+    internal void ZeroRigidbody()
     {
         playerRigidbody2D.velocity = Vector2.zero;
     }

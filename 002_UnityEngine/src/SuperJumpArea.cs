@@ -13,7 +13,7 @@ public class SuperJumpArea : MonoBehaviour
         if (aPlayerControl)
         {
             // The owner cannot launch itself.
-            if (aPlayerControl.CanSupuerJump && aPlayerControl != PlayerControl)
+            if (aPlayerControl.CanSuperJump && aPlayerControl != PlayerControl)
             {
                 if (PlayerControl.aThreePartAniamtorController.CheckFullState("pull"))
                 {

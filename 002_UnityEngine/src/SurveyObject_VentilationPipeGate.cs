@@ -26,7 +26,7 @@ public class SurveyObject_VentilationPipeGate : MonoBehaviour {
         PlayerControl.The.ExitSurvey(GetComponent<SurveyObject>());
         PlayerControl.The.transform.position = TargetPosition.transform.position;
         PlayerControl.The.SetCrawl();
-        PlayerControl.The.ZeroRigibody();
+        PlayerControl.The.ZeroRigidbody();
 
         GameManager.The.SetVentilationPipe(true);
 
@@ -38,7 +38,7 @@ public class SurveyObject_VentilationPipeGate : MonoBehaviour {
         PlayerControl.The.ExitSurvey(GetComponent<SurveyObject>());
         PlayerControl.The.transform.position = TargetPosition.transform.position;
         PlayerControl.The.SetNormal();
-        PlayerControl.The.ZeroRigibody();
+        PlayerControl.The.ZeroRigidbody();
 
         GameManager.The.SetVentilationPipe(false);
 
