@@ -5,7 +5,7 @@ public class WellCamera : MonoBehaviour {
     public float originFoV = 8;
     public static float nowAspect
     {
-        get {  return (float)Screen.width / (float)Screen.height; }
+        get {  return (float)Screen.width / Screen.height; }
     }
     public const float wantAspect = 16f / 9;
 	// Use this for initialization
@@ -28,8 +28,7 @@ public class WellCamera : MonoBehaviour {
         // 10.67.
         if (nowAspect < wantAspect)
         {
-            float nowFoVValue = wantAspect / nowAspect * originFoV;
-            camera.fieldOfView = nowFoVValue;
+            camera.fieldOfView = wantAspect / nowAspect * originFoV;
         }
         else
         {
