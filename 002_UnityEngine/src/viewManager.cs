@@ -40,7 +40,7 @@ public class ViewManager : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         // Split gap scales with aspect: at 16:9 miHerDu ≈ 0, at 4:3 about 0.126.
-        miHerDu = f(WellCamera.nowAspect);
+        miHerDu = splitGapForAspect(WellCamera.nowAspect);
         switch (Type) {
             case ViewCameraType.split:
                 if (thirdUsing) {
@@ -91,7 +91,7 @@ public class ViewManager : MonoBehaviour {
         }
         
     }
-    float f(float x) {
-        return (float)(-0.2842 * x + 0.50526);
+    float splitGapForAspect(float aspect) {
+        return (float)(-0.2842 * aspect + 0.50526);
     }
 }
