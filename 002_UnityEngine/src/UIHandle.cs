@@ -74,7 +74,7 @@ public class UIHandle : MonoBehaviour
         for (int i = 0; i < ItemSystem.PlayerHasItemz.Count; i++)
         {
             string ID = ItemSystem.PlayerHasItemz[i];
-            ItemBox aItemBox = Instantiate(ItemBoxPrefab, ItemContent.transform) as ItemBox;
+            ItemBox aItemBox = Instantiate(ItemBoxPrefab, ItemContent.transform);
 
             aItemBox.ID = ID ;
             // Every held ID must exist in Dataz, or the lookup throws KeyNotFoundException.
