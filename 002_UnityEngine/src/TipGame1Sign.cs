@@ -35,7 +35,7 @@ public class TipGame1Sign : MonoBehaviour
         Player.active.controllable = false;
 
         // With replayCount 3, imagez[0] and imagez[1] are shown. Index 2 is skipped by the clear
-        // loop and set to clear at 814 so it can fade in.
+        // loop and set to clear below so it can fade in.
         var lengthWillRed = getLengthByReplayCount();
         for (int i = 0; i < lengthWillRed; i++) {
             imagez[i].color = new Color(1, 1, 1, 1);
@@ -55,12 +55,12 @@ public class TipGame1Sign : MonoBehaviour
     }
 
     private int getLengthByReplayCount() {
-        var aInt = replayCount - 1;
-        if (aInt >= imagez.Length) {
-            aInt = imagez.Length;
+        var length = replayCount - 1;
+        if (length >= imagez.Length) {
+            length = imagez.Length;
         }
 
-        return aInt;
+        return length;
     }
 
     public float redSpeed = 0.2f;
