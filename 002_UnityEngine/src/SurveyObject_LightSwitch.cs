@@ -22,16 +22,16 @@ public class SurveyObject_LightSwitch : MonoBehaviour
         Times++;
         for (int i = 0; i < Lightz.Count; i++)
         {
-            GameObject gameObject = Lightz[i];
-            if (gameObject)
+            GameObject lightObject = Lightz[i];
+            if (lightObject)
             {
                 // Each light flips its own state, so lights that start in different states stay
                 // out of step.
-                gameObject.SetActive(!gameObject.activeSelf);
-                ForeverGameObject forever = gameObject.GetComponent<ForeverGameObject>();
+                lightObject.SetActive(!lightObject.activeSelf);
+                ForeverGameObject forever = lightObject.GetComponent<ForeverGameObject>();
                 if (forever)
                 {
-                    if (gameObject.activeSelf)
+                    if (lightObject.activeSelf)
                     {
                         forever.OnBGWEnable();
                     }
