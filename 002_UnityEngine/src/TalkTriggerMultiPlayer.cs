@@ -24,16 +24,16 @@ public class TalkTriggerMultiPlayer : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        int PlayerTalkCount = 0;
+        int areasWithPlayerCount = 0;
 
         for (int i = 0; i < playerCheckers.Length; i++) {
             // An area counts once no matter how many players it holds.
             if (playerCheckers[i].Players.Count > 0) {
-                PlayerTalkCount ++;
+                areasWithPlayerCount ++;
             }
         }
 
-        if (PlayerTalkCount >= needAreaSetPlayerCount) {
+        if (areasWithPlayerCount >= needAreaSetPlayerCount) {
             var aAVGSystem = ManyAvgManager.active.GetBigAvg;
             aAVGSystem.callObject = gameObject;
             aAVGSystem.OnEnd = OnTalkOver;
