@@ -59,7 +59,7 @@ public class ESCMenu : MonoBehaviour
                 Index = 0;
             }
         }
-        if (UIInput.GetDonwKeyDown()) {
+        if (UIInput.GetDownKeyDown()) {
             Index += 1;
             if (Index >= Menu.Length) {
                 Index = Menu.Length - 1;

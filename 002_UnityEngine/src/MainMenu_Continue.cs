@@ -116,7 +116,7 @@ public class MainMenu_Continue : MonoBehaviour
                 // it is used.
                 Index -= LineCount;
             }
-            else if (UIInput.GetDonwKeyDown())
+            else if (UIInput.GetDownKeyDown())
             {
                 SaveBlockz[Index].SelectBox.SetActive(false);
                 Index += LineCount;

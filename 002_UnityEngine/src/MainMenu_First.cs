@@ -32,7 +32,7 @@ public class MainMenu_First : MonoBehaviour
             }
         }
 
-        if (UIInput.GetDonwKeyDown())
+        if (UIInput.GetDownKeyDown())
         {
             TitleChooseIndex++;
             if (TitleChooseIndex > Choosez.Length - 1)

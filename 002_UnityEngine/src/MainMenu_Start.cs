@@ -31,7 +31,7 @@ public class MainMenu_Start : MonoBehaviour
         TitleChooseIndex = 0;
       }
     }
-    if (UIInput.GetDonwKeyDown())
+    if (UIInput.GetDownKeyDown())
     {
       TitleChooseIndex++;
       // Indices map to Choosez. Cases 0 to 3 need at least 4 sprites.

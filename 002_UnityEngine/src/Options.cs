@@ -97,7 +97,7 @@ public class Options : MonoBehaviour
             UISettingOptionz[Index].Selecting = false;
             --Index;
         }
-        else if (UIInput.GetDonwKeyDown() && Index < UISettingOptionz.Count - 1)
+        else if (UIInput.GetDownKeyDown() && Index < UISettingOptionz.Count - 1)
         {
             UISettingOptionz[Index].Selecting = false;
             ++Index;

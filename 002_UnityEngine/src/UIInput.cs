@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public static class UIInput  {
 
-        public static bool GetDonwKeyDown()
+        public static bool GetDownKeyDown()
         {
             return  keyboard.DownMoment["s"] || Input.GetKeyDown(KeyCode.DownArrow);
         }
