@@ -141,7 +141,7 @@ public class MonsterChecker : MonoBehaviour
     private void OnTriggerEnter2D(Collider2D aCollider2D)
     {
         // Colliders on layer 22 are ignored entirely.
-        if (aCollider2D.gameObject.layer == 22)
+        if (aCollider2D.gameObject.layer == LayerMap.SenseArea)
         {
             return;
         }

@@ -36,10 +36,10 @@ public class MonsterHurtArea : MonoBehaviour
         }
 
         // Contacts on these layers are dropped before any bookkeeping.
-        if ((C.gameObject.layer == 22
-             || C.gameObject.layer == 12
-             || C.gameObject.layer == 10
-             || C.gameObject.layer == 19))
+        if ((C.gameObject.layer == LayerMap.SenseArea
+             || C.gameObject.layer == LayerMap.Ground
+             || C.gameObject.layer == LayerMap.PenetrateGround
+             || C.gameObject.layer == LayerMap.PenetrateAirGround))
         {
             return;
         }
