@@ -96,12 +96,12 @@ public class Life : MonoBehaviour
             aPlayerShaderControl.HurtAnimation();
         }
     }
-    public void ShowHpBar(float v = 3f)
+    public void ShowHpBar(float seconds = showHpBarTime)
     {
         // Stopping by name first makes a new hit restart the full display time instead of running
         // overlapping timers.
         StopCoroutine("showHpBar");
-        StartCoroutine("showHpBar", v);
+        StartCoroutine("showHpBar", seconds);
     }
     IEnumerator showHpBar(float t)
     {
