@@ -16,8 +16,7 @@ public class HealUI : MonoBehaviour
   void Update()
   {
     // Share of the heal hold done: 0.5 s of a 1 s hold fills half the circle.
-    float f = aPlayerControl.NowHealPressTime / aPlayerControl.NeedHealPressTime;
-    CircleImage.fillAmount =  f;
+    CircleImage.fillAmount = aPlayerControl.NowHealPressTime / aPlayerControl.NeedHealPressTime;
     // Hidden once full, so the ring only shows while charging.
     if (CircleImage.fillAmount >= 1)
     {

@@ -10,10 +10,9 @@ public class LongText : MonoBehaviour
     // Resets the scroll to the top left each time it is shown.
     tre.Set(this.Content.transform);
 
-    var a = (float)0;
-    tre.yLocalPos = a;
+    tre.yLocalPos = 0;
 
-    tre.xLocalPos = a;
+    tre.xLocalPos = 0;
   }
   // Start is called before the first frame update
   void Start()
