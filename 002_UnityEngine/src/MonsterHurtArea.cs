@@ -47,11 +47,11 @@ public class MonsterHurtArea : MonoBehaviour
         PlayerControl aPlayerControl = attack.Attacker.GetComponent<PlayerControl>();
         // Shape: "<area path>::<area id>::<target path>::<target id>". The instance IDs keep
         // same-named objects apart.
-        string AttackFlyWaveSign = GameManager.GetGameObjectPath(transform) + "::" + gameObject.GetInstanceID() + "::"+ GameManager.GetGameObjectPath(C.transform) + "::" + C.gameObject.GetInstanceID();
+        string hitKey = GameManager.GetGameObjectPath(transform) + "::" + gameObject.GetInstanceID() + "::"+ GameManager.GetGameObjectPath(C.transform) + "::" + C.gameObject.GetInstanceID();
 
-        if (!attacked.Contains(AttackFlyWaveSign))
+        if (!attacked.Contains(hitKey))
         {
-            attacked.Add(AttackFlyWaveSign);
+            attacked.Add(hitKey);
             // With DontUpperSend on the target, messages reach only that object, not its parents.
             if (C.GetComponent<DontUpperSend>())
             {
@@ -92,10 +92,10 @@ public class MonsterHurtArea : MonoBehaviour
         if (ignoreAttacker)
         {
             // Passing true includes inactive children, so the whole attacker hierarchy is ignored.
-            var ShotterTransforms = attack.Attacker.GetComponentsInChildren<Transform>(true);
-            for (int i = 0; i < ShotterTransforms.Length; i++)
+            var attackerTransforms = attack.Attacker.GetComponentsInChildren<Transform>(true);
+            for (int i = 0; i < attackerTransforms.Length; i++)
             {
-                ignorez.Add(ShotterTransforms[i].gameObject);
+                ignorez.Add(attackerTransforms[i].gameObject);
             }
         }
     }
