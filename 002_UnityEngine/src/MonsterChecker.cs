@@ -39,11 +39,11 @@ public class MonsterChecker : MonoBehaviour
         {
 
             Monster monster = noDeleteNullMonsterz[i];
-            float a = Vector2.Distance(monster.center, benchmark.transform.position);
+            float monsterDistance = Vector2.Distance(monster.center, benchmark.transform.position);
 
-            if (a < distance)
+            if (monsterDistance < distance)
             {
-                distance = a;
+                distance = monsterDistance;
                 needMonster = monster;
             }
         }
@@ -69,8 +69,8 @@ public class MonsterChecker : MonoBehaviour
                 print("error: no monster collider");
                 continue;
             }
-            var c = Physics2D.LinecastAll(benchmark.position, ray.point, LayerMask.GetMask("ground"));
-            if (c.Length != 0)
+            var groundHits = Physics2D.LinecastAll(benchmark.position, ray.point, LayerMask.GetMask("ground"));
+            if (groundHits.Length != 0)
             {
                 // Removing while indexing forward needs the i-- so the next element is not
                 // skipped.
@@ -86,11 +86,11 @@ public class MonsterChecker : MonoBehaviour
         {
 
             Monster monster = noWallBetweenMonsterz[i];
-            float a = Vector2.Distance(monster.center, benchmark.transform.position);
+            float monsterDistance = Vector2.Distance(monster.center, benchmark.transform.position);
 
-            if (a < distance)
+            if (monsterDistance < distance)
             {
-                distance = a;
+                distance = monsterDistance;
                 needMonster = monster;
             }
         }
