@@ -35,23 +35,23 @@ public class InductionArea : MonoBehaviour
     return closestPlayer;
   }
   /// <summary>
-  /// s is used as the circle radius but as the full box side, so one value gives a box half the
+  /// size is used as the circle radius but as the full box side, so one value gives a box half the
   /// size of the circle across.
   /// </summary>
-  public void SetSize(float s)
+  public void SetSize(float size)
   {
-    CircleCollider2D a = GetComponent<CircleCollider2D>();
+    CircleCollider2D circle = GetComponent<CircleCollider2D>();
 
-    if (a)
+    if (circle)
     {
-      a.radius = s;
+      circle.radius = size;
     }
 
-    BoxCollider2D b = GetComponent<BoxCollider2D>();
+    BoxCollider2D box = GetComponent<BoxCollider2D>();
 
-    if (b)
+    if (box)
     {
-      b.size = new Vector2(s, s);
+      box.size = new Vector2(size, size);
     }
   }
 
