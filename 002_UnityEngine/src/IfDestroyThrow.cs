@@ -39,9 +39,9 @@ public class IfDestroyThrow : MonoBehaviour
     if (this.copyGameObject != null)
     {
       // The copy is made at the destroyed object's position plus throwOffset.
-      GameObject a = UnityEngine.Object.Instantiate(copyGameObject);
-      a.SetActive(true);
-      a.transform.position = this.transform.position + throwOffset;
+      GameObject copy = UnityEngine.Object.Instantiate(copyGameObject);
+      copy.SetActive(true);
+      copy.transform.position = this.transform.position + throwOffset;
     }
     if (openActiveGameObject)
     {
