@@ -171,9 +171,9 @@ public class GameSystem : MonoBehaviour {
     /// The wait runs in real time, so fades complete while timeScale is 0. Update(0) makes the
     /// reported state the new one before its length is read.
     /// </summary>
-    IEnumerator fadeToX(string animtorName, System.Action onOver, float speed = 1) {
+    IEnumerator fadeToX(string stateName, System.Action onOver, float speed = 1) {
         animator.speed = speed;
-        animator.Play(animtorName);
+        animator.Play(stateName);
         animator.Update(0);
         var time = animator.GetCurrentAnimatorStateInfo(0).length;
         yield return new WaitForSecondsRealtime(time);
