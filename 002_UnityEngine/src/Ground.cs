@@ -21,7 +21,7 @@ public class Ground : MonoBehaviour
   /// Tolerance below the platform top that still counts as "above". With the top at y = 2, a
   /// previous y of 1.995 still lands.
   /// </summary>
-  private const float UglyArea = 0.01f;
+  private const float LandingTolerance = 0.01f;
   GameObject Bottom;
   //-------------------------------------------------
 
@@ -101,15 +101,15 @@ public class Ground : MonoBehaviour
 
   bool overTheGroundLine(PlayerControl playerControl)
   {
-    Vector2 src = playerControl.transform.position;
-    Vector2 ip = playerControl.PreviousPosition;
+    Vector2 currentPosition = playerControl.transform.position;
+    Vector2 previousPosition = playerControl.PreviousPosition;
     // Only colliders on the two penetrate layers can count as a crossing.
     int mask = LayerMask.GetMask("penetrate-air-ground", "penetrate-ground");
 
     // A line from the last position to the current one hitting this platform means the player
     // passed its top within one step, even if moving fast.
-    RaycastHit2D rc = Physics2D.Linecast(src, ip, mask);
-    if (rc.collider == collider2D2 || rc.collider == aCollider2D)
+    RaycastHit2D hit = Physics2D.Linecast(currentPosition, previousPosition, mask);
+    if (hit.collider == collider2D2 || hit.collider == aCollider2D)
     {
       return true;
     }
@@ -179,7 +179,7 @@ public class Ground : MonoBehaviour
         return;
       }
       else if (overTheGroundLine(aPlayerControl) || 
-          aPlayerControl.PreviousPosition.y >= Bottom.transform.position.y - UglyArea)
+          aPlayerControl.PreviousPosition.y >= Bottom.transform.position.y - LandingTolerance)
       {
         // Snaps to the top only while falling or still, so an upward jump is not pulled down.
         if (aPlayerControl.GetPlayerRigidbody2D.velocity.y <= 0 && aPlayerControl.IsMiddleGround)
