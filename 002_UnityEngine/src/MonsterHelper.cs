@@ -64,7 +64,7 @@ public class MonsterHelper
 
 
 
-    public static void radomMove(Trigger.Time randomMoveTimer, ref int randomMoveDirection, Rigidbody2D rigidbody2D, Animator animator, string noMoveAnimatorName = "stand", string moveAnimatorName = "walk", float speed = 1)
+    public static void randomMove(Trigger.Time randomMoveTimer, ref int randomMoveDirection, Rigidbody2D rigidbody2D, Animator animator, string noMoveAnimatorName = "stand", string moveAnimatorName = "walk", float speed = 1)
     {
         if (randomMoveTimer.Trigger())
         {
