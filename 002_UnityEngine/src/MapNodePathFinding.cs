@@ -7,7 +7,7 @@ using UnityEngine;
 public class mapNodePathFinding<T>
 {
   List<mapNode<T>> path;
-  List<mapNode<T>> perfactPath;
+  List<mapNode<T>> shortestPath;
   List<mapNode<T>> blockWay;
   int smallestDistance;
 
@@ -16,7 +16,7 @@ public class mapNodePathFinding<T>
     smallestDistance = int.MaxValue;
     blockWay = new List<mapNode<T>>();
     path = new List<mapNode<T>>();
-    perfactPath = null;
+    shortestPath = null;
 
     // Returns null when end cannot be reached.
     if (start == end)
@@ -27,7 +27,7 @@ public class mapNodePathFinding<T>
 
     findNode(start, end);
 
-    path = perfactPath;
+    path = shortestPath;
     return path;
   }
 
@@ -47,8 +47,8 @@ public class mapNodePathFinding<T>
       if (node == target)
       {
         smallestDistance = path.Count;
-        perfactPath = new List<mapNode<T>>();
-        perfactPath.AddRange(path);
+        shortestPath = new List<mapNode<T>>();
+        shortestPath.AddRange(path);
         path.Remove(node);
         return;
       }
