@@ -28,7 +28,7 @@ public class goodUI_Scale : MonoBehaviour
         {
             // With no parent, SetParent keeps the world transform, so localScale here is the world
             // scale. The old parent is restored afterwards with the snapped world scale kept.
-            var oldP= this.transform.parent;
+            var oldParent= this.transform.parent;
             this.transform.SetParent(null);
             size =this.transform.localScale* rectTransform.sizeDelta* topCanvasRectTransform.localScale;
 
@@ -41,7 +41,7 @@ public class goodUI_Scale : MonoBehaviour
             var finallocal = new Vector3(fixsize.x / targetLocalScale.x, fixsize.y / targetLocalScale.y, this.transform.localScale.z);
             this.transform.localScale = finallocal;
 
-            this.transform.SetParent(oldP);
+            this.transform.SetParent(oldParent);
         }
         if (fixPosition) {
             var targetPosition = rectTransform.position;
@@ -58,9 +58,9 @@ public class goodUI_Scale : MonoBehaviour
     /// becomes 1.22, 1.24 stays 1.24, and -1.23 becomes -1.22.
     /// </summary>
     float fixTo2(float v) {
-        var p2 =(float) System.Math.Round((double)v,2);
-        var res = (p2 * 100) % 2;
+        var rounded =(float) System.Math.Round(v,2);
+        var remainder = (rounded * 100) % 2;
 
-        return p2-res*0.01f;
+        return rounded-remainder*0.01f;
     }
 }
