@@ -36,20 +36,20 @@ public class lab : CallableMonoBehaviour
 
         call("B", "", 5, 2d, "ASD", transform);
 
-        var go = new object[] { 1, 2, 3 };
+        var args = new object[] { 1, 2, 3 };
         var now = DateTime.Now;
         // Each loop makes 50000 calls and prints the elapsed DateTime difference.
         for (int i = 0; i < 50000; i++)
         {
-            call("B", go);
+            call("B", args);
         }
         print(DateTime.Now - now);
 
         now = DateTime.Now;
         for (int i = 0; i < 50000; i++)
         {
-            // The go array arrives as the single object[] parameter of B.
-            SendMessage("B", go);
+            // The args array arrives as the single object[] parameter of B.
+            SendMessage("B", args);
         }
         print(DateTime.Now - now);
 
