@@ -249,8 +249,8 @@ public class MainMenuTests : EngineTest, IDisposable
         Assert.Empty(DataCenter.GlobalDataBoolTable);
         Assert.Equal(7f, DataCenter.GlobalDataFloatTable["hp"]);
 
-        Assert.True(new SaveSystem { SaveBlockIndex = 10 }.IsExit());
-        Assert.False(new SaveSystem { SaveBlockIndex = 1 }.IsExit());
+        Assert.True(new SaveSystem { SaveBlockIndex = 10 }.IsExist());
+        Assert.False(new SaveSystem { SaveBlockIndex = 1 }.IsExist());
         Assert.Equal(Screen.height, new SaveSystem { SaveBlockIndex = 10 }.LoadScreenImage().height);
     }
 

@@ -209,7 +209,7 @@ public class StoryTests : EngineTest
         Until(() => Player.active != player);
         Assert.Equal(2, new SaveSystem { SaveBlockIndex = GameManager.NowSaveBlockIndex }.LoadChapter());
         Assert.Equal(2f, f.LoadFloat("ep"));
-        Assert.True(new SaveSystem { SaveBlockIndex = GameManager.NowSaveBlockIndex }.IsExit());
+        Assert.True(new SaveSystem { SaveBlockIndex = GameManager.NowSaveBlockIndex }.IsExist());
         Assert.True(player.controllable);
         Assert.True(DataCenter.GlobalDataBoolTable["radio-on"]);
         Assert.Equal("game1-into", SceneManager.GetActiveScene().name);
@@ -516,7 +516,7 @@ public class StoryTests : EngineTest
         Assert.Single(PlayerControl.PLAYERS);
         EngineHost.Seconds(1.1f);
         var slot = new SaveSystem { SaveBlockIndex = 1 };
-        Assert.True(slot.IsExit());
+        Assert.True(slot.IsExist());
         Assert.Equal(1, slot.LoadChapter());
 
         EngineHost.LoadScene("MainMenu");

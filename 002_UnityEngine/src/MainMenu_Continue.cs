@@ -143,7 +143,7 @@ public class MainMenu_Continue : MonoBehaviour
                 {
                     case Type.StartNewGame:
 
-                        if (aSaveSystem.IsExit())
+                        if (aSaveSystem.IsExist())
                         {
                             CheckOverridePanel.SetActive(true);
                         }
@@ -156,7 +156,7 @@ public class MainMenu_Continue : MonoBehaviour
                     case Type.Continue:
 
                         // Continue on an empty slot does nothing.
-                        if (aSaveSystem.IsExit())
+                        if (aSaveSystem.IsExist())
                         {
                             this.enabled = false;
 

@@ -29,7 +29,7 @@ public class SaveBlock : MonoBehaviour
             aTextDatabase.SaveBlockText + (Index + 1).ToString();
         SelectBox.SetActive(false);
 
-        if (aSaveSystem.IsExit())
+        if (aSaveSystem.IsExist())
         {
             // The saved chapter number indexes ChapterIntToString directly, so every saved chapter
             // needs an entry.

@@ -4,7 +4,7 @@ using UnityEngine;
 class SaveSystem
 {
     public int SaveBlockIndex;
-    public bool IsExit()
+    public bool IsExist()
     {
         return f.boolBook[WithIndexName("exist")];
     }
