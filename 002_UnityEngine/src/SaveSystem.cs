@@ -115,11 +115,11 @@ class SaveSystem
             i++;
         }
     }
-    void SaveDictionaryFloat(string Name, Dictionary<string, float> GlobalDataBoolTable)
+    void SaveDictionaryFloat(string Name, Dictionary<string, float> GlobalDataFloatTable)
     {
-        f.intBook[WithIndexName(Name + "-count")] = GlobalDataBoolTable.Count;
+        f.intBook[WithIndexName(Name + "-count")] = GlobalDataFloatTable.Count;
         var i = 0;
-        foreach (var item in GlobalDataBoolTable)
+        foreach (var item in GlobalDataFloatTable)
         {
             f.stringBook[WithIndexName(Name + "-" + i + "-key")] = item.Key;
             f.floatBook[WithIndexName(Name + "-" + i + "-value")] = item.Value;
