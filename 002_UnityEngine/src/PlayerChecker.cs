@@ -42,14 +42,14 @@ public class PlayerChecker : MonoBehaviour
     {
         DeleteNull();
         PlayerControl playerControl = null;
-        float Distance = float.PositiveInfinity;
+        float nearestDistance = float.PositiveInfinity;
         for (int i = 0; i < Players.Count; i++)
         {
             var player = Players[i];
-            float a = Vector2.Distance(player.transform.position, benchmark.transform.position);
-            if (a < Distance)
+            float distance = Vector2.Distance(player.transform.position, benchmark.transform.position);
+            if (distance < nearestDistance)
             {
-                Distance = a;
+                nearestDistance = distance;
                 playerControl = player;
             }
         }
@@ -94,20 +94,20 @@ public class PlayerChecker : MonoBehaviour
 
     void OnTriggerEnter2D(Collider2D aCollider2D)
     {
-        PlayerControl aMonster = aCollider2D.GetComponent<PlayerControl>();
-        if (aMonster)
+        PlayerControl player = aCollider2D.GetComponent<PlayerControl>();
+        if (player)
         {
             // There is no Contains check, so a player with several colliders can be added more
             // than once; Remove drops one entry per exit.
-            Players.Add(aMonster);
+            Players.Add(player);
         }
     }
     void OnTriggerExit2D(Collider2D aCollider2D)
     {
-        PlayerControl aMonster = aCollider2D.GetComponent<PlayerControl>();
-        if (aMonster)
+        PlayerControl player = aCollider2D.GetComponent<PlayerControl>();
+        if (player)
         {
-            Players.Remove(aMonster);
+            Players.Remove(player);
         }
     }
 
