@@ -84,10 +84,10 @@ public class ResolutionHandle : MonoBehaviour
             {
                 print("noFound");
                 //沒找到就取一個較大的 看哪個有比較大邊 在把小邊用比例運算
-                int xAndY = (int)(maxHeight * refWidth / refHeight);
-                if (xAndY <= maxWidth)
+                int newX = (int)(maxHeight * refWidth / refHeight);
+                if (newX <= maxWidth)
                 {
-                    Screen.SetResolution(xAndY, maxHeight, Screen.fullScreen);
+                    Screen.SetResolution(newX, maxHeight, Screen.fullScreen);
                 }
                 else {
                     int newY = (int)(maxWidth * refHeight / refWidth);
@@ -113,10 +113,10 @@ public class ResolutionHandle : MonoBehaviour
             {
                 print("noFound");
                 //沒找到就取一個較大的 看哪個有比較大邊 在把小邊用比例運算
-                int xAndY = (int)(minHeight * refWidth / refHeight);
-                if (xAndY <= maxWidth)
+                int newX = (int)(minHeight * refWidth / refHeight);
+                if (newX <= maxWidth)
                 {
-                    Screen.SetResolution(xAndY, minHeight, Screen.fullScreen);
+                    Screen.SetResolution(newX, minHeight, Screen.fullScreen);
                 }
                 else {
                     int newY = (int)(minWidth * refHeight / refWidth);
