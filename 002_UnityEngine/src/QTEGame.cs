@@ -126,7 +126,7 @@ public class QTEGame : MonoBehaviour
 
         // Maps sin into 0..1 between Left and Right. At Speed 10, one full back-and-forth takes
         // 2π/10 ≈ 0.63 s.
-        float y = Mathf.Sin(X) / 2f + 0.5f;
-        tre.xPos = Mathf.Lerp(Left.transform.position.x, Right.transform.position.x, y);
+        float t = Mathf.Sin(X) / 2f + 0.5f;
+        tre.xPos = Mathf.Lerp(Left.transform.position.x, Right.transform.position.x, t);
     }
 }
