@@ -29,8 +29,8 @@ public class SetBackgroundMusic : MonoBehaviour
         TheSource.loop = true;
         MusicBoxInstance.AddComponent<PositionSetOnAudioListener>();
         // AddComponent runs Awake right away, which sets BackgroundMusicManager.Instance.
-        var BackgroundMusicManager = MusicBoxInstance.AddComponent<BackgroundMusicManager>();//大腦
-        BackgroundMusicManager.AS = TheSource;
+        var manager = MusicBoxInstance.AddComponent<BackgroundMusicManager>();//大腦
+        manager.AS = TheSource;
     }
 
     private void OnDisable()
