@@ -95,11 +95,10 @@ public class PixelDrawer {
     /// </summary>
     public void DrawLineWithWidth (float x1, float y1, float x2, float y2, float width) {
         var Vector = (new Vector2 (x2 - x1, y2 - y1)).normalized;
-        var length = width;
-        var xa = -Vector.y * length;
-        var ya = Vector.x * length;
-        var xb = Vector.y * length;
-        var yb = -Vector.x * length;
+        var xa = -Vector.y * width;
+        var ya = Vector.x * width;
+        var xb = Vector.y * width;
+        var yb = -Vector.x * width;
         var P1 = new Vector2 (x1 + xa, y1 + ya);
         var P2 = new Vector2 (x2 + xa, y2 + ya);
         var P3 = new Vector2 (x1 + xb, y1 + yb);
