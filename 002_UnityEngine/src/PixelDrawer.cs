@@ -21,7 +21,7 @@ public class PixelDrawer {
         EndBuffer ();
         texture.Apply ();
     }
-    public void DrawBazierCurve (Vector2 v1, Vector2 v2, Vector2 v3, float StartWidth, float EndWidth) {
+    public void DrawBezierCurve (Vector2 v1, Vector2 v2, Vector2 v3, float StartWidth, float EndWidth) {
         Vector2 lastPos = v1;
         // The step of 0.333 gives t = 0, 0.333, 0.666, 0.999, so there are four segments and the
         // last point falls just short of v3. Because the first segment starts and ends at v1, it
@@ -32,7 +32,7 @@ public class PixelDrawer {
             lastPos = nextPos;
         }
     }
-    public void DrawBazierCurve (Vector2 v1, Vector2 v2, Vector2 v3, float width) {
+    public void DrawBezierCurve (Vector2 v1, Vector2 v2, Vector2 v3, float width) {
         Vector2 lastPos = v1;
         for (float t = 0; t <= 1f; t += 0.333f) {
             var nextPos = Mathf.Pow (1f - t, 2) * v1 + 2f * t * (1f - t) * v2 + Mathf.Pow (t, 2) * v3;
@@ -171,11 +171,11 @@ public class PixelDrawer {
     /// <param name="yes">判定函数</param>
     public void FillByCondition (Vector2 middle, int width, int height, Func<float, float, bool> yes) {
         //左上方的corner
-        Vector2 cornet = new Vector2 (middle.x - width / 2, middle.y - height / 2);
+        Vector2 corner = new Vector2 (middle.x - width / 2, middle.y - height / 2);
         for (int j = 0; j < height; j++) {
             for (int i = 0; i < width; i++) {
                 //正在判断的位置
-                var nowPos = new Vector2 (i + cornet.x, j + cornet.y);
+                var nowPos = new Vector2 (i + corner.x, j + corner.y);
                 if (yes (nowPos.x, nowPos.y))
                     DrawDot (Mathf.RoundToInt (nowPos.x), Mathf.RoundToInt (nowPos.y));
             }
@@ -201,10 +201,10 @@ public class PixelDrawer {
     }
     public void FillRectangle (Vector2 middle, int width, int height) {
         //左上方的corner
-        Vector2 cornet = new Vector2 (middle.x - width / 2, middle.y - height / 2);
+        Vector2 corner = new Vector2 (middle.x - width / 2, middle.y - height / 2);
         for (int j = 0; j < height; j++) {
             for (int i = 0; i < width; i++) {
-                DrawDot (i + cornet.x, j + cornet.y);
+                DrawDot (i + corner.x, j + corner.y);
             }
         }
     }
@@ -328,9 +328,9 @@ public class PixelDrawer {
         float count = Mathf.Max (MathUtil.Abs (vector.x), MathUtil.Abs (vector.y));
         // Example: from (0,0) to (4,2) count is 4, each step is (1,0.5), and the visited points
         // are (1,0.5), (2,1), (3,1.5), (4,2).
-        Vector2 xy = vector / count;
+        Vector2 step = vector / count;
         for (int i = 0; i < count; i++) {
-            start += xy;
+            start += step;
             doing (start.x, start.y);
         }
     }
