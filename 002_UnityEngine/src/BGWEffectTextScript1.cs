@@ -45,13 +45,13 @@ public class BGWEffectTextScript1 : BGWBase {
             {
                 // If the closing bracket is missing, IndexOf returns -1, and the result then
                 // depends on how SubStringBetween handles that end index.
-                string cs=exString.SubStringBetween(Script,i+1,Script.IndexOf('］',i+1));
+                string tagText=exString.SubStringBetween(Script,i+1,Script.IndexOf('］',i+1));
                 // Skips the tag text and its closing bracket; the loop's own increment then moves
                 // past the opening one. For "［b］" at i=0, i becomes 2 and the next character read
                 // is at 3.
-                i+=cs.Length+1;
+                i+=tagText.Length+1;
 
-                switch(cs)
+                switch(tagText)
                 {
                     
                     // Bold and italic stack, so "［i］［b］" gives BoldAndItalic; only reset-style
@@ -138,18 +138,18 @@ public class BGWEffectTextScript1 : BGWBase {
 
                         // Prefixes are tested in order, so "secret-not-" must stay ahead of
                         // "secret-", which also matches it.
-                        if(cs.IndexOf("size-")==0)
+                        if(tagText.IndexOf("size-")==0)
                         {
                               // int.Parse throws on a non-numeric size, which aborts the whole
                               // build.
-                              int size=int.Parse(cs.Substring("size-".Length));
+                              int size=int.Parse(tagText.Substring("size-".Length));
                               aEffectWord.Size=size;
-                        }else if(cs.IndexOf("color-")==0)
+                        }else if(tagText.IndexOf("color-")==0)
                         {
-                            string csx=cs.Substring("color-".Length);
+                            string colorCode=tagText.Substring("color-".Length);
                             
                             Color c=Color.clear;
-                            bool success=ColorUtility.TryParseHtmlString(csx,out c);
+                            bool success=ColorUtility.TryParseHtmlString(colorCode,out c);
 
                             // Inside the switch, continue moves on to the next character of
                             // Script, so a bad colour is ignored and the current colour is kept.
@@ -158,78 +158,78 @@ public class BGWEffectTextScript1 : BGWBase {
 
                             aEffectWord.aColor=c;
 
-                        }else if(cs.IndexOf("font-")==0)
+                        }else if(tagText.IndexOf("font-")==0)
                         {
-                            string csx=cs.Substring("font-".Length);
-                            aEffectWord.aFont=ResourceLoader.GetData<Font>(csx);
-                        }else if(cs.IndexOf("speed-")==0)
+                            string fontName=tagText.Substring("font-".Length);
+                            aEffectWord.aFont=ResourceLoader.GetData<Font>(fontName);
+                        }else if(tagText.IndexOf("speed-")==0)
                         {
                             // Read with a dot as the decimal mark whatever the device's culture.
-                            float speed=(float)float.Parse(cs.Substring("speed-".Length),System.Globalization.CultureInfo.InvariantCulture);
+                            float speed=float.Parse(tagText.Substring("speed-".Length),System.Globalization.CultureInfo.InvariantCulture);
 
                             print(speed);
 
                             aEffectWord.SetSpeedScale=speed;
-                        }else if(cs.IndexOf("secret-not-")==0)
+                        }else if(tagText.IndexOf("secret-not-")==0)
                         {
-                            string vk=cs.Substring("secret-not-".Length);
-                            print("not "+vk);
+                            string switchKey=tagText.Substring("secret-not-".Length);
+                            print("not "+switchKey);
                             // A key that is missing counts as false: "secret-not-" shows the
                             // passage and "secret-" hides it.
-                            if(DataCenter.GlobalDataBoolTable.ContainsKey(vk) 
-                            && DataCenter.GlobalDataBoolTable[vk])
+                            if(DataCenter.GlobalDataBoolTable.ContainsKey(switchKey) 
+                            && DataCenter.GlobalDataBoolTable[switchKey])
                             {
                                 Hide=true;
                             }else{
                                 Hide=false;
                             }
                         }
-                        else if(cs.IndexOf("secret-")==0)
+                        else if(tagText.IndexOf("secret-")==0)
                         {
-                            string vk=cs.Substring("secret-".Length);
-                            print(vk);
-                            if(DataCenter.GlobalDataBoolTable.ContainsKey(vk) 
-                            && DataCenter.GlobalDataBoolTable[vk])
+                            string switchKey=tagText.Substring("secret-".Length);
+                            print(switchKey);
+                            if(DataCenter.GlobalDataBoolTable.ContainsKey(switchKey) 
+                            && DataCenter.GlobalDataBoolTable[switchKey])
                             {
                                 Hide=false;
                             }else{
                                 Hide=true;
                             }
-                        }else if(cs.IndexOf("sound-")==0)
+                        }else if(tagText.IndexOf("sound-")==0)
                         {
-                            string path=cs.Substring("sound-".Length);
+                            string path=tagText.Substring("sound-".Length);
                             // The command is set on the template only long enough to clone one
                             // empty-word box carrying it, then cleared so later characters do not
                             // repeat it.
                             aEffectWord.FlowScript="play-sound,"+path;
                             CreateNewEffectBox("");
                             aEffectWord.FlowScript="";
-                        }else if(cs.IndexOf("bgm-")==0)
+                        }else if(tagText.IndexOf("bgm-")==0)
                         {
-                            string path=cs.Substring("bgm-".Length);
+                            string path=tagText.Substring("bgm-".Length);
                             aEffectWord.FlowScript="play-BGM,"+path;
                             CreateNewEffectBox("");
                             aEffectWord.FlowScript="";
-                        }else if(cs.IndexOf("code-")==0)
+                        }else if(tagText.IndexOf("code-")==0)
                         {
-                            string path=cs.Substring("code-".Length);
+                            string path=tagText.Substring("code-".Length);
                             aEffectWord.FlowScript="call-self,"+path;
                             CreateNewEffectBox("");
                             aEffectWord.FlowScript="";
-                        }else if(cs.IndexOf("image-")==0)
+                        }else if(tagText.IndexOf("image-")==0)
                         {
-                            string path=cs.Substring("image-".Length);
+                            string path=tagText.Substring("image-".Length);
 
                             // A backslash splits a sprite sheet path from a sprite name inside it;
                             // First throws if no sprite has that name.
-                            int indexOfSeperate=path.LastIndexOf('\\');
+                            int indexOfSeparator=path.LastIndexOf('\\');
 
-                            if(indexOfSeperate!=-1)
+                            if(indexOfSeparator!=-1)
                             {
-                                string path1=path.Substring(0,indexOfSeperate);
-                                string SpriteName=path.Substring(indexOfSeperate+1);
+                                string sheetPath=path.Substring(0,indexOfSeparator);
+                                string SpriteName=path.Substring(indexOfSeparator+1);
 
-                                aEffectWord.aImage=Resources.LoadAll<Sprite>(path1).Where(s=>s.name==SpriteName).First();
+                                aEffectWord.aImage=Resources.LoadAll<Sprite>(sheetPath).Where(s=>s.name==SpriteName).First();
 
                             }else{
                                 aEffectWord.aImage=Resources.Load<Sprite>(path);
@@ -237,18 +237,18 @@ public class BGWEffectTextScript1 : BGWBase {
 
                             CreateNewEffectBox("");
                             aEffectWord.aImage=null;
-                        }else if(cs.IndexOf("wait-")==0)
+                        }else if(tagText.IndexOf("wait-")==0)
                         {
-                           float waitTime=float.Parse(cs.Substring("wait-".Length),System.Globalization.CultureInfo.InvariantCulture);
+                           float waitTime=float.Parse(tagText.Substring("wait-".Length),System.Globalization.CultureInfo.InvariantCulture);
                            aEffectWord.Wait=waitTime;
                             CreateNewEffectBox("");
                             aEffectWord.Wait=0;
-                        }else if(cs.IndexOf("break")==0)
+                        }else if(tagText.IndexOf("break")==0)
                         {
                             aEffectWord.breakToNext=true;
                             CreateNewEffectBox("");
                             aEffectWord.breakToNext=false;
-                        }else if(cs.IndexOf("new-line")==0)
+                        }else if(tagText.IndexOf("new-line")==0)
                         {
                             CreateNewEffectBox("\n");
                         }
