@@ -463,10 +463,10 @@ public class AVGSystem : MonoBehaviour
         }
         if (IsCheckInner(data, "［播放［", 0))
         {
-            string[] p場景遊戲物件名稱_Animator的Bool名稱_完成或即刻 = data.Substring("［播放［".Length).Split('［');
-            string p場景遊戲物件名稱 = p場景遊戲物件名稱_Animator的Bool名稱_完成或即刻[0];
-            string p動畫名 = p場景遊戲物件名稱_Animator的Bool名稱_完成或即刻[1];
-            string p完成或即刻 = p場景遊戲物件名稱_Animator的Bool名稱_完成或即刻[2];
+            string[] words = data.Substring("［播放［".Length).Split('［');
+            string p場景遊戲物件名稱 = words[0];
+            string p動畫名 = words[1];
+            string p完成或即刻 = words[2];
             GameObject target = GameObject.Find(p場景遊戲物件名稱);
             if (target == null)
             {
@@ -508,19 +508,19 @@ public class AVGSystem : MonoBehaviour
         }
         if (IsCheckInner(data, "［如果［", 0)) // 如果[開關名稱][開or關]
         {
-            string[] p如果執行關閉或不成立的區塊 = data.Substring("［如果［".Length).Split('［');
-            string p類型 = p如果執行關閉或不成立的區塊[0];
+            string[] words = data.Substring("［如果［".Length).Split('［');
+            string p類型 = words[0];
             GameObject find = GameObject.Find(p類型);
             // The last cell sets the direction. When it is "關閉：" or "不成立：", the block runs when
             // the condition is false. Any other last cell runs the block when it is true.
-            bool 檢查值是否需要符合 = !(p如果執行關閉或不成立的區塊[p如果執行關閉或不成立的區塊.Length-1] == "關閉：" || p如果執行關閉或不成立的區塊[p如果執行關閉或不成立的區塊.Length-1] == "不成立：");
+            bool 檢查值是否需要符合 = !(words[words.Length-1] == "關閉：" || words[words.Length-1] == "不成立：");
             bool 使用該值;
             switch (p類型)
             {
                 case "接電路小遊戲":
                     #region 如果延電路小遊戲
                     {
-                        string p是否 = p如果執行關閉或不成立的區塊[1];
+                        string p是否 = words[1];
                         switch (p是否)
                         {
                             case "打開":
@@ -552,36 +552,36 @@ public class AVGSystem : MonoBehaviour
                     break;
                 case "開關":
                     // A switch never set is read as false rather than throwing.
-                    if (!DataCenter.GlobalDataBoolTable.ContainsKey(p如果執行關閉或不成立的區塊[1]))
+                    if (!DataCenter.GlobalDataBoolTable.ContainsKey(words[1]))
                     {
-                        print($"找不到[{p如果執行關閉或不成立的區塊[1]}]所以自動判定為false");
+                        print($"找不到[{words[1]}]所以自動判定為false");
                         使用該值 = false;
                     }
                     else
                     {
-                        使用該值 = DataCenter.GlobalDataBoolTable[p如果執行關閉或不成立的區塊[1]];
+                        使用該值 = DataCenter.GlobalDataBoolTable[words[1]];
                     }
                     break;
                 case "數值":
                     #region 數值
                     {
-                        string bool是或否 = p如果執行關閉或不成立的區塊[2];
-                        switch (bool是或否)
+                        string p比較 = words[2];
+                        switch (p比較)
                         {
                             case "等於":
-                                使用該值 = GetValueOrDataValue(p如果執行關閉或不成立的區塊[1]) == GetValueOrDataValue(p如果執行關閉或不成立的區塊[3]);
+                                使用該值 = GetValueOrDataValue(words[1]) == GetValueOrDataValue(words[3]);
                                 break;
                             case "大於":
-                                使用該值 = GetValueOrDataValue(p如果執行關閉或不成立的區塊[1]) > GetValueOrDataValue(p如果執行關閉或不成立的區塊[3]);
+                                使用該值 = GetValueOrDataValue(words[1]) > GetValueOrDataValue(words[3]);
                                 break;
                             case "小於":
-                                使用該值 = GetValueOrDataValue(p如果執行關閉或不成立的區塊[1]) < GetValueOrDataValue(p如果執行關閉或不成立的區塊[3]);
+                                使用該值 = GetValueOrDataValue(words[1]) < GetValueOrDataValue(words[3]);
                                 break;
                             case "大於等於":
-                                使用該值 = GetValueOrDataValue(p如果執行關閉或不成立的區塊[1]) >= GetValueOrDataValue(p如果執行關閉或不成立的區塊[3]);
+                                使用該值 = GetValueOrDataValue(words[1]) >= GetValueOrDataValue(words[3]);
                                 break;
                             case "小於等於":
-                                使用該值 = GetValueOrDataValue(p如果執行關閉或不成立的區塊[1]) <= GetValueOrDataValue(p如果執行關閉或不成立的區塊[3]);
+                                使用該值 = GetValueOrDataValue(words[1]) <= GetValueOrDataValue(words[3]);
                                 break;
                             default:
                                 print("錯誤的AVG判斷式!");
@@ -591,7 +591,7 @@ public class AVGSystem : MonoBehaviour
                     #endregion
                     break;
                 case "遊戲物件":
-                    使用該值 = GameObject.Find(p如果執行關閉或不成立的區塊[1]);
+                    使用該值 = GameObject.Find(words[1]);
                     break;
                 case "玩家1觸發":
                     使用該值 = NowPlayerControlTarget.PlayerIndex == 0;
@@ -603,7 +603,7 @@ public class AVGSystem : MonoBehaviour
                     #region 選擇
                     {
                         float value = DataCenter.getOrAdd0FromFloatTable(systemChooseText);
-                        使用該值 = value == GetValueOrDataValue(p如果執行關閉或不成立的區塊[1]);
+                        使用該值 = value == GetValueOrDataValue(words[1]);
                     }
                     break;
                     #endregion
@@ -766,12 +766,12 @@ public class AVGSystem : MonoBehaviour
         {
             var words = data.Substring("［設定座標［".Length).Split(CommandSign);
             var pPlayer = GameObject.Find(words[0]);
-            var pResult = GameObject.Find(words[1]);
-            pPlayer.transform.position = pResult.transform.position;
+            var pDestination = GameObject.Find(words[1]);
+            pPlayer.transform.position = pDestination.transform.position;
             var playerControl = pPlayer.GetComponent<PlayerControl>();
             if (playerControl)
             {
-                playerControl.In = pResult.GetComponentInParent<SmallScene>();
+                playerControl.In = pDestination.GetComponentInParent<SmallScene>();
             }
             AddIndexAndHandleOKOrEnd();
             return;
@@ -780,13 +780,13 @@ public class AVGSystem : MonoBehaviour
         {
             var words = data.Substring("［設定座標X［".Length).Split(CommandSign);
             var pPlayer = GameObject.Find(words[0]);
-            var pResult = GameObject.Find(words[1]);
+            var pDestination = GameObject.Find(words[1]);
             tre.Set(pPlayer.transform);
-            tre.xPos = pResult.transform.position.x;
+            tre.xPos = pDestination.transform.position.x;
             var playerControl = pPlayer.GetComponent<PlayerControl>();
             if (playerControl)
             {
-                playerControl.In = pResult.GetComponentInParent<SmallScene>();
+                playerControl.In = pDestination.GetComponentInParent<SmallScene>();
             }
             AddIndexAndHandleOKOrEnd();
             return;
@@ -795,13 +795,13 @@ public class AVGSystem : MonoBehaviour
         {
             var words = data.Substring("［設定座標Y［".Length).Split(CommandSign);
             var pPlayer = GameObject.Find(words[0]);
-            var pResult = GameObject.Find(words[1]);
+            var pDestination = GameObject.Find(words[1]);
             tre.Set(pPlayer.transform);
-            tre.yPos = pResult.transform.position.y;
+            tre.yPos = pDestination.transform.position.y;
             var playerControl = pPlayer.GetComponent<PlayerControl>();
             if (playerControl)
             {
-                playerControl.In = pResult.GetComponentInParent<SmallScene>();
+                playerControl.In = pDestination.GetComponentInParent<SmallScene>();
             }
             AddIndexAndHandleOKOrEnd();
             return;
@@ -979,13 +979,13 @@ public class AVGSystem : MonoBehaviour
             aDALLETROEffectTextScript1.Script = aTalk;
             aDALLETROEffectTextScript1.Start();
 
-            string[] single = words[3].Split('｜');
+            string[] choiceTexts = words[3].Split('｜');
 
             // Choices beyond the number of boxes are not shown. Only the first showChoosez.Length
             // entries are filled.
-            if (single.Length > showChoosez.Length)
+            if (choiceTexts.Length > showChoosez.Length)
                 print("過多選項無法正確完整顯示");
-            else if (single.Length <= showChoosez.Length)
+            else if (choiceTexts.Length <= showChoosez.Length)
                 print("fit");
 
             //隱藏所有選項
@@ -995,12 +995,12 @@ public class AVGSystem : MonoBehaviour
                 showChoosez[i].text.enabled = false;
             }
             //設置選項
-            int loopLength = Mathf.Min(single.Length, showChoosez.Length);
+            int loopLength = Mathf.Min(choiceTexts.Length, showChoosez.Length);
             for (int i = 0; i < loopLength; i++)
             {
                 Text text = showChoosez[i].text;
-                string current = single[i];
-                if (IsCheckInner(single[i], "-", 0))
+                string current = choiceTexts[i];
+                if (IsCheckInner(choiceTexts[i], "-", 0))
                 {
                     text.text = languageDictionary[current.Substring(1)];
                 }
@@ -1150,7 +1150,7 @@ public class AVGSystem : MonoBehaviour
         {
             var words = data.Substring("［關掉聲音［".Length).Split(CommandSign);
             GameObject target = GameObject.Find(words[0]);
-            var successOrWait = words[1];
+            var waitOption = words[1];
             if (target == null)
             {
                 print($"遊戲物件不存在");
@@ -1169,7 +1169,7 @@ public class AVGSystem : MonoBehaviour
                 }
                 StartCoroutine(downAudioSourceVolume(aAudioSource));
             }
-            if (successOrWait == "並等待")
+            if (waitOption == "並等待")
             {
                 hideInputzAndDisableOk();
                 Invoke("OkToNextAndOpenAllChildAndAddIndexAndHandleOKOrEnd", time);
@@ -1272,14 +1272,14 @@ public class AVGSystem : MonoBehaviour
             var words = data.Substring("［設定Animator元件［".Length).Split(CommandSign);
             var pGameObjectName = words[0];
             var pTrueFalseText = words[1];
-            var target1 = GameObject.Find(pGameObjectName);
-            if (target1)
+            var target = GameObject.Find(pGameObjectName);
+            if (target)
             {
-                Animator animator1 = target1.GetComponent<Animator>();
-                if (animator1)
+                Animator animator = target.GetComponent<Animator>();
+                if (animator)
                 {
                     // Only "啟用" enables the Animator. Any other text disables it.
-                    animator1.enabled = (pTrueFalseText == "啟用");
+                    animator.enabled = (pTrueFalseText == "啟用");
                 }
                 else
                 {
@@ -1772,14 +1772,14 @@ public class AVGSystem : MonoBehaviour
         if (!Input.GetMouseButton(0))
             return;
 
-        choose2(chooseNumber);
+        applyChoice(chooseNumber);
     }
 
     public void upBoxChoose(int chooseNumber)
     {
     }
 
-    private void choose2(int chooseNumber)
+    private void applyChoice(int chooseNumber)
     {
         if (chooseState)
         {
@@ -1815,7 +1815,7 @@ public class AVGSystem : MonoBehaviour
     }
     public void chooseByKeyboard(int chooseNumber)
     {
-        choose2(chooseNumber);
+        applyChoice(chooseNumber);
     }
 
     /// <summary>
