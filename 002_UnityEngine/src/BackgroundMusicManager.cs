@@ -42,7 +42,7 @@ public class BackgroundMusicManager : MonoBehaviour
         }
 
         //加入音樂-依優先權
-        var Have = false;
+        var inserted = false;
         // Scans from the end and inserts after the last entry whose priority is not higher. Equal
         // priority goes after, so the newest wins. For example, priorities [1,3,3] plus a new 3
         // puts it last, and it plays.
@@ -52,13 +52,13 @@ public class BackgroundMusicManager : MonoBehaviour
             if (aBackgroundMusic.Priority >= BGM.Priority)
             {
                 BackgroundMusicList.Insert(I + 1, aBackgroundMusic);
-                Have = true;
+                inserted = true;
                 break;
             }
         }
 
         //是最低優先權
-        if (!Have)
+        if (!inserted)
         {
             BackgroundMusicList.Insert(0, aBackgroundMusic);
         }

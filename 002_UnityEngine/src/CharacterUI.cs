@@ -28,9 +28,9 @@ public class CharacterUI : MonoBehaviour {
         {
             string ItemName = playerControl.HasItems[a];
             Sprite ItemImage = ItemSystem.Dataz[ItemName].Image;
-            GameObject temp = new GameObject();
-            temp.transform.SetParent(Keys.transform,false);
-            Image image = temp.AddComponent<Image>();
+            GameObject icon = new GameObject();
+            icon.transform.SetParent(Keys.transform,false);
+            Image image = icon.AddComponent<Image>();
             image.sprite = ItemImage;
         }
         

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class CollisionTrigger : MonoBehaviour
 {
-    private void OnCollisionEnter2D(Collision2D PlayerCollision)
+    private void OnCollisionEnter2D(Collision2D collision)
     {
         print(name + " collision");
     }

@@ -31,7 +31,7 @@ public class CrossGame : MonoBehaviour
     public GameObject ui;
 
     private Thread       _cpuThread;
-    private float        _lasCpuUsage;
+    private float        _lastCpuUsage;
 
     private Vector2Int oldScreenSize;
     private float aspect = 16f / 9f;
@@ -101,7 +101,7 @@ public class CrossGame : MonoBehaviour
         systemInfo.text = "ＣＰＵ：" + CpuUsage.ToString("F1") + "%"
         + "\n" + "ＲＡＭ：" + (System.GC.GetTotalMemory(false) / 1024 / 1024).ToString("0.00") + "MB" + "\n" +
         "ＦＰＳ：" + FPS.ToString("0.0");
-        _lasCpuUsage = CpuUsage;
+        _lastCpuUsage = CpuUsage;
 
         bool full = Screen.fullScreen;
         if (previousFullScreen != Screen.fullScreen)

@@ -37,9 +37,9 @@ public class bgwComboBox : BGWBase {
         {
             Resolution aResolution=Screen.resolutions[i];
 
-            Dropdown.OptionData aOptioData=new Dropdown.OptionData(string.Format("{0}x{1} ({2}Hz)",aResolution.width,aResolution.height,aResolution.refreshRate));
+            Dropdown.OptionData aOptionData=new Dropdown.OptionData(string.Format("{0}x{1} ({2}Hz)",aResolution.width,aResolution.height,aResolution.refreshRate));
 
-            aOptionDataz.Add(aOptioData);
+            aOptionDataz.Add(aOptionData);
 
 
         }
