@@ -315,7 +315,7 @@ public class AVGSystem : MonoBehaviour
         {
             string code = data.Substring("［呼叫程式［".Length);
             print(code);
-            string[] fromAndFunctionName = code.Split('［');
+            string[] fromAndFunctionName = code.Split(CommandSign);
             GameObject.Find(fromAndFunctionName[0]).SendMessage
                 (
                 fromAndFunctionName[1]
@@ -463,7 +463,7 @@ public class AVGSystem : MonoBehaviour
         }
         if (IsCheckInner(data, "［播放［", 0))
         {
-            string[] words = data.Substring("［播放［".Length).Split('［');
+            string[] words = data.Substring("［播放［".Length).Split(CommandSign);
             string p場景遊戲物件名稱 = words[0];
             string p動畫名 = words[1];
             string p完成或即刻 = words[2];
@@ -508,7 +508,7 @@ public class AVGSystem : MonoBehaviour
         }
         if (IsCheckInner(data, "［如果［", 0)) // 如果[開關名稱][開or關]
         {
-            string[] words = data.Substring("［如果［".Length).Split('［');
+            string[] words = data.Substring("［如果［".Length).Split(CommandSign);
             string p類型 = words[0];
             GameObject find = GameObject.Find(p類型);
             // The last cell sets the direction. When it is "關閉：" or "不成立：", the block runs when
