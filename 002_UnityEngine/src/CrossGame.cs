@@ -103,7 +103,6 @@ public class CrossGame : MonoBehaviour
         "ＦＰＳ：" + FPS.ToString("0.0");
         _lastCpuUsage = CpuUsage;
 
-        bool full = Screen.fullScreen;
         if (previousFullScreen != Screen.fullScreen)
         {
             if (Screen.fullScreen)
