@@ -146,7 +146,7 @@ public class LevelMechanicsTests : EngineTest, IDisposable
         Assert.True(P.Controllable);
         Assert.Same(P, P.aCameraMove.target);
         Assert.False(nightVision.activeSelf);
-        Assert.Single(PlayerControl.playersWithSeperate);
+        Assert.Single(PlayerControl.playersWithSeparate);
     }
 
     [Fact]

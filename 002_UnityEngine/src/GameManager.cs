@@ -227,7 +227,7 @@ public class GameManager : MonoBehaviour {
         }
 
         PlayerControl.PLAYERS.Clear();
-        PlayerControl.playersWithSeperate.Clear();
+        PlayerControl.playersWithSeparate.Clear();
         MonsterChaseEnter = false;
         if (OnEndScene != null) {
             OnEndScene();
@@ -488,14 +488,14 @@ public class GameManager : MonoBehaviour {
             mode = (Mode) (int) DataCenter.getOrAdd0FromFloatTable("GameManager.mode");
         }
 
-        // The second player must be dropped before PLAYERS is copied into playersWithSeperate
+        // The second player must be dropped before PLAYERS is copied into playersWithSeparate
         // below.
         if (mode == Mode.onePlayer && PlayerControl.PLAYERS.Count == 2 && PlayerControl.PLAYERS[1]) {
             PlayerControl.PLAYERS[1].gameObject.SetActive(false);
             PlayerControl.PLAYERS.RemoveAt(1);
         }
 
-        PlayerControl.playersWithSeperate.AddRange(PlayerControl.PLAYERS);
+        PlayerControl.playersWithSeparate.AddRange(PlayerControl.PLAYERS);
 
         PlayerControl.PLAYERS.ForEach(p => { p.Controllable = false; });
 

@@ -325,7 +325,7 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
         SetNormalCorrectAnimationState();
         if (separatePlayerControl.aState == PlayerControl.State.CarryObject)
             separatePlayerControl.LoseOil();
-        playersWithSeperate.Remove(separatePlayerControl);
+        playersWithSeparate.Remove(separatePlayerControl);
         Destroy(SeparateReal);
         WellCamera.trySetPlayerControlTarget(aCameraMove, this);
         separateMode = SeparateMode.none;
@@ -867,9 +867,9 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
             //打開射擊模式時設定
             if (AimAngleIndex != -1 && notInShotAnimator)
             {
-                if (aPlayerControlInput.UpOneceDown)
+                if (aPlayerControlInput.UpOnceDown)
                     AimAngleIndex--;
-                if (aPlayerControlInput.DownOneceDown)
+                if (aPlayerControlInput.DownOnceDown)
                     AimAngleIndex++;
                 // The index is clamped to 0..5, so up/down input never reaches the squat index -1
                 // here. Squat aiming is entered only when aim mode is toggled while squatting.
@@ -1398,7 +1398,7 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
             {
                 // A second down press before KeyDownTimer fires, which acts as a double tap, tells
                 // the ground to let the player drop through.
-                if (aPlayerControlInput.DownOneceDown)
+                if (aPlayerControlInput.DownOnceDown)
                 {
                     if (!KeyDownTimer.Trigger())
                     {
@@ -1474,7 +1474,7 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
         {
             if (!AimMode)
                 if (aState == State.Normal)
-                    if (aPlayerControlInput.UpOneceDown)
+                    if (aPlayerControlInput.UpOnceDown)
                         if (!Rolling)
                         {
                             playJumpUpSound();
@@ -1852,7 +1852,7 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
         {
             Physics2D.IgnoreCollision(separatePlayerControl.MainCollider, Ground.grounds[i].aCollider2D, true);
         }
-        playersWithSeperate.Add(separatePlayerControl);
+        playersWithSeparate.Add(separatePlayerControl);
         GameManager.SetLayerRecursively(separatePlayerControl.UI, UI.gameObject.layer);
         mainPlayerControl = separatePlayerControl.mainPlayerControl = this;
         separatePlayerControl.separatePlayerControl = separatePlayerControl;
@@ -2455,7 +2455,7 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
     }
     public SmallScene private_inPlace;
 
-    public static List<PlayerControl> playersWithSeperate=new List<PlayerControl>();
+    public static List<PlayerControl> playersWithSeparate=new List<PlayerControl>();
     private static List<PlayerControl> players = new List<PlayerControl>();
     public static bool IsPlayerControlExist
     {
@@ -2482,14 +2482,14 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
     public static void clearPlayers()
     {
         players.Clear();
-        playersWithSeperate.Clear();
+        playersWithSeparate.Clear();
     }
     public int PlayerIndex = 1;
     public static void doForAllPlayers(System.Action<PlayerControl> action)
     {
-        for (int i = 0; i < playersWithSeperate.Count; i++)
+        for (int i = 0; i < playersWithSeparate.Count; i++)
         {
-            action(playersWithSeperate[i]);
+            action(playersWithSeparate[i]);
         }
     }
 
@@ -2500,9 +2500,9 @@ public class PlayerControl : MonoBehaviour,IInSmallScene
     {
         PlayerControl ret=null;
         float NearestDis = float.PositiveInfinity;
-        for (int i = 0; i < playersWithSeperate.Count; i++)
+        for (int i = 0; i < playersWithSeparate.Count; i++)
         {
-            PlayerControl playerControl = playersWithSeperate[i];
+            PlayerControl playerControl = playersWithSeparate[i];
             float dis = Vector2.Distance(playerControl.transform.position, position);
             if (dis < NearestDis)
             {

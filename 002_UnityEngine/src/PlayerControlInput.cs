@@ -40,10 +40,10 @@ public class PlayerControlInput
 
     public bool AnyKeyDown {
         get {
-            return LeftOneceDown ||
-                         RightOneceDown ||
-                         UpOneceDown ||
-                         DownOneceDown ||
+            return LeftOnceDown ||
+                         RightOnceDown ||
+                         UpOnceDown ||
+                         DownOnceDown ||
                          Input.GetKeyDown(Survey) ||
                          Input.GetKeyDown(Attack) ||
                          Input.GetKeyDown(SwitchAimMode)||
@@ -52,7 +52,7 @@ public class PlayerControlInput
                          Input.GetKeyDown(Roll);
         }
     }
-    public bool DownOneceDown
+    public bool DownOnceDown
     {
         get
         {
@@ -141,7 +141,7 @@ public class PlayerControlInput
         }
     }
 
-    public bool LeftOneceDown
+    public bool LeftOnceDown
     {
         get
         {
@@ -183,7 +183,7 @@ public class PlayerControlInput
             return Input.GetKey(LeftMove) ? Input.GetKey(RightMove) : false;
         }
     }
-    public bool RightOneceDown
+    public bool RightOnceDown
     {
         get
         {
@@ -197,7 +197,7 @@ public class PlayerControlInput
             return Input.GetKeyDown(RightMove);
         }
     }
-    public bool UpOneceDown
+    public bool UpOnceDown
     {
         get
         {

@@ -76,18 +76,18 @@ public class SmallGame1_ConnectedCircuit : MonoBehaviour
         lastHP = player.HP.V;
 
         var input = player.aPlayerControlInput;
-        if (input.DownOneceDown)
+        if (input.DownOnceDown)
         {
             end(Result.PlayerQuit);
             return;
         }
 
-        if (input.LeftOneceDown)
+        if (input.LeftOnceDown)
         {
             index = (index + pieces.Length - 1) % pieces.Length;
         }
 
-        if (input.RightOneceDown)
+        if (input.RightOnceDown)
         {
             index = (index + 1) % pieces.Length;
         }

@@ -6,7 +6,7 @@ using UnityEngine;
 /// </summary>
 public class SystemSettingz {
 
-    public static bool FullScreen = PlayerPrefs.GetInt("SystemSettingz.FullScreen", 0) == 1 ? true : false;
+    public static bool FullScreen = PlayerPrefs.GetInt("SystemSettingz.FullScreen", 0) == 1;
     public static float Volume = PlayerPrefs.GetFloat("SystemSettingz.Volume", 0.5f);
 
 
